@@ -1,0 +1,399 @@
+using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon.Lite;
+using ExitGames.Client.Photon;
+using UnityEngine;
+/// <summary>
+/// Byte codes for the protocol shared with the game server; a value changed here must also be
+/// changed on the server.
+/// </summary>
+public class Big2Enum
+{
+    public enum Big2EventCode : byte
+    {
+        RoomList = 252
+    }
+    public enum Big2OpCode : byte
+    {
+        EchoOp = 100,
+        RegisterOp = 101,
+        LoginOp = 102,
+        LeaveTableOp = 104,
+        NextGameOp = 106,
+        SendMoveOp = 107,
+        LogoutOp = 108,
+        RejoinTableOp = 109,
+        FBLoginOp = 110,
+        LookAtTableOp = 111,
+        JoinRoomOperation = 112,
+        JoinTableOperation = 113,
+        CreateTableOperation = 114,
+        LeaveRoomOp = 115,
+        CreatePrivateTableOperation = 116,
+        SendChatMessageOperation = 117,
+        BuyItemOperation = 119,
+        RefreshPointOperation= 120,
+        AnonymousLoginOp = 121,
+        AnnouncementOperation = 132,
+        ServerShutdownCountdownOperation = 134,
+    }
+
+    /// <summary>
+    /// Keys are grouped by meaning, not by number; any new key must not reuse a value already
+    /// listed.
+    /// </summary>
+    public enum Big2OpKey : byte
+    {
+        UserName = 102,
+        Password = 103,
+        PhoneType = 104,
+        LoginToken = 105,
+        LoginVersion = 106,
+        LocalAchievementInt = 113,
+        LoginDeviceId = 119,
+        LastLoginUserId = 120,
+        TableName = 107,
+        MoveType = 108,
+        LookAtType = 109,
+        FBAccessToken = 110,
+        LookAtTableName = 111,
+        ChatMessage = 112,
+        PregameItems = 114,
+        BuyItemID = 115,
+        BuyItemQuantity = 116,
+        AnnouncementContent = 117,
+        ServerShutDownTime = 118
+    }
+
+    /// <summary>
+    /// The codes from 238 up sit alongside the Photon Lite parameter codes under "common lite",
+    /// apart from the game's own range 107-125.
+    /// </summary>
+    public enum Big2EventParameterCodes : byte
+    {
+        // common
+        ActorNr = 107,
+        Code = 108,
+        Cache = 109,
+        Actors = 110,
+        Data = 111,
+        Flush = 112,
+        GameId = 113,
+        Hand = 114,
+        Cards = 115,
+        Remaining = 116,
+        Scores = 117,
+        forced = 118,
+        AchievementIds = 119,
+        ChatMessage = 120,
+        PregameItems = 121,
+        ScoreMultiplier = 122,
+        PointMultiplier = 123,
+        ScoreInsurance = 124,
+        DidNotDingDaiFlat = 125,
+        // commdon lite
+        TargetActorNr = 253,
+        Properties = 251,
+        Broadcast = 250,
+        ActorProperties = 249,
+        GameProperties = 248,
+        ReceiverGroup = 246,
+        DeleteCacheOnLeave = 241,
+        Group = 240,
+        GroupsForRemove = 239,
+        GroupsForAdd = 238,
+    }
+
+    /// <summary>
+    /// JoinTableErrorCode and JoinTableType share 125 and 126 with LookAtTables and
+    /// LookAtTableName. The key can therefore be read only in light of the response it came in, and
+    /// a switch cannot hold both names of a pair as cases.
+    /// </summary>
+    public enum Big2ResponseParams : byte
+    {
+        // commond
+        OpResult = 100,
+        OpError = 101,
+        // login
+        LoginTable = 102,
+        LoginClientID = 103,
+        LoginAlias = 104,
+        LoginScore = 105,
+        LoginPlayed = 106,
+        LoginActivated = 107,
+        LoginFacebook = 108,
+        LoginTimeleft = 109,
+        LoginLastLogin = 110,
+        LoginNews = 111,
+        LoginImage = 112,
+        LoginGamesWon = 113,
+        LoginGamesPlayedSince30 = 114,
+        LoginLongestStreak = 115,
+        LoginPoints = 116,
+        LoginLocalAchievement = 117,
+        LoginItemInventory = 118,
+        LoginAnnouncement = 119,
+
+        // joined
+        JoinTableResult= 120,
+        JoinTableError = 121,
+        JoinTableName = 122,
+        JoinActorNr = 123,
+        JoinActorProperties = 124,
+        JoinTableErrorCode = 125,
+        JoinTableType= 126,
+        // lookat
+        LookAtTables = 125,
+        LookAtTableName = 126,
+        LookAtTableActorProperties = 127,
+        //rejoin
+        RejoinErrorCode = 128,
+        RejoinGameState = 129,
+		//achievement
+		LocalAchievementInt=130,
+        CurrentPoints = 131,
+        BuyItemID = 132,
+        BuyItemQty = 133,
+        RoomName = 134,
+        //shutdown
+        LoginServerShutDown = 135,
+        LoginAnonymous = 136,
+        LoginCurrentStreak = 137,
+    }
+
+    public enum Big2ServerEventCodes : byte
+    {
+        JoinEvent = 103,
+        LeaveEvent = 104,
+        TableInfoEvent = 105,
+        RejoinEvent = 106,
+        NextGameEvent = 107,
+        HandEvent = 108,
+        MoveEvent = 109,
+        ScoreEvent = 110,
+        KickOutEvent = 111,
+        ForceQuitEvent = 112,
+        UnreadyResultEvent = 113,
+        InvitationType = 114,
+        DisconnectedType = 115,
+        ServerChatMessage = 116,
+        TableListUpdateEvent=117,
+        TableListEvent=118,
+        PingEvent = 199
+    }
+
+    public enum Big2TableType : byte
+    {
+        NegativeTable = 100,
+        PositiveTable = 101
+    }
+
+    public enum Big2ErrorCodes : byte
+    {
+        AlreadyInTableError = 101,
+        TableNoLongerExistsError = 102,
+        TableAlreadyExistError = 103,
+        TableDisposedError = 104,
+        JoinTableFailedError = 105,
+    }
+
+}
+/// <summary>
+/// Adds the game's operations on top of LitePeer. Each method builds a parameter dictionary and
+/// sends it reliably. The result is OpCustom's, where false means the operation could not be
+/// queued.
+/// </summary>
+public class Big2Peer : LitePeer
+{
+    public Big2Peer(IPhotonPeerListener listener)
+        : base(listener)
+    {
+    }
+        
+    public virtual bool OpLogin(string username, string password, int localAchievementInt)
+    {
+        // The check comes first so the format string is built only at the most verbose debug
+        // level.
+        if (this.DebugOut >= DebugLevel.ALL)
+        {
+            base.Listener.DebugReturn(DebugLevel.ALL, string.Format("OpLogin({0})", username));
+        }
+        
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        // The name is lower-cased so that login does not depend on letter case; a null name throws
+        // here before anything is sent.
+        parameters[(byte)Big2Enum.Big2OpKey.UserName] = username.ToLower();
+        parameters[(byte)Big2Enum.Big2OpKey.Password] = password;
+        parameters[(byte)Big2Enum.Big2OpKey.PhoneType] = (byte)1;
+        parameters[(byte)Big2Enum.Big2OpKey.LoginToken] = string.Empty;
+        // The version is sent as a boxed int, so the server receives an int rather than a byte.
+        parameters[(byte)Big2Enum.Big2OpKey.LoginVersion] = 50;
+        parameters[(byte)Big2Enum.Big2OpKey.LocalAchievementInt] = localAchievementInt;
+        // Each login sends the device id along with it.
+        parameters[(byte)Big2Enum.Big2OpKey.LoginDeviceId] = SystemInfo.deviceUniqueIdentifier;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.LoginOp, parameters, true);
+    }
+
+    public virtual bool OpFBLogin(string accessToken, int localAchievementInt)
+    {
+        if (this.DebugOut >= DebugLevel.ALL)
+        {
+            base.Listener.DebugReturn(DebugLevel.ALL, "OpFBLogin");
+        }
+        
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        // Facebook login sends the token instead of a user name and password; the other fields
+        // match OpLogin.
+        parameters[(byte)Big2Enum.Big2OpKey.FBAccessToken] = accessToken;
+        parameters[(byte)Big2Enum.Big2OpKey.PhoneType] = (byte)1;
+        parameters[(byte)Big2Enum.Big2OpKey.LoginToken] = string.Empty;
+        parameters[(byte)Big2Enum.Big2OpKey.LoginVersion] = 50;        
+        parameters[(byte)Big2Enum.Big2OpKey.LocalAchievementInt] = localAchievementInt;
+        parameters[(byte)Big2Enum.Big2OpKey.LoginDeviceId] = SystemInfo.deviceUniqueIdentifier;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.FBLoginOp, parameters, true);
+    }
+
+    /// <summary>
+    /// Only the device id and the client fields are sent; no credentials are included.
+    /// </summary>
+    public virtual bool OpLoginAnonymous()
+    {
+        if (this.DebugOut >= DebugLevel.ALL)
+        {
+            base.Listener.DebugReturn(DebugLevel.ALL, "OpLoginAnonymous");
+        }
+
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        parameters[(byte)Big2Enum.Big2OpKey.LoginDeviceId] = SystemInfo.deviceUniqueIdentifier;
+        parameters[(byte)Big2Enum.Big2OpKey.PhoneType] = (byte)1;
+        parameters[(byte)Big2Enum.Big2OpKey.LoginToken] = string.Empty;
+        parameters[(byte)Big2Enum.Big2OpKey.LoginVersion] = 50;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.AnonymousLoginOp, parameters, true);
+    }
+    
+    public virtual bool OpLogout()
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.LogoutOp, parameters, true);
+    }
+
+    public bool OpLeaveTable()
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.LeaveTableOp, parameters, true);
+    }
+
+    public bool OpLeaveRoom()
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.LeaveRoomOp, parameters, true);
+    }
+
+    public bool OpJoinRoom()
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.JoinRoomOperation, parameters, true);
+    }
+
+    public bool OpLookAtTable(string tablename)
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        // Table names are lower-cased in every table operation, so "Lobby" and "lobby" name the
+        // same table. A null name throws.
+        parameters[(byte)Big2Enum.Big2OpKey.LookAtTableName] = tablename.ToLower();
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.LookAtTableOp, parameters, true);
+    }
+
+    public bool OpJoinTable(string tablename)
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        parameters[(byte)Big2Enum.Big2OpKey.TableName] = tablename.ToLower();
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.JoinTableOperation, parameters, true);
+    }
+
+    public bool OpRejoinTable(string tablename)
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        parameters[(byte)Big2Enum.Big2OpKey.TableName] = tablename.ToLower();
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.RejoinTableOp, parameters, true);
+    }
+
+    /// <summary>
+    /// No name is sent here, unlike the private table operation.
+    /// </summary>
+    public bool OpCreateRandomTable()
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.CreateTableOperation, parameters, true);
+    }
+
+    public bool OpCreatePrivateTable(string tablename)
+    {        
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        parameters[(byte)Big2Enum.Big2OpKey.TableName] = tablename.ToLower();
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.CreatePrivateTableOperation, parameters, true);
+    }
+
+    public virtual bool OpNextGame(int[] pregameItems)
+    {
+        if (this.DebugOut >= DebugLevel.ALL)
+        {
+            base.Listener.DebugReturn(DebugLevel.ALL, "OpNextGame");
+        }
+
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        // Passed as given; a null array is sent as a null parameter, without any check.
+        parameters[(byte)Big2Enum.Big2OpKey.PregameItems] = pregameItems;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.NextGameOp, parameters, true);
+    }
+
+    public virtual bool OpSendMove(int[] cards)
+    {
+        if (this.DebugOut >= DebugLevel.ALL)
+        {
+            base.Listener.DebugReturn(DebugLevel.ALL, "OpSendMove");
+        }
+
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();        
+        // The cards go under the MoveType key; the server reads the move from this array.
+        parameters[(byte)Big2Enum.Big2OpKey.MoveType] = cards;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.SendMoveOp, parameters, true);
+    }
+    public virtual bool OpSendChatMessage(string message)
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        parameters[(byte)Big2Enum.Big2OpKey.ChatMessage] = message;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.SendChatMessageOperation, parameters, true);
+    }
+    public virtual bool OpSendBuyItem(int itemID, int quantity)
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        parameters[(byte)Big2Enum.Big2OpKey.BuyItemID] = itemID;
+        parameters[(byte)Big2Enum.Big2OpKey.BuyItemQuantity] = quantity;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.BuyItemOperation, parameters, true);
+    }
+
+    public virtual bool OpSendRefreshPoints()
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.RefreshPointOperation, parameters, true);
+    }
+
+    public virtual bool OpAnnouncement(string content)
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        parameters[(byte)Big2Enum.Big2OpKey.AnnouncementContent] = content;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.AnnouncementOperation, parameters, true);
+    }
+
+    /// <summary>
+    /// The value is forwarded unchanged as a long.
+    /// </summary>
+    public virtual bool OpServerShutDown(long shutDownTime)
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        parameters[(byte)Big2Enum.Big2OpKey.ServerShutDownTime] = shutDownTime;
+        return this.OpCustom((byte)Big2Enum.Big2OpCode.ServerShutdownCountdownOperation, parameters, true);
+    }    
+
+}

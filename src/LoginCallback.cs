@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LoginCallback : MonoBehaviour {
+	
+	public virtual void LoginSuccessful() {
+		
+	}
+}

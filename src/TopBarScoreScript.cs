@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class TopBarScoreScript : MonoBehaviour {
+	public TextMesh _numberMesh;
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	/// <summary>
+	/// Shows the number as given, with no range check.
+	/// </summary>
+	public void SetScore(int score)
+	{
+		_numberMesh.text = score.ToString();
+	}
+}

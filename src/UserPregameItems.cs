@@ -1,0 +1,98 @@
+using UnityEngine;
+
+public class UserPregameItems : MonoBehaviour
+{
+	public SpriteRenderer _timerRenderer;
+	public SpriteRenderer _pointMultiplierRenderer;
+	public SpriteRenderer _scoreMultiplierRenderer;
+	public SpriteRenderer _scoreInsuranceRenderer;
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+	
+	/// <summary>
+	/// Ids come in groups of three and each group shares one renderer, so picking a second id from
+	/// the same group replaces the first one's sprite. Ids outside 0 to 11 change nothing.
+	/// </summary>
+	public void SelectPregameObject(PregameItemObject itemObject)
+	{
+		switch(itemObject.id)
+		{
+		case 0:
+		case 1:
+		case 2:
+			_timerRenderer.sprite = itemObject.sprite;
+			_timerRenderer.gameObject.SetActive( true );
+			break;
+		case 3:
+		case 4:
+		case 5:
+			_pointMultiplierRenderer.sprite = itemObject.sprite;
+			_pointMultiplierRenderer.gameObject.SetActive( true );
+			break;
+		case 6:
+		case 7:
+		case 8:
+			_scoreMultiplierRenderer.sprite = itemObject.sprite;
+			_scoreMultiplierRenderer.gameObject.SetActive( true );
+			break;
+		case 9:
+		case 10:
+		case 11:
+			_scoreInsuranceRenderer.sprite = itemObject.sprite;
+			_scoreInsuranceRenderer.gameObject.SetActive( true );
+			break;
+		}
+
+	}
+
+	/// <summary>
+	/// Any id in a group hides that group's icon, even if a different id from the group is the one
+	/// showing.
+	/// </summary>
+	public void DeselectPregameObject(PregameItemObject itemObject)
+	{
+		switch(itemObject.id)
+		{
+		case 0:
+		case 1:
+		case 2:
+			_timerRenderer.gameObject.SetActive( false );
+			break;
+		case 3:
+		case 4:
+		case 5:
+			_pointMultiplierRenderer.gameObject.SetActive( false );
+			break;
+		case 6:
+		case 7:
+		case 8:
+			_scoreMultiplierRenderer.gameObject.SetActive( false );
+			break;
+		case 9:
+		case 10:
+		case 11:
+			_scoreInsuranceRenderer.gameObject.SetActive( false );
+			break;
+		}
+	}
+
+	/// <summary>
+	/// Hides all four slots, whatever ids were picked.
+	/// </summary>
+	public void DeselectAllItems()
+	{
+		_timerRenderer.gameObject.SetActive( false );
+		_pointMultiplierRenderer.gameObject.SetActive( false );
+		_scoreMultiplierRenderer.gameObject.SetActive( false );
+		_scoreInsuranceRenderer.gameObject.SetActive( false );
+	}
+}
