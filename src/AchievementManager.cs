@@ -204,7 +204,7 @@ public class AchievementManager
 		// Only moves of five or more cards can earn this.
 		if(move.Length < 5) return -1;
 		// Awarded for legally beating a five-card hand that scores 310 or more.
-		if(Big2Rules.scoreForFiveCards(moveToBeat) >= 310 && Big2Rules.canPlay(move, moveToBeat) == Big2Rules.isVaildMove.TRUE) return (int) AchievementID.BeatKFullHouseUp;
+		if(Big2Rules.scoreForFiveCards(moveToBeat) >= 310 && Big2Rules.canPlay(move, moveToBeat) == Big2Rules.Big2ErrorCode.Valid) return (int) AchievementID.BeatKFullHouseUp;
 		
 		return -1;
 	}

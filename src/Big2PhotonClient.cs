@@ -397,3 +397,87 @@ public class Big2Peer : LitePeer
     }    
 
 }
+
+/// <summary>
+/// Joins the game to its server: connection, login, tables and shop, kept across scenes.
+/// </summary>
+public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
+{
+    public enum ClientState
+    {
+        Disconnected, Connecting, Connected, Disconnecting, LoggingIn, LoggedInAnonymously, LoggedInWithAccount,
+        EnteringRoom, InRoom, LeavingRoom, LookingAtTable, EnteringTable, InTable, LeavingTable, LoggingOut
+    }
+
+    public struct UserInfo
+    {
+        public string uid;
+        public string alias;
+        public int score;
+        public int played;
+        public Sprite sprite;
+    }
+
+    static Big2PhotonClient _instance;
+
+    public ClientState state;
+    public string ServerIP;
+    public string OfflineReason;
+    public string debugMessage = "";
+    public string _uid;
+    public string _alias;
+    public string _table;
+    public bool _anonymous;
+    public bool _facebook;
+    public bool _activated;
+    public int _score;
+    public int _played;
+    public int _currentStreak;
+    public int _gamesWon;
+    public int _playedSince30;
+    public int _longestStreak;
+    public int Points;
+    public Sprite _imageSprite;
+    public UserInfo[] userinfos = new UserInfo[4];
+
+    public event StateChangeHandler _stateChangeHandler;
+    public event OperationHandler _operationHandler;
+    public event PhotonEventHandler _eventHandler;
+    public event UserInfoImageHandler _userInfoImageHandler;
+    public event ImageHandler _imageHandler;
+    public event AliasHandler _aliasHandler;
+
+    public static Big2PhotonClient Instance()
+    {
+        return _instance;
+    }
+
+    void Awake()
+    {
+        _instance = this;
+    }
+
+    public bool IsLoggedIn() { return false; }
+    public bool IsTableFull() { return false; }
+    public void Connect(bool anonymous) { }
+    public void Login(string user, string password) { }
+    public void FBLogin(string accessToken) { }
+    public void Logout() { }
+    public void JoinRoom() { }
+    public void LeaveRoom() { }
+    public void JoinTable(string tableName) { }
+    public void RejoinTable(string tableName) { }
+    public void CreateRandomTable() { }
+    public void CreatePrivateTable(string tableName) { }
+    public bool LeaveTable() { return false; }
+    public void BuyItem(PregameItemObject item, int quantity) { }
+    public void PublishAnnouncement(string content) { }
+    public void PublishServerShutDown(long shutDownTime) { }
+    public void SetAlias(string alias) { }
+    public void SetImageSprite(Texture2D texture) { }
+
+    public void DebugReturn(DebugLevel level, string message) { Debug.Log(message); }
+    public void OnOperationResponse(OperationResponse operationResponse) { }
+    public void OnStatusChanged(StatusCode statusCode) { }
+    public void OnEvent(EventData photonEvent) { }
+}

@@ -32,7 +32,7 @@ public class BuyButton : AlertItemCallback {
 					GoogleIAB.purchaseProduct(_currencyPack.itemid, Big2PhotonClient.Instance()._uid);
 				}
 			} 
-			else if( Big2PhotonClient.Instance().state==Big2PhotonClient.APP_STATE.NONE )
+			else if( Big2PhotonClient.Instance().state==Big2PhotonClient.ClientState.Disconnected )
 			{
 				Big2PhotonClient.Instance().Connect(true);
 			}

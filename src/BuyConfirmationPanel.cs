@@ -74,7 +74,7 @@ public class BuyConfirmationPanel : MonoBehaviour {
 	public void OnOperationResponse(OperationResponse operationResponse) {	
 		Debug.Log(string.Format("OnOperationResponse: {0}", operationResponse.ToStringFull()));
 		switch (operationResponse.OperationCode) {
-		case (byte)Big2PhotonClient.BIG2OperationCode.BUY_ITEM:
+		case (byte)Big2Enum.Big2OpCode.BuyItemOperation:
 			Debug.Log ("Buy Item Operation, handled by BuyConfirmationPanel");
 
 

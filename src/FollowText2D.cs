@@ -8,7 +8,7 @@ public class FollowText2D : MonoBehaviour {
 	public SmartLocalization.AlrilioLocalizeTextMesh toRightOf;
     FollowText2D parent = null;
 
-    public SmartLocalization.TextMeshChanged textChangeHandler = null;
+    public SmartLocalization.AlrilioLocalizeTextMesh.TextMeshChanged textChangeHandler = null;
 
 	// Use this for initialization
 	void Start () {

@@ -134,17 +134,17 @@ public class LookAtServerConnector : ServerConnector {
         Debug.Log("Event data in RemoteServerConnector");
         switch (photonEvent.Code)
         {
-            case (EventCode.PlayerJoined) :
-                int joined = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.TablePosition];
+            case ((byte)Big2Enum.Big2ServerEventCodes.JoinEvent) :
+                int joined = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 Big2PhotonClient.UserInfo newInfo = Big2PhotonClient.Instance().userinfos[joined];
                 players[joined].SetGamePlayerInfo(newInfo);
                 players[joined].position = joined;
                 scoreCard.UpdateProfiles();
                 ResetScoreCard();
                 break;
-            case (EventCode.PlayerLeave) :
+            case ((byte)Big2Enum.Big2ServerEventCodes.LeaveEvent) :
                 Debug.Log("TODO : Leave Event in remoteserverconnector");
-                int left = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.TablePosition];
+                int left = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
 
                 if (gameOver)
                 {
@@ -169,39 +169,39 @@ public class LookAtServerConnector : ServerConnector {
                     Debug.Log("NOT GAME OVER!!!!");
                 }
                 break;
-            case (EventCode.GameOver) :
+            case ((byte)Big2Enum.Big2ServerEventCodes.KickOutEvent) :
                 break;
-            case (EventCode.NextGame) :
-                int ready = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.TablePosition];
+            case ((byte)Big2Enum.Big2ServerEventCodes.NextGameEvent) :
+                int ready = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 AlrilioLog.LogDebug("Next game BY " + ready);
                 // Marks the seat as ready for the next game. The label is cleared when a player
                 // leaves at game over.
                 players[ready].SetMessage(LanguageManager.Instance.GetTextValue("GamePlay.Ready!"));
                 break;
-            case (EventCode.GiveInitialCards) :
+            case ((byte)Big2Enum.Big2ServerEventCodes.HandEvent) :
                 Debug.LogError("Got Hand, but i am only looking!!!!");
                 break;
-            case (EventCode.GotMove) :
+            case ((byte)Big2Enum.Big2ServerEventCodes.MoveEvent) :
                 Debug.Log("I got a move event");
-                int pos = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.TablePosition];
-                int[] move = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.CardIds];
-                int remaining = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.HoleCardsRemaining];
-                int[] achievementIds = (int[])((Dictionary<byte, object>) (photonEvent.Parameters)) [ParameterCode.AchievementIds];
+                int pos = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
+                int[] move = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Cards];
+                int remaining = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Remaining];
+                int[] achievementIds = (int[])((Dictionary<byte, object>) (photonEvent.Parameters)) [(byte)Big2Enum.Big2EventParameterCodes.AchievementIds];
                 GotMove(pos, move, remaining, achievementIds);
                 break;
-            case (EventCode.GotScore) :
+            case ((byte)Big2Enum.Big2ServerEventCodes.ScoreEvent) :
                 Debug.Log("I got a score event");
-                int[] scores = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.Scores];
-                int[] winningMove = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.CardIds];
-                achievementIds = (int[])((Dictionary<byte, object>)(photonEvent.Parameters))[ParameterCode.AchievementIds];
+                int[] scores = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Scores];
+                int[] winningMove = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Cards];
+                achievementIds = (int[])((Dictionary<byte, object>)(photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.AchievementIds];
                 GotScore(scores, winningMove, achievementIds);
                 break;
-            case (EventCode.PlayerDisconnected) :
-                int disconnected = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.TablePosition];
+            case ((byte)Big2Enum.Big2ServerEventCodes.DisconnectedType) :
+                int disconnected = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 players[disconnected].SetDisconnected();
                 break;
-            case (EventCode.PlayerRejoin) :
-                int reconnected = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[ParameterCode.TablePosition];
+            case ((byte)Big2Enum.Big2ServerEventCodes.RejoinEvent) :
+                int reconnected = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 Debug.Log("@@@@@@@Rejoin = " + reconnected);
                 players[reconnected].SetReconnected();
                 break;
@@ -214,16 +214,16 @@ public class LookAtServerConnector : ServerConnector {
     {
         switch (operationResponse.OperationCode)
         {
-            case (OperationCode.JoinTable) :
+            case ((byte)Big2Enum.Big2OpCode.JoinTableOperation) :
                 break;
-            case (OperationCode.LeaveTable) :
+            case ((byte)Big2Enum.Big2OpCode.LeaveTableOp) :
                 AlertPanel.Instance().hideSpinner();
                 AlrilioLog.LogDebug("Leave Table Op, handled by RemoteServerConnector");
                 HandleLeaveTableResponse(operationResponse);
                 break;
-            case (OperationCode.NextGame) :
+            case ((byte)Big2Enum.Big2OpCode.NextGameOp) :
                 break;
-            case (OperationCode.SendMove) :
+            case ((byte)Big2Enum.Big2OpCode.SendMoveOp) :
                 AlrilioLog.LogDebug("Sendmove response");
                 HandleMoveResponse(operationResponse);
                 break;

@@ -47,35 +47,35 @@ public class PregameItemsUI : MonoBehaviour {
 				// sprite wins.
 				switch (itemIDs[i]) 
 				{
-				case (int)(ItemType.LongTimerS):
-				case (int)(ItemType.LongTimerM):
-				case (int)(ItemType.LongTimerL):
+				case (int)(ItemManager.ItemID.Time3):
+				case (int)(ItemManager.ItemID.Time5):
+				case (int)(ItemManager.ItemID.Time10):
 					{
 						_timeExtension.gameObject.SetActive(true);
 						// ItemForID must return an item for every type listed in these cases.
 						_timeExtension.sprite = ItemManager.Instance().ItemForID(itemIDs[i]).sprite;
 					}
 					break;
-				case (int)(ItemType.PointMultiPlierS):
-				case (int)(ItemType.PointMultiPlierM):
-				case (int)(ItemType.PointMultiPlierL):
+				case (int)(ItemManager.ItemID.Pointx2):
+				case (int)(ItemManager.ItemID.Pointx4):
+				case (int)(ItemManager.ItemID.Pointx8):
 					{
 						_pointMultiplier.gameObject.SetActive(true);
 						_pointMultiplier.sprite = ItemManager.Instance().ItemForID(itemIDs[i]).sprite;
 					}
 					break;
-				case (int)(ItemType.ScoreMultiPlierS):
-				case (int)(ItemType.ScoreMultiPlierM):
-				case (int)(ItemType.ScoreMultiPlierL):
+				case (int)(ItemManager.ItemID.Score10):
+				case (int)(ItemManager.ItemID.Score30):
+				case (int)(ItemManager.ItemID.Score50):
 					{
 						_scoreMultiplier.gameObject.SetActive(true);
 						_scoreMultiplier.sprite = ItemManager.Instance().ItemForID(itemIDs[i]).sprite;
 						
 					}
 					break;
-				case (int)(ItemType.ScoreInsuranceS):
-				case (int)(ItemType.ScoreInsuranceM):
-				case (int)(ItemType.ScoreInsuranceL):
+				case (int)(ItemManager.ItemID.Insurance10):
+				case (int)(ItemManager.ItemID.Insurance30):
+				case (int)(ItemManager.ItemID.Insurance50):
 					{
 						_scoreInsurance.gameObject.SetActive(true);
 						_scoreInsurance.sprite = ItemManager.Instance().ItemForID(itemIDs[i]).sprite;

@@ -1,0 +1,1 @@
+public delegate void BotLevelHandler(int level);

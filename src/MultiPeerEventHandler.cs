@@ -1,0 +1,3 @@
+using System.Collections;
+
+public delegate void MultiPeerEventHandler(IDictionary message);

@@ -1,0 +1,1 @@
+public delegate void OperationHandler(ExitGames.Client.Photon.OperationResponse response);

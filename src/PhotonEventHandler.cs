@@ -1,0 +1,1 @@
+public delegate void PhotonEventHandler(ExitGames.Client.Photon.EventData photonEvent);

@@ -1,0 +1,1 @@
+public delegate void StateChangeHandler(Big2PhotonClient.ClientState state);
