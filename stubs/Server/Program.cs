@@ -2,7 +2,7 @@
 // over HTTP, on 127.0.0.1 only.
 using System;
 
-public static class Program
+public static class ServerMain
 {
 	public static int Main(string[] args)
 	{
