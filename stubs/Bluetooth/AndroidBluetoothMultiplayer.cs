@@ -32,6 +32,11 @@ namespace LostPolygon.AndroidBluetoothMultiplayer
 		static readonly Queue<Action> pending = new Queue<Action>();
 		static readonly BluetoothDevice host = new BluetoothDevice("Big2 host", "00:00:00:00:00:02");
 
+		static AndroidBluetoothMultiplayer()
+		{
+			UnityEngine.EngineHost.PluginCallbacks += Pump;
+		}
+
 		/// <summary>Raises the events queued since the last call; the frame loop calls it once per frame.</summary>
 		public static void Pump()
 		{

@@ -60,6 +60,9 @@ namespace UnityEngine
 			do Frame(); while (clock.Elapsed.TotalSeconds < end);
 		}
 
+		/// <summary>Raised each frame before the Updates, as a plugin's callbacks would be.</summary>
+		public static event Action PluginCallbacks;
+
 		public static void Frame()
 		{
 			double wait = lastFrame + 0.02 - clock.Elapsed.TotalSeconds;
@@ -75,6 +78,7 @@ namespace UnityEngine
 			List<Action> inputs = new List<Action>(inputQueue);
 			inputQueue.Clear();
 			foreach (Action a in inputs) a();
+			if (PluginCallbacks != null) PluginCallbacks();
 			foreach (MonoBehaviour mb in Running())
 				if (!mb.started && mb.isOn) { mb.started = true; Send(mb, "Start"); }
 			foreach (MonoBehaviour mb in Running())
