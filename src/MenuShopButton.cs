@@ -5,5 +5,13 @@ using UnityEngine;
 /// </summary>
 public class MenuShopButton : MonoBehaviour
 {
-	public void ShowShop() { }
+	public GameObject _shopPanel;
+
+	void OnMouseUpAsButton () {
+		ShowShop();
+	}
+
+	public void ShowShop() {
+		_shopPanel.SetActive(true);
+	}
 }

@@ -25,11 +25,13 @@ namespace ChartboostSDK
 
 		public static void cacheInterstitial(CBLocation location)
 		{
+			Console.WriteLine("Chartboost interstitial: no ad found");
 			if (didFailToLoadInterstitial != null) didFailToLoadInterstitial(location, CBImpressionError.NoAdFound);
 		}
 
 		public static void showInterstitial(CBLocation location)
 		{
+			Console.WriteLine("Chartboost interstitial: no ad found");
 			if (didFailToLoadInterstitial != null) didFailToLoadInterstitial(location, CBImpressionError.NoAdFound);
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads SDK: shows no ads, logs one line per call; an interstitial "loads" at once.
+// Stand-in for the Google Mobile Ads SDK: shows no ads, logs one line per call; a banner or an interstitial "loads" at once.
 using System;
 
 namespace GoogleMobileAds
@@ -42,7 +42,11 @@ namespace GoogleMobileAds.Api
 		{
 		}
 
-		public void LoadAd(AdRequest request) { Console.WriteLine("Ad banner load requested"); }
+		public void LoadAd(AdRequest request)
+		{
+			Console.WriteLine("Ad banner loaded");
+			if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+		}
 		public void Show() { Console.WriteLine("Ad banner shown"); }
 		public void Hide() { Console.WriteLine("Ad banner hidden"); }
 		public void Destroy() { Console.WriteLine("Ad banner destroyed"); }

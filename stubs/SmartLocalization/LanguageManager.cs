@@ -8,7 +8,8 @@ namespace SmartLocalization
 {
 	public delegate void ChangeLanguageEventHandler(LanguageManager thisLanguageManager);
 
-	public class LanguageManager
+	/// <summary>Lives on a kept object, so it is made anew (with the saved language) after the engine is reset.</summary>
+	public class LanguageManager : MonoBehaviour
 	{
 		static LanguageManager instance;
 		Dictionary<string, string> texts = new Dictionary<string, string>();
@@ -23,7 +24,9 @@ namespace SmartLocalization
 			{
 				if (instance == null)
 				{
-					instance = new LanguageManager();
+					GameObject go = new GameObject("LanguageManager");
+					DontDestroyOnLoad(go);
+					instance = go.AddComponent<LanguageManager>();
 					instance.Load(PlayerPrefs.GetString("LanguageKey", "en"));
 				}
 				return instance;
@@ -59,8 +62,10 @@ namespace SmartLocalization
 					if (eq > 0) loaded[line.Substring(0, eq).Trim()] = line.Substring(eq + 1);
 				}
 			}
+			else Debug.LogError("No language file " + path);
 			texts = loaded;
 			CurrentLanguage = code;
+			Debug.Log("Language: " + code);
 		}
 	}
 }
