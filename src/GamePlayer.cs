@@ -73,7 +73,7 @@ public class GamePlayer : MonoBehaviour
 	{
 	}
 
-	public void setCurrentGameState(int position, int next, int[] cardsLeft, int[] moveToBeat, int consecutivePass, int[] cards, int lastWinner, int[] tableCards)
+	public virtual void setCurrentGameState(int position, int next, int[] cardsLeft, int[] moveToBeat, int consecutivePass, int[] cards, int lastWinner, int[] tableCards)
 	{
 		this.position = position;
 		this.next = next;

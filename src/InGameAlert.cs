@@ -5,7 +5,22 @@ using UnityEngine;
 /// </summary>
 public class InGameAlert : MonoBehaviour
 {
-	public void ShowInGameAlert() { }
-	public void HideInGameAlert() { }
-	public void SetTitleAndMessage(string title, string message) { }
+	public TextMesh _title;
+	public TextMesh _message;
+
+	public void ShowInGameAlert()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public void HideInGameAlert()
+	{
+		gameObject.SetActive(false);
+	}
+
+	public void SetTitleAndMessage(string title, string message)
+	{
+		_title.text = title;
+		_message.text = message;
+	}
 }

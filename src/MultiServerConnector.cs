@@ -648,6 +648,7 @@ public class MultiServerConnector : ServerConnector {
 				}
 			}
 			players[(i-position+4)%4].SetPlayedCards(playedCards);
+			tableCards[(i-position+4)%4] = newTable[i];
 
 		}
 		

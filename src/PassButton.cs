@@ -1,10 +1,25 @@
 using UnityEngine;
 
 /// <summary>
-/// Sends a pass while active.
+/// Sends a pass; shown only while the user may play.
 /// </summary>
 public class PassButton : MonoBehaviour
 {
-	public void ActivateButton() { }
-	public void DeActivateButton() { }
+	public UserGamePlayer _player;
+
+	void OnMouseUpAsButton()
+	{
+		_player.DeselectAll();
+		_player.SendMove();
+	}
+
+	public void ActivateButton()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public void DeActivateButton()
+	{
+		gameObject.SetActive(false);
+	}
 }

@@ -1,10 +1,24 @@
 using UnityEngine;
 
 /// <summary>
-/// Sends the selected cards while active.
+/// Sends the selected cards; shown only while the user may play.
 /// </summary>
 public class PlayButton : MonoBehaviour
 {
-	public void ActivateButton() { }
-	public void DeActivateButton() { }
+	public UserGamePlayer _player;
+
+	void OnMouseUpAsButton()
+	{
+		_player.SendMove();
+	}
+
+	public void ActivateButton()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public void DeActivateButton()
+	{
+		gameObject.SetActive(false);
+	}
 }

@@ -1,12 +1,45 @@
 using UnityEngine;
 
 /// <summary>
-/// The win and loss overlay at the end of a hand.
+/// The win and loss overlay at the end of a hand, shown over the score card.
 /// </summary>
 public class TheyWinAnimationEvent : MonoBehaviour
 {
-	public void ShowIWin(GamePlayer gamePlayer, int[] cards, int score, int points, int[] achievementIds, float scoreMultiplier, int pointMultiplier) { }
-	public void ShowTheyWin(GamePlayer gamePlayer, int[] cards, int score, int pointLoss, float scoreMultiplier, float scoreInsurance, bool didNotDingDai, GamePlayer didNotDingDaiPlayer) { }
-	public void SetAddedScore(int score) { }
-	public void PointMultiplierCallback() { }
+	public TextMesh _title;
+	public TextMesh _score;
+	public ScoreCardScript _scoreCard;
+
+	int _pointMultiplier = 1;
+
+	public void ShowIWin(GamePlayer gamePlayer, int[] cards, int score, int points, int[] achievementIds, float scoreMultiplier, int pointMultiplier)
+	{
+		_pointMultiplier = pointMultiplier;
+		Show("You win", score);
+	}
+
+	public void ShowTheyWin(GamePlayer gamePlayer, int[] cards, int score, int pointLoss, float scoreMultiplier, float scoreInsurance, bool didNotDingDai, GamePlayer didNotDingDaiPlayer)
+	{
+		string title = gamePlayer.alias + " wins";
+		if (didNotDingDai)
+			title += ", " + didNotDingDaiPlayer.alias + " did not play the highest single";
+		Show(title, score);
+	}
+
+	public void SetAddedScore(int score)
+	{
+		_score.text = score.ToString();
+	}
+
+	public void PointMultiplierCallback()
+	{
+		_score.text += " x" + _pointMultiplier;
+	}
+
+	void Show(string title, int score)
+	{
+		_title.text = title;
+		SetAddedScore(score);
+		_scoreCard.ShowScoreCard();
+		gameObject.SetActive(true);
+	}
 }

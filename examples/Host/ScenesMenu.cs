@@ -32,6 +32,7 @@ static partial class Menu
 		TopBar = global::Build.TopBar();
 		Alert = global::Build.Alert();
 		Revmob = global::Build.Add<AlrilioRevMobBanner>("0Revmob");
+		global::Build.Add<Button_Target>("SinglePlayerButton");
 		MenuMenus();
 		MenuOnline();
 		MenuAccounts();
