@@ -422,6 +422,8 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
 
     public ClientState state;
     public string ServerIP;
+    /// <summary>The address ("host:port") the operations go to; the host sets it, like ServerIP.</summary>
+    public string ServerAddress;
     public string OfflineReason;
     public string debugMessage = "";
     public string _uid;
@@ -447,6 +449,11 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     public event ImageHandler _imageHandler;
     public event AliasHandler _aliasHandler;
 
+    Big2Peer peer;
+    // The login to send once the connection is up (null: none).
+    Func<bool> _afterConnect;
+    ClientState _stateBeforeLogin;
+
     public static Big2PhotonClient Instance()
     {
         return _instance;
@@ -455,14 +462,75 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     void Awake()
     {
         _instance = this;
+        peer = new Big2Peer(this);
+        StartCoroutine(Service());
     }
 
-    public bool IsLoggedIn() { return false; }
+    // Responses and events are delivered after the frame's Updates, as a coroutine resumes.
+    System.Collections.IEnumerator Service()
+    {
+        while (true)
+        {
+            peer.Service();
+            yield return null;
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        peer.Disconnect();
+    }
+
+    void SetState(ClientState newState)
+    {
+        state = newState;
+        if (_stateChangeHandler != null) _stateChangeHandler(newState);
+    }
+
+    public bool IsLoggedIn() { return state >= ClientState.LoggedInAnonymously && state <= ClientState.LeavingTable; }
     public bool IsTableFull() { return false; }
-    public void Connect(bool anonymous) { }
-    public void Login(string user, string password) { }
-    public void FBLogin(string accessToken) { }
-    public void Logout() { }
+
+    /// <summary>Connects; with anonymous, logs in by device id once connected.</summary>
+    public void Connect(bool anonymous)
+    {
+        SendLogin(anonymous ? (Func<bool>)peer.OpLoginAnonymous : null);
+    }
+
+    /// <summary>The password goes to the server as its MD5, as the web pages send it.</summary>
+    public void Login(string user, string password)
+    {
+        SendLogin(() => peer.OpLogin(user, HelperScript.md5(password), PlayerPrefs.GetInt("Achievement0", 0)));
+    }
+
+    public void FBLogin(string accessToken)
+    {
+        SendLogin(() => peer.OpFBLogin(accessToken, PlayerPrefs.GetInt("Achievement0", 0)));
+    }
+
+    // Connects first when disconnected; the login (if any) is sent once connected.
+    void SendLogin(Func<bool> login)
+    {
+        if (state == ClientState.Disconnected || state == ClientState.Connecting)
+        {
+            _afterConnect = login;
+            if (state == ClientState.Connecting) return;
+            SetState(ClientState.Connecting);
+            if (!peer.Connect(ServerAddress, "Big2")) OnStatusChanged(StatusCode.ExceptionOnConnect);
+        }
+        else if (login != null)
+        {
+            if (state != ClientState.LoggingIn) _stateBeforeLogin = state;
+            SetState(ClientState.LoggingIn);
+            login();
+        }
+    }
+
+    public void Logout()
+    {
+        SetState(ClientState.LoggingOut);
+        peer.OpLogout();
+    }
+
     public void JoinRoom() { }
     public void LeaveRoom() { }
     public void JoinTable(string tableName) { }
@@ -471,13 +539,123 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     public void CreatePrivateTable(string tableName) { }
     public bool LeaveTable() { return false; }
     public void BuyItem(PregameItemObject item, int quantity) { }
-    public void PublishAnnouncement(string content) { }
-    public void PublishServerShutDown(long shutDownTime) { }
-    public void SetAlias(string alias) { }
-    public void SetImageSprite(Texture2D texture) { }
+
+    public void PublishAnnouncement(string content)
+    {
+        peer.OpAnnouncement(content);
+    }
+
+    public void PublishServerShutDown(long shutDownTime)
+    {
+        peer.OpServerShutDown(shutDownTime);
+    }
+
+    public void SetAlias(string alias)
+    {
+        _alias = alias;
+        if (_aliasHandler != null) _aliasHandler();
+    }
+
+    public void SetImageSprite(Texture2D texture)
+    {
+        _imageSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        if (_imageHandler != null) _imageHandler();
+    }
 
     public void DebugReturn(DebugLevel level, string message) { Debug.Log(message); }
-    public void OnOperationResponse(OperationResponse operationResponse) { }
-    public void OnStatusChanged(StatusCode statusCode) { }
-    public void OnEvent(EventData photonEvent) { }
+
+    public void OnStatusChanged(StatusCode statusCode)
+    {
+        if (statusCode == StatusCode.Connect)
+        {
+            OfflineReason = string.Empty;
+            SetState(ClientState.Connected);
+            Func<bool> login = _afterConnect;
+            _afterConnect = null;
+            if (login != null) SendLogin(login);
+        }
+        else
+        {
+            OfflineReason = statusCode.ToString();
+            _afterConnect = null;
+            SetState(ClientState.Disconnected);
+        }
+    }
+
+    public void OnOperationResponse(OperationResponse operationResponse)
+    {
+        switch (operationResponse.OperationCode)
+        {
+            case (byte)Big2Enum.Big2OpCode.LoginOp:
+            case (byte)Big2Enum.Big2OpCode.FBLoginOp:
+            case (byte)Big2Enum.Big2OpCode.AnonymousLoginOp:
+                if (operationResponse.ReturnCode == 0 && (bool)operationResponse[(byte)Big2Enum.Big2ResponseParams.OpResult]) LoggedIn(operationResponse);
+                else SetState(_stateBeforeLogin);
+                break;
+            case (byte)Big2Enum.Big2OpCode.LogoutOp:
+                _uid = _alias = _table = null;
+                _anonymous = _facebook = _activated = false;
+                _score = _played = _currentStreak = _gamesWon = _playedSince30 = _longestStreak = Points = 0;
+                _imageSprite = null;
+                SetState(ClientState.Connected);
+                break;
+        }
+        if (_operationHandler != null) _operationHandler(operationResponse);
+    }
+
+    void LoggedIn(OperationResponse r)
+    {
+        string table = (string)r[(byte)Big2Enum.Big2ResponseParams.LoginTable];
+        _table = string.IsNullOrEmpty(table) ? null : table;
+        _uid = (string)r[(byte)Big2Enum.Big2ResponseParams.LoginClientID];
+        _alias = (string)r[(byte)Big2Enum.Big2ResponseParams.LoginAlias];
+        _score = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginScore];
+        _played = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginPlayed];
+        _activated = (bool)r[(byte)Big2Enum.Big2ResponseParams.LoginActivated];
+        _facebook = (bool)r[(byte)Big2Enum.Big2ResponseParams.LoginFacebook];
+        _anonymous = (bool)r[(byte)Big2Enum.Big2ResponseParams.LoginAnonymous];
+        _gamesWon = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginGamesWon];
+        _playedSince30 = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginGamesPlayedSince30];
+        _longestStreak = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginLongestStreak];
+        _currentStreak = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginCurrentStreak];
+        Points = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginPoints];
+        ItemManager.Instance().Initialize((int[])r[(byte)Big2Enum.Big2ResponseParams.LoginItemInventory]);
+        AchievementManager.Instance().LoadByAchievementInt((int)r[(byte)Big2Enum.Big2ResponseParams.LoginLocalAchievement]);
+        string image = (string)r[(byte)Big2Enum.Big2ResponseParams.LoginImage];
+        if (!string.IsNullOrEmpty(image)) StartCoroutine(LoadImage("http://" + ServerIP + "/" + image));
+        ShowAnnouncement((string)r[(byte)Big2Enum.Big2ResponseParams.LoginAnnouncement]);
+        StartCountDown((long)r[(byte)Big2Enum.Big2ResponseParams.LoginServerShutDown]);
+        SetState(_anonymous ? ClientState.LoggedInAnonymously : ClientState.LoggedInWithAccount);
+    }
+
+    System.Collections.IEnumerator LoadImage(string url)
+    {
+        WWW w = new WWW(url);
+        yield return w;
+        if (string.IsNullOrEmpty(w.error)) SetImageSprite(new Texture2D(128, 128));
+    }
+
+    public void OnEvent(EventData photonEvent)
+    {
+        object data;
+        photonEvent.Parameters.TryGetValue((byte)Big2Enum.Big2EventParameterCodes.Data, out data);
+        // The server sends the announcement and the shutdown time as events under their operation codes.
+        if (photonEvent.Code == (byte)Big2Enum.Big2OpCode.AnnouncementOperation) ShowAnnouncement((string)data);
+        if (photonEvent.Code == (byte)Big2Enum.Big2OpCode.ServerShutdownCountdownOperation) StartCountDown((long)data);
+        if (_eventHandler != null) _eventHandler(photonEvent);
+    }
+
+    void ShowAnnouncement(string content)
+    {
+        if (!string.IsNullOrEmpty(content) && AlertPanel.Instance()) AlertPanel.Instance().addNotification("Announcement", content);
+    }
+
+    // The countdown object of the current scene, if it has one; 0 ticks cancels.
+    void StartCountDown(long ticks)
+    {
+        GameObject countDown = GameObject.Find("ServerCountDown");
+        if (!countDown) return;
+        countDown.GetComponent<ServerCountDownScript>().SetTimeLeft(ticks == 0 ? 0 : (ticks - DateTime.UtcNow.Ticks) / (float)TimeSpan.TicksPerSecond);
+        if (ticks == 0) countDown.GetComponent<TextMesh>().text = string.Empty;
+    }
 }
