@@ -4,18 +4,25 @@
 // `show Hand` lists the hand and `show Table` the cards on the table.
 using UnityEngine;
 
-static class ScenesTable
+static partial class ScenesTable
 {
+	public static TopBarScript TopBar;
+	public static AlertPanel Alert;
+	public static LocalMultiPeerClient Client;
+	public static MultiServerConnector Connector;
+	public static ScoreCardScript ScoreCard;
+
 	static void Register()
 	{
 		EngineHost.RegisterScene(2, "LocalGamePlay2", Table);
 	}
 
-	static void Table()
+	/// <summary>Builds the table; other scenes of play build on it. Other areas add their objects in the partial hooks.</summary>
+	public static void Table()
 	{
-		TopBarScript topBar = Build.TopBar();
+		TopBarScript topBar = TopBar = Build.TopBar();
 		topBar.gameObject.AddComponent<AllSettingsScript>();
-		Build.Alert();
+		Alert = Build.Alert();
 
 		// Cards: blank sprites, a clickable hand card, and one table card per value.
 		CardsFactory factory = Build.Add<CardsFactory>("CardsFactory");
@@ -38,7 +45,7 @@ static class ScenesTable
 		factory.cardHolder = Build.Obj("Hand");
 
 		// The local client and its server come before the connector, whose Start needs the client started.
-		LocalMultiPeerClient client = Build.Add<LocalMultiPeerClient>("13LocalMultiClient");
+		LocalMultiPeerClient client = Client = Build.Add<LocalMultiPeerClient>("13LocalMultiClient");
 		LocalServer server = client.gameObject.AddComponent<LocalServer>();
 		client._localServer = server;
 		client.userAvatar = new Sprite();
@@ -77,7 +84,7 @@ static class ScenesTable
 		ui._pregameItems._scoreInsurance = Build.Sprite("ScoreInsurance", ui._pregameItems.gameObject);
 		ui._pregameItems.ResetItems();
 
-		MultiServerConnector connector = Build.Add<MultiServerConnector>("MultiServerConnector");
+		MultiServerConnector connector = Connector = Build.Add<MultiServerConnector>("MultiServerConnector");
 		connector.player = user;
 		connector.players = new GamePlayer[] { user, Build.Add<GamePlayer>("Opponent1"), Build.Add<GamePlayer>("Opponent2"), Build.Add<GamePlayer>("Opponent3") };
 		connector.firstMoveTime = 30;
@@ -92,7 +99,7 @@ static class ScenesTable
 		Build.Add<TableShortcuts>("TableArea").userPlayer = user;
 
 		// The score card starts after the connector, as it reads whether a hand is on.
-		ScoreCardScript scoreCard = Build.Add<ScoreCardScript>("ScoreCard");
+		ScoreCardScript scoreCard = ScoreCard = Build.Add<ScoreCardScript>("ScoreCard");
 		connector.scoreCard = scoreCard;
 		scoreCard._connector = connector;
 		scoreCard._rows = Build.Text("ScoreRows", scoreCard.gameObject);
@@ -117,7 +124,12 @@ static class ScenesTable
 		win._scoreCard = scoreCard;
 		win.gameObject.SetActive(false);
 		ui._TheyWin = win;
+		TablePowerUps();
+		TableAchievements();
 	}
+
+	static partial void TablePowerUps();
+	static partial void TableAchievements();
 }
 
 /// <summary>Host helper on the hand card: names the card after its value once it is dealt.</summary>
