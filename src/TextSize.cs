@@ -12,8 +12,11 @@ public class TextSize
 		_textMesh = tm;
 	}
 
+	/// <summary>
+	/// An approximation: without font metrics every character is taken as half a character size wide.
+	/// </summary>
 	public float GetTextWidth(string text)
 	{
-		return 0;
+		return text.Length * 0.5f * _textMesh.characterSize;
 	}
 }

@@ -15,7 +15,7 @@ public class TopBarScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		for (int i = 0; i < AchievementManager.Instance().getAchievements().Length; i++) SetAchievementEarned(i, AchievementManager.Instance().hasEarned(i));
 	}
 	
 	// Update is called once per frame

@@ -58,6 +58,7 @@ public class UserGamePlayer : GamePlayer
 
 	public override void GotMove(int pos, int remaining, int[] cards, int[] achievementIds, int pointMultiplier)
 	{
+		int[] beaten = moveToBeat;
 		firstMove = false;
 		cardsLeft[pos] = remaining;
 		_nextAvailable = -1;
@@ -79,6 +80,8 @@ public class UserGamePlayer : GamePlayer
 			StopMoveCountDown();
 			playerInfoUI.SetCards(myCards.ToArray());
 			SetPlayedCards(cards);
+			EarnAchievement(AchievementManager.Instance().checkForMoveAchievement(cards), pointMultiplier);
+			EarnAchievement(AchievementManager.Instance().checkForBeatMoveAchievement(cards, beaten), pointMultiplier);
 		} else if ((position - pos + 4) % 4 == 1) {
 			SetPlayedCards(null);
 		}
@@ -106,6 +109,8 @@ public class UserGamePlayer : GamePlayer
 		base.SendScore(scores, cards, achievementIds, scoreMultiplier, scoreInsurance, pointMultiplier, didNotDingDai);
 		if (scores[position] > 0) {
 			playerInfoUI.ShowPlayerWin(this, cards, scores[position], 0, achievementIds, scoreMultiplier[position], pointMultiplier);
+			EarnAchievement(AchievementManager.Instance().checkForStreakAchievement(streak), pointMultiplier);
+			EarnAchievement(AchievementManager.Instance().checkForScoreAchievement(scores, position), pointMultiplier);
 		} else {
 			GamePlayer winner = _connector.players[(lastWinner - position + 4) % 4];
 			GamePlayer seatBefore = _connector.players[(lastWinner - position + 3) % 4];
@@ -122,6 +127,21 @@ public class UserGamePlayer : GamePlayer
 			EnablePlay();
 		else
 			playerInfoUI.DisablePlay();
+	}
+
+	/// <summary>
+	/// An achievement not yet earned is saved, shown and lit on the top bar's panel; -1 is none.
+	/// </summary>
+	void EarnAchievement(int id, int pointMultiplier)
+	{
+		AchievementManager manager = AchievementManager.Instance();
+		if (id < 0 || manager.hasEarned(id))
+			return;
+		manager.earnedAchievements(new int[] { id });
+		playerInfoUI.ShowAchievement(manager.getAchievements()[id], 0, pointMultiplier);
+		GameObject topBar = GameObject.Find("1TopBar");
+		if (topBar)
+			topBar.GetComponent<TopBarScript>().SetAchievementEarned(id, true);
 	}
 
 	public void ShowToast(string title, string message)
@@ -228,7 +248,7 @@ public class UserGamePlayer : GamePlayer
 		_connector.sendMove(position, cards);
 	}
 
-	public void EnablePlay()
+	public virtual void EnablePlay()
 	{
 		playerInfoUI.EnablePlay();
 		_moveTime = firstMove ? _connector.firstMoveTime : _connector.oneMoveTime;

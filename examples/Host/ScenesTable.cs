@@ -24,25 +24,7 @@ static partial class ScenesTable
 		topBar.gameObject.AddComponent<AllSettingsScript>();
 		Alert = Build.Alert();
 
-		// Cards: blank sprites, a clickable hand card, and one table card per value.
-		CardsFactory factory = Build.Add<CardsFactory>("CardsFactory");
-		factory.cardSprites = new Sprite[52];
-		factory.miniCardSprites = new Sprite[52];
-		CardManager_old manager = Build.Add<CardManager_old>("CardManager");
-		manager.cardPrefabs = new GameObject[52];
-		for (int i = 0; i < 52; i++)
-		{
-			factory.cardSprites[i] = new Sprite();
-			factory.miniCardSprites[i] = new Sprite();
-			manager.cardPrefabs[i] = EngineHost.MakePrefab(Build.Sprite(new CardObject(i).getPrefabName(), null).gameObject);
-		}
-		manager.passPrefab = EngineHost.MakePrefab(Build.Text("Pass", null, "PASS").gameObject);
-		CardObjectUI card = Build.Add<CardObjectUI>("Card");
-		card.gameObject.AddComponent<Animator>();
-		card.gameObject.AddComponent<CardName>();
-		card._cardRenderer = card.gameObject.AddComponent<SpriteRenderer>();
-		factory.cardPrefab = EngineHost.MakePrefab(card.gameObject);
-		factory.cardHolder = Build.Obj("Hand");
+		Cards();
 
 		// The local client and its server come before the connector, whose Start needs the client started.
 		LocalMultiPeerClient client = Client = Build.Add<LocalMultiPeerClient>("13LocalMultiClient");
@@ -54,35 +36,7 @@ static partial class ScenesTable
 
 		// The user's seat and its view.
 		UserGamePlayer user = Build.Add<UserGamePlayer>("UserPlayer");
-		UserPlayerUI ui = Build.Add<UserPlayerUI>("UserPlayerUI");
-		user.playerInfoUI = ui;
-		ui.playedCards = new SpriteRenderer[7];
-		for (int i = 0; i < 7; i++)
-		{
-			ui.playedCards[i] = Build.Sprite("Played" + i, ui.gameObject);
-			ui.playedCards[i].gameObject.SetActive(false);
-		}
-		ui._messageBubble = Build.Add<BubbleScript>("Bubble", ui.gameObject);
-		ui._messageBubble._textMesh = Build.Text("BubbleText", ui._messageBubble.gameObject);
-		ui._messageBubble.gameObject.SetActive(false);
-		ui._playButton = Build.Add<PlayButton>("PlayButton", ui.gameObject);
-		ui._playButton._player = user;
-		ui._playButton.gameObject.SetActive(false);
-		ui._passButton = Build.Add<PassButton>("PassButton", ui.gameObject);
-		ui._passButton._player = user;
-		ui._passButton.gameObject.SetActive(false);
-		ui._progBar = Build.Sprite("CountDown", ui.gameObject);
-		ui._progBar.gameObject.SetActive(false);
-		ui._inGameAlert = Build.Add<InGameAlert>("InGameAlert", ui.gameObject);
-		ui._inGameAlert._title = Build.Text("ToastTitle", ui._inGameAlert.gameObject);
-		ui._inGameAlert._message = Build.Text("ToastMessage", ui._inGameAlert.gameObject);
-		ui._inGameAlert.gameObject.SetActive(false);
-		ui._pregameItems = Build.Add<PregameItemsUI>("PregameItems", ui.gameObject);
-		ui._pregameItems._timeExtension = Build.Sprite("TimeExtension", ui._pregameItems.gameObject);
-		ui._pregameItems._pointMultiplier = Build.Sprite("PointMultiplier", ui._pregameItems.gameObject);
-		ui._pregameItems._scoreMultiplier = Build.Sprite("ScoreMultiplier", ui._pregameItems.gameObject);
-		ui._pregameItems._scoreInsurance = Build.Sprite("ScoreInsurance", ui._pregameItems.gameObject);
-		ui._pregameItems.ResetItems();
+		UserPlayerUI ui = UserSeat(user);
 
 		MultiServerConnector connector = Connector = Build.Add<MultiServerConnector>("MultiServerConnector");
 		connector.player = user;
@@ -126,6 +80,64 @@ static partial class ScenesTable
 		ui._TheyWin = win;
 		TablePowerUps();
 		TableAchievements();
+	}
+
+	/// <summary>Blank card sprites, the clickable hand card prefab with its holder "Hand", and one table card per value.</summary>
+	public static void Cards()
+	{
+		CardsFactory factory = Build.Add<CardsFactory>("CardsFactory");
+		factory.cardSprites = new Sprite[52];
+		factory.miniCardSprites = new Sprite[52];
+		CardManager_old manager = Build.Add<CardManager_old>("CardManager");
+		manager.cardPrefabs = new GameObject[52];
+		for (int i = 0; i < 52; i++)
+		{
+			factory.cardSprites[i] = new Sprite();
+			factory.miniCardSprites[i] = new Sprite();
+			manager.cardPrefabs[i] = EngineHost.MakePrefab(Build.Sprite(new CardObject(i).getPrefabName(), null).gameObject);
+		}
+		manager.passPrefab = EngineHost.MakePrefab(Build.Text("Pass", null, "PASS").gameObject);
+		CardObjectUI card = Build.Add<CardObjectUI>("Card");
+		card.gameObject.AddComponent<Animator>();
+		card.gameObject.AddComponent<CardName>();
+		card._cardRenderer = card.gameObject.AddComponent<SpriteRenderer>();
+		factory.cardPrefab = EngineHost.MakePrefab(card.gameObject);
+		factory.cardHolder = Build.Obj("Hand");
+	}
+
+	/// <summary>The user's view of a seat: played cards, bubble, Play and Pass buttons, countdown, toast and pregame items.</summary>
+	public static UserPlayerUI UserSeat(UserGamePlayer user)
+	{
+		UserPlayerUI ui = Build.Add<UserPlayerUI>("UserPlayerUI");
+		user.playerInfoUI = ui;
+		ui.playedCards = new SpriteRenderer[7];
+		for (int i = 0; i < 7; i++)
+		{
+			ui.playedCards[i] = Build.Sprite("Played" + i, ui.gameObject);
+			ui.playedCards[i].gameObject.SetActive(false);
+		}
+		ui._messageBubble = Build.Add<BubbleScript>("Bubble", ui.gameObject);
+		ui._messageBubble._textMesh = Build.Text("BubbleText", ui._messageBubble.gameObject);
+		ui._messageBubble.gameObject.SetActive(false);
+		ui._playButton = Build.Add<PlayButton>("PlayButton", ui.gameObject);
+		ui._playButton._player = user;
+		ui._playButton.gameObject.SetActive(false);
+		ui._passButton = Build.Add<PassButton>("PassButton", ui.gameObject);
+		ui._passButton._player = user;
+		ui._passButton.gameObject.SetActive(false);
+		ui._progBar = Build.Sprite("CountDown", ui.gameObject);
+		ui._progBar.gameObject.SetActive(false);
+		ui._inGameAlert = Build.Add<InGameAlert>("InGameAlert", ui.gameObject);
+		ui._inGameAlert._title = Build.Text("ToastTitle", ui._inGameAlert.gameObject);
+		ui._inGameAlert._message = Build.Text("ToastMessage", ui._inGameAlert.gameObject);
+		ui._inGameAlert.gameObject.SetActive(false);
+		ui._pregameItems = Build.Add<PregameItemsUI>("PregameItems", ui.gameObject);
+		ui._pregameItems._timeExtension = Build.Sprite("TimeExtension", ui._pregameItems.gameObject);
+		ui._pregameItems._pointMultiplier = Build.Sprite("PointMultiplier", ui._pregameItems.gameObject);
+		ui._pregameItems._scoreMultiplier = Build.Sprite("ScoreMultiplier", ui._pregameItems.gameObject);
+		ui._pregameItems._scoreInsurance = Build.Sprite("ScoreInsurance", ui._pregameItems.gameObject);
+		ui._pregameItems.ResetItems();
+		return ui;
 	}
 
 	static partial void TablePowerUps();
