@@ -29,6 +29,9 @@ public class LocalServer : MonoBehaviour
 	int[] _moveToBeat;
 	int _consecutivePass;
 	bool _firstMove;
+	// Remote seats: their transport connection and the time of their last ping.
+	int[] _hostIds = new int[4], _connectionIds = new int[] { -1, -1, -1, -1 }, _channelIds = new int[4];
+	System.DateTime[] _lastPings = new System.DateTime[4];
 
 	public void SaveGameState()
 	{
@@ -140,13 +143,88 @@ public class LocalServer : MonoBehaviour
 		case (int)ServerConnector.EventType.Move:
 			Move(seat, Ints(message["cards"]).ToArray());
 			break;
+		case 199:
+			_lastPings[seat] = System.DateTime.UtcNow;
+			break;
 		}
 	}
 
-	public void BroadcastPing() { }
-	public void CheckClientDisconnect() { }
-	public void networkPlayerConnected(int hostId, int connectionId, int channelId) { }
-	public void networkPlayerDisconnected(int connectionId) { }
+	public void BroadcastPing()
+	{
+		for (int seat = 0; seat < 4; seat++) {
+			if (_connectionIds[seat] != -1)
+				SendTo(seat, "GotMultiEvent", Event(199));
+		}
+	}
+
+	public void CheckClientDisconnect()
+	{
+		for (int seat = 0; seat < 4; seat++) {
+			if (_connectionIds[seat] != -1 && (System.DateTime.UtcNow - _lastPings[seat]).TotalSeconds > 30)
+				FreeSeat(seat);
+		}
+	}
+
+	/// <summary>
+	/// Seats the joiner in the first empty seat: response 113 to it alone, then event 103 to the other seats.
+	/// </summary>
+	public void networkPlayerConnected(int hostId, int connectionId, int channelId)
+	{
+		int seat = 1;
+		while (seat < 4 && (_human[seat] || _bots[seat]))
+			seat++;
+		Hashtable result = new Hashtable();
+		result.Add("responseType", 113);
+		result.Add("result", seat < 4);
+		if (seat == 4) {
+			_client.SendMessageToClient(hostId, connectionId, channelId, "GotOperationResponse", MiniJSON.Json.Serialize(result));
+			return;
+		}
+		_human[seat] = true;
+		_ready[seat] = false;
+		_hostIds[seat] = hostId;
+		_connectionIds[seat] = connectionId;
+		_channelIds[seat] = channelId;
+		_lastPings[seat] = System.DateTime.UtcNow;
+		bool[] connected = new bool[4];
+		string[] names = new string[4];
+		for (int i = 0; i < 4; i++) {
+			connected[i] = _human[i] || _bots[i];
+			names[i] = i == seat ? "Player " + seat : _client.userInfos[i].alias ?? string.Empty;
+		}
+		result.Add("seat", seat);
+		result.Add("serverId", LocalMultiPlayer.getLocalPeerId());
+		result.Add("connected", connected);
+		result.Add("names", names);
+		SendTo(seat, "GotOperationResponse", result);
+		Hashtable join = Event((int)ServerConnector.EventType.JoinTable);
+		join.Add("seat", seat);
+		join.Add("isBot", false);
+		join.Add("peerId", "Player " + seat);
+		for (int i = 0; i < 4; i++) {
+			if (_human[i] && i != seat)
+				SendTo(i, "GotMultiEvent", join);
+		}
+	}
+
+	public void networkPlayerDisconnected(int connectionId)
+	{
+		for (int seat = 0; seat < 4; seat++) {
+			if (_connectionIds[seat] == connectionId)
+				FreeSeat(seat);
+		}
+	}
+
+	/// <summary>A remote seat is gone: it is emptied and event 104 tells the other seats.</summary>
+	void FreeSeat(int seat)
+	{
+		_human[seat] = false;
+		_ready[seat] = false;
+		_connectionIds[seat] = -1;
+		Hashtable leave = Event((int)ServerConnector.EventType.LeaveTable);
+		leave.Add("seat", seat);
+		SendEvent(leave);
+	}
 
 	void Ready(int seat)
 	{
@@ -323,7 +401,7 @@ public class LocalServer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The host's own seat gets the message directly; a remote seat will get it over the network.
+	/// The host's own seat gets the message directly; a remote seat gets it over its connection.
 	/// </summary>
 	void SendTo(int seat, string method, Hashtable message)
 	{
@@ -333,6 +411,8 @@ public class LocalServer : MonoBehaviour
 				_client.GotMultiEvent(json);
 			else
 				_client.GotOperationResponse(json);
+		} else if (_connectionIds[seat] != -1) {
+			_client.SendMessageToClient(_hostIds[seat], _connectionIds[seat], _channelIds[seat], method, json);
 		}
 	}
 }

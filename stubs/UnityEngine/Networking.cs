@@ -72,7 +72,7 @@ namespace UnityEngine.Networking
 			int hostId;
 			lock (gate) hostId = nextId++;
 			if (port == 0) return hostId;
-			TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+			TcpListener listener = new TcpListener(IPAddress.Loopback, Port(port));
 			listener.Start();
 			lock (gate) listeners[hostId] = listener;
 			new Thread(() =>
@@ -86,6 +86,13 @@ namespace UnityEngine.Networking
 			return hostId;
 		}
 
+		/// <summary>The setting BIG2_BT_PORT, if given, replaces the game's port (so that tests can pick a free one).</summary>
+		static int Port(int port)
+		{
+			string setting = Environment.GetEnvironmentVariable("BIG2_BT_PORT");
+			return string.IsNullOrEmpty(setting) ? port : int.Parse(setting);
+		}
+
 		public static int Connect(int hostId, string address, int port, int exeptionConnectionId, out byte error)
 		{
 			error = (byte)NetworkError.Ok;
@@ -96,7 +103,7 @@ namespace UnityEngine.Networking
 				TcpClient client = new TcpClient();
 				try
 				{
-					client.Connect(address, port);
+					client.Connect(address, Port(port));
 				}
 				catch (Exception)
 				{
