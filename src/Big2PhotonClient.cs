@@ -453,6 +453,7 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     // The login to send once the connection is up (null: none).
     Func<bool> _afterConnect;
     ClientState _stateBeforeLogin;
+    ClientState _stateBeforeTable;
 
     public static Big2PhotonClient Instance()
     {
@@ -488,7 +489,11 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     }
 
     public bool IsLoggedIn() { return state >= ClientState.LoggedInAnonymously && state <= ClientState.LeavingTable; }
-    public bool IsTableFull() { return false; }
+    public bool IsTableFull()
+    {
+        foreach (UserInfo u in userinfos) if (u.uid == null) return false;
+        return true;
+    }
 
     /// <summary>Connects; with anonymous, logs in by device id once connected.</summary>
     public void Connect(bool anonymous)
@@ -531,14 +536,88 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
         peer.OpLogout();
     }
 
-    public void JoinRoom() { }
-    public void LeaveRoom() { }
-    public void JoinTable(string tableName) { }
-    public void RejoinTable(string tableName) { }
-    public void CreateRandomTable() { }
-    public void CreatePrivateTable(string tableName) { }
-    public bool LeaveTable() { return false; }
-    public void BuyItem(PregameItemObject item, int quantity) { }
+    public void JoinRoom()
+    {
+        SetState(ClientState.EnteringRoom);
+        peer.OpJoinRoom();
+    }
+
+    public void LeaveRoom()
+    {
+        SetState(ClientState.LeavingRoom);
+        peer.OpLeaveRoom();
+    }
+
+    public void JoinTable(string tableName) { EnterTable(() => peer.OpJoinTable(tableName)); }
+    public void RejoinTable(string tableName) { EnterTable(() => peer.OpRejoinTable(tableName)); }
+    public void CreateRandomTable() { EnterTable(peer.OpCreateRandomTable); }
+    public void CreatePrivateTable(string tableName) { EnterTable(() => peer.OpCreatePrivateTable(tableName)); }
+    /// <summary>Watches a table (no scene calls it; the host does, as a UI event would).</summary>
+    public void LookAtTable(string tableName) { EnterTable(() => peer.OpLookAtTable(tableName)); }
+
+    // EnteringTable; the answer gives InTable (LookingAtTable when watching) or, if refused, the state before.
+    void EnterTable(Func<bool> send)
+    {
+        _stateBeforeTable = state;
+        SetState(ClientState.EnteringTable);
+        send();
+    }
+
+    /// <summary>Leaves the table sat at or watched; false when it could not be sent.</summary>
+    public bool LeaveTable()
+    {
+        if (!peer.OpLeaveTable()) return false;
+        _stateBeforeTable = state;
+        SetState(ClientState.LeavingTable);
+        return true;
+    }
+
+    ClientState LoggedInState() { return _anonymous ? ClientState.LoggedInAnonymously : ClientState.LoggedInWithAccount; }
+
+    void TableRefused(string message)
+    {
+        SetState(_stateBeforeTable);
+        if (AlertPanel.Instance()) AlertPanel.Instance().addAlert(string.Empty, message, new string[] { "Alert.OK" });
+    }
+
+    // The seats of a join or watch answer (seat number to user); null empties them all.
+    void SetSeats(System.Collections.Hashtable seats)
+    {
+        for (int i = 0; i < 4; i++) SetSeat(i, seats == null ? null : (System.Collections.Hashtable)seats[i]);
+    }
+
+    // A seat's user (uid, alias, score, played, image); null empties it. Its picture follows through _userInfoImageHandler.
+    void SetSeat(int seat, System.Collections.Hashtable user)
+    {
+        UserInfo info = new UserInfo();
+        if (user != null)
+        {
+            info.uid = (string)user["uid"];
+            info.alias = (string)user["alias"];
+            info.score = (int)user["score"];
+            info.played = (int)user["played"];
+        }
+        userinfos[seat] = info;
+        if (user != null) StartCoroutine(LoadSeatImage(seat, info.uid, (string)user["image"]));
+    }
+
+    // A user without a picture gets a blank one at once.
+    System.Collections.IEnumerator LoadSeatImage(int seat, string uid, string image)
+    {
+        if (!string.IsNullOrEmpty(image))
+        {
+            WWW w = new WWW("http://" + ServerIP + "/" + image);
+            yield return w;
+        }
+        if (userinfos[seat].uid != uid) yield break;
+        userinfos[seat].sprite = Sprite.Create(new Texture2D(128, 128), new Rect(0, 0, 128, 128), new Vector2(0.5f, 0.5f));
+        if (_userInfoImageHandler != null) _userInfoImageHandler(seat);
+    }
+    /// <summary>Buys with points; the answer carries the new points and what was added.</summary>
+    public void BuyItem(PregameItemObject item, int quantity)
+    {
+        peer.OpSendBuyItem(item.id, quantity);
+    }
 
     public void PublishAnnouncement(string content)
     {
@@ -592,6 +671,51 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
                 if (operationResponse.ReturnCode == 0 && (bool)operationResponse[(byte)Big2Enum.Big2ResponseParams.OpResult]) LoggedIn(operationResponse);
                 else SetState(_stateBeforeLogin);
                 break;
+            case (byte)Big2Enum.Big2OpCode.BuyItemOperation:
+                if (operationResponse.ReturnCode == 0)
+                {
+                    Points = (int)operationResponse[(byte)Big2Enum.Big2ResponseParams.CurrentPoints];
+                    ItemManager.Instance().AddItems((int)operationResponse[(byte)Big2Enum.Big2ResponseParams.BuyItemID], (int)operationResponse[(byte)Big2Enum.Big2ResponseParams.BuyItemQty]);
+                }
+                break;
+            case (byte)Big2Enum.Big2OpCode.JoinRoomOperation:
+                SetState(operationResponse.ReturnCode == 0 ? ClientState.InRoom : LoggedInState());
+                break;
+            case (byte)Big2Enum.Big2OpCode.LeaveRoomOp:
+                SetState(LoggedInState());
+                break;
+            case (byte)Big2Enum.Big2OpCode.RejoinTableOp:
+                if (operationResponse.ReturnCode != 0) _table = null;
+                goto case (byte)Big2Enum.Big2OpCode.JoinTableOperation;
+            case (byte)Big2Enum.Big2OpCode.JoinTableOperation:
+            case (byte)Big2Enum.Big2OpCode.CreateTableOperation:
+            case (byte)Big2Enum.Big2OpCode.CreatePrivateTableOperation:
+                if (operationResponse.ReturnCode != 0) TableRefused(operationResponse.DebugMessage);
+                else
+                {
+                    _table = (string)operationResponse[(byte)Big2Enum.Big2ResponseParams.JoinTableName];
+                    SetSeats((System.Collections.Hashtable)operationResponse[(byte)Big2Enum.Big2ResponseParams.JoinActorProperties]);
+                    SetState(ClientState.InTable);
+                }
+                break;
+            case (byte)Big2Enum.Big2OpCode.LookAtTableOp:
+                if (operationResponse.ReturnCode != 0) TableRefused(operationResponse.DebugMessage);
+                else
+                {
+                    _table = (string)operationResponse[(byte)Big2Enum.Big2ResponseParams.LookAtTableName];
+                    SetSeats((System.Collections.Hashtable)operationResponse[(byte)Big2Enum.Big2ResponseParams.LookAtTableActorProperties]);
+                    SetState(ClientState.LookingAtTable);
+                }
+                break;
+            case (byte)Big2Enum.Big2OpCode.LeaveTableOp:
+                if (operationResponse.ReturnCode != 0) SetState(_stateBeforeTable);
+                else
+                {
+                    _table = null;
+                    SetSeats(null);
+                    SetState(LoggedInState());
+                }
+                break;
             case (byte)Big2Enum.Big2OpCode.LogoutOp:
                 _uid = _alias = _table = null;
                 _anonymous = _facebook = _activated = false;
@@ -621,6 +745,8 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
         Points = (int)r[(byte)Big2Enum.Big2ResponseParams.LoginPoints];
         ItemManager.Instance().Initialize((int[])r[(byte)Big2Enum.Big2ResponseParams.LoginItemInventory]);
         AchievementManager.Instance().LoadByAchievementInt((int)r[(byte)Big2Enum.Big2ResponseParams.LoginLocalAchievement]);
+        GameObject topBar = GameObject.Find("1TopBar");
+        if (topBar) for (int i = 0; i < AchievementManager.Instance().getAchievements().Length; i++) topBar.GetComponent<TopBarScript>().SetAchievementEarned(i, AchievementManager.Instance().hasEarned(i));
         string image = (string)r[(byte)Big2Enum.Big2ResponseParams.LoginImage];
         if (!string.IsNullOrEmpty(image)) StartCoroutine(LoadImage("http://" + ServerIP + "/" + image));
         ShowAnnouncement((string)r[(byte)Big2Enum.Big2ResponseParams.LoginAnnouncement]);
@@ -642,6 +768,13 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
         // The server sends the announcement and the shutdown time as events under their operation codes.
         if (photonEvent.Code == (byte)Big2Enum.Big2OpCode.AnnouncementOperation) ShowAnnouncement((string)data);
         if (photonEvent.Code == (byte)Big2Enum.Big2OpCode.ServerShutdownCountdownOperation) StartCountDown((long)data);
+        // A seat taken or freed is updated before the scenes hear of it.
+        if (photonEvent.Code == (byte)Big2Enum.Big2ServerEventCodes.JoinEvent || photonEvent.Code == (byte)Big2Enum.Big2ServerEventCodes.LeaveEvent)
+        {
+            object user;
+            photonEvent.Parameters.TryGetValue((byte)Big2Enum.Big2EventParameterCodes.ActorProperties, out user);
+            SetSeat((int)photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.ActorNr], (System.Collections.Hashtable)user);
+        }
         if (_eventHandler != null) _eventHandler(photonEvent);
     }
 

@@ -48,6 +48,7 @@ public class ShopPanel : MonoBehaviour {
 	}
 
 	void RefreshTable( List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) {
+		ItemManager.Instance().AddGoogleSkuInfo(skus);
 		_shopTable.GetComponent<ShopTableView>().RefreshTable();
 	}
 }

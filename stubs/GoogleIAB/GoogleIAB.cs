@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Big2.Tests")]
+
 public class GooglePurchase
 {
 	public string productId { get; set; }
@@ -39,8 +41,9 @@ public static class GoogleIABManager
 
 public static class GoogleIAB
 {
-	/// <summary>Test hook only: nothing but test code sets it; while false (always, in the game) every purchase fails.</summary>
-	public static bool TestPurchaseSucceeds;
+	/// <summary>Test hook only: internal, so only this library and the tests (Big2.Tests) can set it; while false
+	/// (always, in the game) every purchase fails.</summary>
+	internal static bool TestPurchaseSucceeds;
 
 	static readonly string[] prices = { "$0.99", "$4.99", "$9.99" };
 
@@ -61,6 +64,9 @@ public static class GoogleIAB
 		if (TestPurchaseSucceeds)
 			GoogleIABManager.RaisePurchaseSucceeded(new GooglePurchase { productId = sku, developerPayload = developerPayload });
 		else
+		{
+			UnityEngine.Debug.Log("Purchase of " + sku + " failed: unpaid");
 			GoogleIABManager.RaisePurchaseFailed("unpaid", 1);
+		}
 	}
 }
