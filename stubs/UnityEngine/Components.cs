@@ -102,6 +102,9 @@ namespace UnityEngine
 		public int width { get; private set; }
 		public int height { get; private set; }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		/// The stand-in keeps no pixels.
+		public void SetPixels(Color[] colors) { }
+		public void Apply() { }
 
 		/// A valid PNG of the texture's size, all white.
 		public byte[] EncodeToPNG()
@@ -155,8 +158,13 @@ namespace UnityEngine
 
 	public class WebCamTexture : Texture
 	{
-		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS) { }
+		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS) { width = requestedWidth; height = requestedHeight; }
 		public static WebCamDevice[] devices { get { return new[] { new WebCamDevice { name = "Front Camera", isFrontFacing = true } }; } }
+		public int width { get; private set; }
+		public int height { get; private set; }
 		public void Play() { }
+		public void Stop() { }
+		/// A blank frame.
+		public Color[] GetPixels() { return new Color[width * height]; }
 	}
 }
