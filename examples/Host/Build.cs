@@ -65,4 +65,17 @@ public static class Build
 		panel._itemPrefab = EngineHost.MakePrefab(item.gameObject);
 		return panel;
 	}
+
+	/// <summary>A seat's profile on a score card or in the waiting room.</summary>
+	public static PlayerInfoScript Seat(int i, GameObject parent)
+	{
+		PlayerInfoScript seat = Add<PlayerInfoScript>("Seat" + i, parent);
+		seat._spriteRenderer = Sprite("Avatar", seat.gameObject);
+		seat._nameMesh = Text("Name", seat.gameObject);
+		seat._scoreMesh = Text("Score", seat.gameObject);
+		seat._playedMesh = Text("Played", seat.gameObject);
+		seat._scorePlate = Obj("ScorePlate", seat.gameObject);
+		seat._emptySprite = new Sprite();
+		return seat;
+	}
 }

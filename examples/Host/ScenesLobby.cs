@@ -98,13 +98,7 @@ static class ScenesLobby
 
 	static PlayerInfoScript Seat(int i, GameObject parent, GameObject joinButton)
 	{
-		PlayerInfoScript seat = Build.Add<PlayerInfoScript>("Seat" + i, parent);
-		seat._spriteRenderer = Build.Sprite("Avatar", seat.gameObject);
-		seat._nameMesh = Build.Text("Name", seat.gameObject);
-		seat._scoreMesh = Build.Text("Score", seat.gameObject);
-		seat._playedMesh = Build.Text("Played", seat.gameObject);
-		seat._scorePlate = Build.Obj("ScorePlate", seat.gameObject);
-		seat._emptySprite = new Sprite();
+		PlayerInfoScript seat = Build.Seat(i, parent);
 		if (joinButton) joinButton.transform.parent = seat.transform;
 		seat._joinButton = joinButton;
 		return seat;

@@ -1,6 +1,6 @@
 // The menu's online objects: the login overlay (shown with `call 0Alert showLoginOverlay`) with its login, cancel and
 // skip buttons, the connect button, the anonymous and logout panels (OnlinePanels shows the one for the client's
-// state), the stats panel (`call StatPanel SetShow true`), the server countdown and the admin panel TestGui.
+// state), the server countdown and the admin panel TestGui.
 // Settings: BIG2_SERVER (operations, default 127.0.0.1:5055) and BIG2_WEB (web pages, default 127.0.0.1:8080).
 using System;
 using UnityEngine;
@@ -16,16 +16,7 @@ static partial class Menu
 	static partial void MenuOnline()
 	{
 		Big2PhotonClient client = Big2PhotonClient.Instance();
-		if (!Alert._spinnerPanel) Alert._spinnerPanel = Hidden(global::Build.Obj("Spinner"));
-		if (!Alert._registrationPanel) Alert._registrationPanel = Hidden(global::Build.Obj("NoRegistrationPanel"));
-		if (!Alert._notificationPrefab)
-		{
-			NotificationItemScript n = global::Build.Add<NotificationItemScript>("Notification");
-			n.gameObject.AddComponent<SpriteRenderer>();
-			n._title = global::Build.Text("NotificationTitle", n.gameObject);
-			n._message = global::Build.Text("NotificationMessage", n.gameObject);
-			Alert._notificationPrefab = EngineHost.MakePrefab(n.gameObject);
-		}
+		Alert._spinnerPanel = Hidden(global::Build.Obj("Spinner"));
 
 		LoginPanelScript login = global::Build.Add<LoginPanelScript>("LoginOverlay");
 		login._alertPanel = Alert;
@@ -55,22 +46,6 @@ static partial class Menu
 		logout.playedTextMesh = global::Build.Text("Played", logout.gameObject);
 		logout.averageTextMesh = global::Build.Text("Average", logout.gameObject);
 		panels.logout = Hidden(logout.gameObject);
-
-		if (EngineHost.Find("StatPanel", true) == null)
-		{
-			StatPanelScript stats = global::Build.Add<StatPanelScript>("StatPanel");
-			stats.gameObject.AddComponent<Animator>();
-			stats._big2Client = client;
-			stats.CareerScore = global::Build.Text("CareerScore", stats.gameObject);
-			stats.CareerAverage = global::Build.Text("CareerAverage", stats.gameObject);
-			stats.CareerWinPercentage = global::Build.Text("CareerWinPercentage", stats.gameObject);
-			stats.CareerStreak = global::Build.Text("CareerStreak", stats.gameObject);
-			stats.LocalScoreText = global::Build.Text("LocalScore", stats.gameObject);
-			stats.LocalAverageText = global::Build.Text("LocalAverage", stats.gameObject);
-			stats.LocalWinPercentageText = global::Build.Text("LocalWinPercentage", stats.gameObject);
-			stats.LocalStreakText = global::Build.Text("LocalStreak", stats.gameObject);
-			Hidden(stats.gameObject);
-		}
 
 		global::Build.Text("ServerCountDown", null).gameObject.AddComponent<ServerCountDownScript>();
 		global::Build.Add<TestGui>("TestGui")._big2PhotonClient = client;

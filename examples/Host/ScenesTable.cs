@@ -58,17 +58,7 @@ static partial class ScenesTable
 		scoreCard._connector = connector;
 		scoreCard._rows = Build.Text("ScoreRows", scoreCard.gameObject);
 		scoreCard._players = new PlayerInfoScript[4];
-		for (int i = 0; i < 4; i++)
-		{
-			PlayerInfoScript seat = Build.Add<PlayerInfoScript>("Seat" + i, scoreCard.gameObject);
-			seat._spriteRenderer = Build.Sprite("Avatar", seat.gameObject);
-			seat._nameMesh = Build.Text("Name", seat.gameObject);
-			seat._scoreMesh = Build.Text("Score", seat.gameObject);
-			seat._playedMesh = Build.Text("Played", seat.gameObject);
-			seat._scorePlate = Build.Obj("ScorePlate", seat.gameObject);
-			seat._emptySprite = new Sprite();
-			scoreCard._players[i] = seat;
-		}
+		for (int i = 0; i < 4; i++) scoreCard._players[i] = Build.Seat(i, scoreCard.gameObject);
 		scoreCard._powerUps = Build.Add<PowerUpsPanelScript>("PowerUps", scoreCard.gameObject);
 		scoreCard._powerUps._groups = new PregameItemsGroup[0];
 		scoreCard._readyButton = Build.Text("ReadyButton", scoreCard.gameObject, "READY").gameObject;

@@ -7,6 +7,8 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
+using static Big2.Tests.OnlineServer;
+
 namespace Big2.Tests
 {
 	public class LobbyTests
@@ -23,7 +25,7 @@ namespace Big2.Tests
 			{
 				string second = null;
 				string output = OnlineServer.Run(Steps(ToLobby, "show LobbyScene", "call LobbyScene JoinAnyTable", Active("WaitingRoom"),
-					(Action)(() => second = RunHostProcess(server, "device-second", "click ConnectButton", "wait 1", "call 0Alert showLoginOverlay",
+					(Action)(() => second = OnlineServer.RunHostProcess("device-second", "click ConnectButton", "wait 1", "call 0Alert showLoginOverlay",
 						"click SkipButton", "wait 1", "show OpenTables", "click 0TableRow", "wait 1", "show WaitingRoom", "quit")),
 					(Func<bool>)(() => Big2PhotonClient.Instance().userinfos[1].uid != null), "show Seat1"));
 				Assert.Contains("NoTables \"No tables\"", output);
@@ -115,11 +117,6 @@ namespace Big2.Tests
 			return steps.ToArray();
 		}
 
-		static Func<bool> State(Big2PhotonClient.ClientState state)
-		{
-			return () => Big2PhotonClient.Instance().state == state;
-		}
-
 		static Func<bool> Active(string name)
 		{
 			return () => GameObject.Find(name) != null;
@@ -128,23 +125,6 @@ namespace Big2.Tests
 		static Func<bool> Alert()
 		{
 			return () => AlertPanel.Instance().isAlertShowing();
-		}
-
-		/// The host as another process (another device) on the same server.
-		static string RunHostProcess(OnlineServer server, string device, params string[] commands)
-		{
-			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"")
-			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-			start.Environment["BIG2_PREFS"] = Path.Combine(Path.GetTempPath(), "big2-" + Guid.NewGuid().ToString("N") + ".prefs");
-			start.Environment["BIG2_DEVICE_ID"] = device;
-			using (Process p = Process.Start(start))
-			{
-				p.StandardInput.Write(string.Join("\n", commands) + "\n");
-				p.StandardInput.Close();
-				string output = p.StandardOutput.ReadToEnd();
-				p.WaitForExit(30000);
-				return output;
-			}
 		}
 	}
 

@@ -9,6 +9,8 @@ using System.Security.Cryptography;
 using System.Text;
 using Xunit;
 
+using static Big2.Tests.OnlineServer;
+
 namespace Big2.Tests
 {
 	/// <summary>The server stand-in in this process on free ports; the host's settings point at it.</summary>
@@ -61,6 +63,28 @@ namespace Big2.Tests
 			try { Program.Run(new Steps(steps)); }
 			finally { Console.SetOut(old); }
 			return output.ToString();
+		}
+
+		public static Func<bool> State(Big2PhotonClient.ClientState state)
+		{
+			return () => Big2PhotonClient.Instance().state == state;
+		}
+
+		/// The host as another process (another device) on the same server.
+		public static string RunHostProcess(string device, params string[] commands)
+		{
+			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"")
+			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+			start.Environment["BIG2_PREFS"] = Path.Combine(Path.GetTempPath(), "big2-" + Guid.NewGuid().ToString("N") + ".prefs");
+			start.Environment["BIG2_DEVICE_ID"] = device;
+			using (Process p = Process.Start(start))
+			{
+				p.StandardInput.Write(string.Join("\n", commands) + "\n");
+				p.StandardInput.Close();
+				string output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit(30000);
+				return output;
+			}
 		}
 
 		class Steps : TextReader
@@ -176,33 +200,11 @@ namespace Big2.Tests
 				server.Register("admin@example.com", "secret", "Admin");
 				string admin = null;
 				string output = OnlineServer.Run("click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously),
-					(Action)(() => admin = RunHostProcess(server, "click ConnectButton", "wait 2", "type #0 admin@example.com", "type #1 secret",
+					(Action)(() => admin = OnlineServer.RunHostProcess("device-admin", "click ConnectButton", "wait 2", "type #0 admin@example.com", "type #1 secret",
 						"press Login", "wait 2", "type #0 Hello players", "press \"Publish Announcement\"", "wait 0.5", "quit")),
 					"wait 0.3", "show Notifications");
 				Assert.Contains("Announce Hello players", admin);
 				Assert.Contains("NotificationMessage \"Hello players\"", output);
-			}
-		}
-
-		static Func<bool> State(Big2PhotonClient.ClientState state)
-		{
-			return () => Big2PhotonClient.Instance().state == state;
-		}
-
-		/// The host as a second process (another device) on the same server.
-		static string RunHostProcess(OnlineServer server, params string[] commands)
-		{
-			ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"")
-			{ RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
-			start.Environment["BIG2_PREFS"] = Path.Combine(Path.GetTempPath(), "big2-" + Guid.NewGuid().ToString("N") + ".prefs");
-			start.Environment["BIG2_DEVICE_ID"] = "device-admin";
-			using (Process p = Process.Start(start))
-			{
-				p.StandardInput.Write(string.Join("\n", commands) + "\n");
-				p.StandardInput.Close();
-				string output = p.StandardOutput.ReadToEnd();
-				p.WaitForExit(30000);
-				return output;
 			}
 		}
 	}

@@ -5,6 +5,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+using static Big2.Tests.HostRun;
+
 namespace Big2.Tests
 {
 	/// <summary>
@@ -196,44 +198,7 @@ namespace Big2.Tests
 				hands.Add(hand);
 				table.Add(null);
 			}
-			Hashtable state = new Hashtable();
-			state.Add("scores", new int[4]);
-			state.Add("round", 0);
-			state.Add("inGame", true);
-			state.Add("lastWinner", -1);
-			state.Add("turn", 0);
-			state.Add("hands", hands);
-			state.Add("tableCards", table);
-			PlayerPrefs.SetString("LocalSavedGame", MiniJSON.Json.Serialize(state));
-		}
-
-		static T Find<T>(string name) where T : Component
-		{
-			return EngineHost.Find(name, true).GetComponent<T>();
-		}
-
-		/// <summary>Runs the host on commands produced one at a time, so that steps can look at the game between them.</summary>
-		static string RunSteps(IEnumerable<string> steps)
-		{
-			TextWriter old = Console.Out;
-			StringWriter output = new StringWriter();
-			Console.SetOut(output);
-			try
-			{
-				Program.Run(new StepReader(steps.GetEnumerator()));
-			}
-			finally
-			{
-				Console.SetOut(old);
-			}
-			return output.ToString();
-		}
-
-		class StepReader : TextReader
-		{
-			readonly IEnumerator<string> _steps;
-			public StepReader(IEnumerator<string> steps) { _steps = steps; }
-			public override string ReadLine() { return _steps.MoveNext() ? _steps.Current : null; }
+			HostRun.SaveGame(hands, table);
 		}
 	}
 }
