@@ -41,7 +41,7 @@ namespace Big2.Tests
 			using (OnlineServer server = new OnlineServer())
 			{
 				Account a = null;
-				string output = OnlineServer.Run(
+				string output = HostRun.Run(
 					"click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously), "wait 0.1", "click NewAccountButton",
 					"type player_alias Ann", "type player_email Ann@Example.com", "type player_password secret", "type player_password2 secret",
 					"click RegisterButton", Alerting(true), "show 0Alert", Ok, Alerting(false),
@@ -74,7 +74,7 @@ namespace Big2.Tests
 			using (OnlineServer server = new OnlineServer())
 			{
 				server.Register("ann@example.com", "secret", "Ann");
-				string output = OnlineServer.Run(
+				string output = HostRun.Run(
 					"click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously), "wait 0.1", "click NewAccountButton",
 					"type player_alias Bob", "type player_email ANN@example.com", "type player_password pw", "type player_password2 pw",
 					"click 00Headshot", "call 00Headshot TakePicture", "click RegisterButton", Alerting(true), "show 0Alert");
@@ -92,7 +92,7 @@ namespace Big2.Tests
 				server.Register("ann@example.com", "secret", "Ann");
 				Account a = Server.Accounts[0];
 				string password = a.Password;
-				string output = OnlineServer.Run(Steps(LogIn("ann@example.com", "secret"),
+				string output = HostRun.Run(Steps(LogIn("ann@example.com", "secret"),
 					"click ChangePasswordLink", "type player_oldpassword wrong", "type player_password newer", "type player_password2 newer",
 					"click ChangePasswordButton", Alerting(true), "show 0Alert", Ok, Alerting(false), "click CancelChangePasswordButton",
 					"click EditAccountLink", "type player_alias Annie", "type player_oldpassword wrong", "click EditAccountButton", Alerting(true), "show 0Alert"));
@@ -112,7 +112,7 @@ namespace Big2.Tests
 				server.Register("ann@example.com", "secret", "Ann");
 				Account a = Server.Accounts[0];
 				a.Score = 120; a.Played = 10; a.GamesWon = 4; a.PlayedSince30 = 8; a.LongestStreak = 3; a.CurrentStreak = 2;
-				string output = OnlineServer.Run(Steps(LogIn("ann@example.com", "secret"),
+				string output = HostRun.Run(Steps(LogIn("ann@example.com", "secret"),
 					"show LogoutPanel", "click ResetScoreLink", "type password secret", "click SubmitResetButton", Alerting(true), Ok, Alerting(false),
 					"show LogoutPanel", "call StatPanel SetShow true", "show StatPanel"));
 				string after = output.Substring(output.IndexOf("> click ResetScoreLink"));
@@ -139,7 +139,7 @@ namespace Big2.Tests
 					Server.Accounts[i].Score = scores[i];
 					Server.Accounts[i].Played = 10;
 				}
-				string output = OnlineServer.Run("click LeadersButton",
+				string output = HostRun.Run("click LeadersButton",
 					(Func<bool>)(() => GameObject.Find("TotalName1") != null && GameObject.Find("TotalName1").GetComponent<TextMesh>().text == "Bob"),
 					"show TotalList", "show AverageList");
 				int bob = output.IndexOf("TotalName1 \"Bob\""), cy = output.IndexOf("TotalName2 \"Cy\""), ann = output.IndexOf("TotalName3 \"Ann\"");

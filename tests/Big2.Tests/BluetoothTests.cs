@@ -71,7 +71,7 @@ namespace Big2.Tests
 					link = listener.EndAcceptTcpClient(r);
 					Send(link, "GotOperationResponse", "{\"responseType\":113,\"result\":true,\"seat\":1,\"serverId\":\"Local\",\"connected\":[true,true,false,false],\"names\":[\"User\",\"Player 1\",\"\",\"\"]}");
 				}, null);
-				output = OnlineServer.Run("call 11MultiClient becomeAClient",
+				output = HostRun.Run("call 11MultiClient becomeAClient",
 					(Func<bool>)(() => SceneManager.GetActiveScene().name == "04JoinMultiGamePlay4"), "wait 0.2",
 					(Action)(() => { seat = GameObject.Find("11MultiClient").GetComponent<MultiPeerClient>()._tablePosition; link.Close(); }),
 					(Func<bool>)(() => SceneManager.GetActiveScene().name == "02Menu2_02"), "wait 0.2",
@@ -98,7 +98,7 @@ namespace Big2.Tests
 			string output;
 			try
 			{
-				output = OnlineServer.Run("call 11MultiClient becomeAServer",
+				output = HostRun.Run("call 11MultiClient becomeAServer",
 					(Func<bool>)(() => SceneManager.GetActiveScene().name == "04HostMultiGamePlay4"), "wait 0.2",
 					(Action)(() => first = Peer.Connect(port)),
 					(Func<bool>)(() => first.Got(113, 1)),

@@ -16,37 +16,47 @@ namespace Big2.Tests
 			return prefs;
 		}
 
-		public static string Run(params string[] commands)
+		/// Runs the host on commands (strings) with checks (Actions) run between them and waits (Func&lt;bool&gt;: frames
+		/// run until it is true, at most 10 s); returns what it printed.
+		public static string Run(params object[] steps)
+		{
+			return Capture(new Steps(steps));
+		}
+
+		static string Capture(TextReader input)
 		{
 			TextWriter old = Console.Out;
 			StringWriter output = new StringWriter();
 			Console.SetOut(output);
-			try
-			{
-				Program.Run(new StringReader(string.Join("\n", commands) + "\n"));
-			}
-			finally
-			{
-				Console.SetOut(old);
-			}
+			try { Program.Run(input); }
+			finally { Console.SetOut(old); }
 			return output.ToString();
+		}
+
+		class Steps : TextReader
+		{
+			readonly Queue<object> steps;
+			public Steps(object[] s) { steps = new Queue<object>(s); }
+
+			DateTime until = DateTime.MaxValue;
+
+			public override string ReadLine()
+			{
+				while (steps.Count > 0 && !(steps.Peek() is string))
+				{
+					Func<bool> wait = steps.Peek() as Func<bool>;
+					if (wait == null) ((Action)steps.Dequeue())();
+					else if (wait() || DateTime.Now > until) { steps.Dequeue(); until = DateTime.MaxValue; }
+					else { if (until == DateTime.MaxValue) until = DateTime.Now.AddSeconds(10); return "wait 0.05"; }
+				}
+				return steps.Count > 0 ? (string)steps.Dequeue() : null;
+			}
 		}
 
 		/// <summary>Runs the host on commands produced one at a time, so that steps can look at the game between them.</summary>
 		public static string RunSteps(IEnumerable<string> steps)
 		{
-			TextWriter old = Console.Out;
-			StringWriter output = new StringWriter();
-			Console.SetOut(output);
-			try
-			{
-				Program.Run(new StepReader(steps.GetEnumerator()));
-			}
-			finally
-			{
-				Console.SetOut(old);
-			}
-			return output.ToString();
+			return Capture(new StepReader(steps.GetEnumerator()));
 		}
 
 		class StepReader : TextReader

@@ -24,7 +24,7 @@ namespace Big2.Tests
 			using (OnlineServer server = new OnlineServer())
 			{
 				string second = null;
-				string output = OnlineServer.Run(Steps(ToLobby, "show LobbyScene", "call LobbyScene JoinAnyTable", Active("WaitingRoom"),
+				string output = HostRun.Run(Steps(ToLobby, "show LobbyScene", "call LobbyScene JoinAnyTable", Active("WaitingRoom"),
 					(Action)(() => second = OnlineServer.RunHostProcess("device-second", "click ConnectButton", "wait 1", "call 0Alert showLoginOverlay",
 						"click SkipButton", "wait 1", "show OpenTables", "click 0TableRow", "wait 1", "show WaitingRoom", "quit")),
 					(Func<bool>)(() => Big2PhotonClient.Instance().userinfos[1].uid != null), "show Seat1"));
@@ -46,7 +46,7 @@ namespace Big2.Tests
 			using (TestPeer other = new TestPeer(server, "device-other"))
 			{
 				Assert.Equal(0, other.Op(116, 107, "friends").ReturnCode);
-				string output = OnlineServer.Run(Steps(ToLobby,
+				string output = HostRun.Run(Steps(ToLobby,
 					"type table_name friends", "call PrivateTable CreatePrivateTable", Alert(), "show AlertDisplay"));
 				Assert.Contains("AlertMessage \"The table name friends is taken\"", output);
 				Assert.Equal(Big2PhotonClient.ClientState.InRoom, Big2PhotonClient.Instance().state);
@@ -65,7 +65,7 @@ namespace Big2.Tests
 				for (int i = 0; i < 4; i++) players.Add(new TestPeer(server, "peer-" + i));
 				Assert.Equal(0, players[0].Op(114).ReturnCode);
 				for (int i = 1; i < 4; i++) Assert.Equal(0, players[i].Op(113, 107, "table1").ReturnCode);
-				string output = OnlineServer.Run(Steps(ToLobby, "show OpenTables",
+				string output = HostRun.Run(Steps(ToLobby, "show OpenTables",
 					"click 0TableRow", Alert(), "show AlertDisplay"));
 				Assert.Contains("Seats \"4 / 4\"", output);
 				Assert.Contains("AlertMessage \"The table table1 is full\"", output);
@@ -81,7 +81,7 @@ namespace Big2.Tests
 			HostRun.NewPrefs();
 			using (OnlineServer server = new OnlineServer())
 			{
-				OnlineServer.Run(Steps(ToLobby, "call LobbyScene BackToMainMenu", Active("MenuScene"),
+				HostRun.Run(Steps(ToLobby, "call LobbyScene BackToMainMenu", Active("MenuScene"),
 					(Action)(() => Assert.False(Server.Sessions[0].InRoom))));
 				Assert.Equal(Big2PhotonClient.ClientState.LoggedInAnonymously, Big2PhotonClient.Instance().state);
 			}
@@ -96,7 +96,7 @@ namespace Big2.Tests
 			using (TestPeer second = new TestPeer(server, "device-second"))
 			{
 				Assert.Equal(0, first.Op(114).ReturnCode);
-				string output = OnlineServer.Run(Steps(ToLobby,
+				string output = HostRun.Run(Steps(ToLobby,
 					"call Big2PhotonClient LookAtTable table1", Active("LookAtServerConnector"), "show ScoreCard",
 					(Action)(() => Assert.Equal(0, second.Op(113, 107, "table1").ReturnCode)),
 					(Func<bool>)(() => Big2PhotonClient.Instance().userinfos[1].uid != null), "show ScoreCard",

@@ -9,32 +9,6 @@ namespace Big2.Tests
 	public class MenuTests
 	{
 		/// <summary>Host commands, with checks (Actions) run in between as the host reads its input.</summary>
-		class Steps : TextReader
-		{
-			readonly Queue<object> steps;
-			public Steps(object[] items) { steps = new Queue<object>(items); }
-			public override string ReadLine()
-			{
-				while (steps.Count > 0)
-				{
-					object step = steps.Dequeue();
-					if (step is string) return (string)step;
-					((Action)step)();
-				}
-				return null;
-			}
-		}
-
-		static string Run(params object[] steps)
-		{
-			TextWriter old = Console.Out;
-			StringWriter output = new StringWriter();
-			Console.SetOut(output);
-			try { Program.Run(new Steps(steps)); }
-			finally { Console.SetOut(old); }
-			return output.ToString();
-		}
-
 		static bool Active(string name) { return GameObject.Find(name) != null; }
 
 		[Fact]
@@ -54,7 +28,7 @@ namespace Big2.Tests
 		public void SecondAlertShowsAfterTheFirstIsDismissed()
 		{
 			HostRun.NewPrefs();
-			string output = Run("wait 0.5",
+			string output = HostRun.Run("wait 0.5",
 				(Action)(() => { AlertPanel.Instance().addAlert("Alert.ServerError", "Alert.LostConnectionWithServer", "Alert.OK"); AlertPanel.Instance().addAlert("Alert.ConnectionError", "Alert.SomeoneGotDisconnectedFromTable", "Alert.OK"); }),
 				"show 0Alert", "click 0AlertButton(Clone)", "wait 0.5", "show 0Alert",
 				(Action)(() => Assert.True(AlertPanel.Instance().isAlertShowing())),
@@ -73,7 +47,7 @@ namespace Big2.Tests
 		{
 			HostRun.NewPrefs();
 			Func<float> volume = () => GameObject.Find("0Music").GetComponent<AudioSource>().volume;
-			Run("wait 0.5",
+			HostRun.Run("wait 0.5",
 				(Action)(() => Assert.Equal(1f, volume())),
 				"click MuteButton", "wait 0.3",
 				(Action)(() => { Assert.InRange(volume(), 0.01f, 0.99f); Assert.True(PreferenceHelper.GetMute()); }),
@@ -88,7 +62,7 @@ namespace Big2.Tests
 		{
 			HostRun.NewPrefs();
 			Func<bool> showing = () => GameObject.Find("1TopBar").GetComponent<TopBarScript>().IsMenuShowing();
-			Run("wait 0.5",
+			HostRun.Run("wait 0.5",
 				"click StatsButton", "call SubMenu ShowLeftBar", "call SubMenu FinishedShowAnimation",
 				(Action)(() => { Assert.True(showing()); Assert.True(Active("StatsBar")); Assert.True(Active("StatPanel")); Assert.True(Active("ActiveLight")); }),
 				"click HomeButton",

@@ -53,18 +53,6 @@ namespace Big2.Tests
 			Environment.SetEnvironmentVariable("BIG2_WEB", null);
 		}
 
-		/// Runs the host on commands (strings) with checks (Actions) run between them and waits (Func&lt;bool&gt;: frames
-		/// run until it is true, at most 10 s); returns what it printed.
-		public static string Run(params object[] steps)
-		{
-			TextWriter old = Console.Out;
-			StringWriter output = new StringWriter();
-			Console.SetOut(output);
-			try { Program.Run(new Steps(steps)); }
-			finally { Console.SetOut(old); }
-			return output.ToString();
-		}
-
 		public static Func<bool> State(Big2PhotonClient.ClientState state)
 		{
 			return () => Big2PhotonClient.Instance().state == state;
@@ -86,26 +74,6 @@ namespace Big2.Tests
 				return output;
 			}
 		}
-
-		class Steps : TextReader
-		{
-			readonly Queue<object> steps;
-			public Steps(object[] s) { steps = new Queue<object>(s); }
-
-			DateTime until = DateTime.MaxValue;
-
-			public override string ReadLine()
-			{
-				while (steps.Count > 0 && !(steps.Peek() is string))
-				{
-					Func<bool> wait = steps.Peek() as Func<bool>;
-					if (wait == null) ((Action)steps.Dequeue())();
-					else if (wait() || DateTime.Now > until) { steps.Dequeue(); until = DateTime.MaxValue; }
-					else { if (until == DateTime.MaxValue) until = DateTime.Now.AddSeconds(10); return "wait 0.05"; }
-				}
-				return steps.Count > 0 ? (string)steps.Dequeue() : null;
-			}
-		}
 	}
 
 	public class OnlineTests
@@ -121,7 +89,7 @@ namespace Big2.Tests
 				a.Score = 120; a.Played = 10; a.GamesWon = 4; a.PlayedSince30 = 8; a.LongestStreak = 3; a.CurrentStreak = 2; a.Points = 50;
 				Big2PhotonClient c = null;
 				Big2PhotonClient.ClientState afterWrong = 0, afterLogin = 0;
-				string output = OnlineServer.Run(
+				string output = HostRun.Run(
 					"click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously),
 					"call 0Alert showLoginOverlay",
 					"type player_email ann@example.com", "type player_password wrong", "click LoginButton",
@@ -158,7 +126,7 @@ namespace Big2.Tests
 				using (OnlineServer server = new OnlineServer())
 				{
 					string first = null;
-					OnlineServer.Run("click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously),
+					HostRun.Run("click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously),
 						(Action)(() => first = Big2PhotonClient.Instance()._uid),
 						"show AnonymousPanel", "call Big2PhotonClient Connect true", State(Big2PhotonClient.ClientState.LoggedInAnonymously));
 					Big2PhotonClient c = Big2PhotonClient.Instance();
@@ -181,7 +149,7 @@ namespace Big2.Tests
 			{
 				using (OnlineServer server = new OnlineServer())
 				{
-					OnlineServer.Run(State(Big2PhotonClient.ClientState.LoggedInWithAccount));
+					HostRun.Run(State(Big2PhotonClient.ClientState.LoggedInWithAccount));
 					Big2PhotonClient c = Big2PhotonClient.Instance();
 					Assert.Equal(Big2PhotonClient.ClientState.LoggedInWithAccount, c.state);
 					Assert.True(c._facebook);
@@ -199,7 +167,7 @@ namespace Big2.Tests
 			{
 				server.Register("admin@example.com", "secret", "Admin");
 				string admin = null;
-				string output = OnlineServer.Run("click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously),
+				string output = HostRun.Run("click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously),
 					(Action)(() => admin = OnlineServer.RunHostProcess("device-admin", "click ConnectButton", "wait 2", "type #0 admin@example.com", "type #1 secret",
 						"press Login", "wait 2", "type #0 Hello players", "press \"Publish Announcement\"", "wait 0.5", "quit")),
 					"wait 0.3", "show Notifications");
