@@ -54,12 +54,16 @@ public class ScoreCardScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The Ready button: asks for the next hand with the selected power-ups, then uses them up.
+	/// The Ready button: asks for the next hand with the selected power-ups, shows them on the
+	/// user's seat, then uses them up.
 	/// </summary>
 	public void Ready()
 	{
 		gameObject.SetActive(false);
-		_connector.nextGame(_powerUps.GetSelectedItems());
+		int[] items = _powerUps.GetSelectedItems();
+		_connector.nextGame(items);
+		if (_connector.players[0].playerInfoUI)
+			_connector.players[0].playerInfoUI.UsingPregameItems(items);
 		_powerUps.ConsumeSelectedItems();
 	}
 
