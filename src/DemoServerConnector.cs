@@ -60,6 +60,7 @@ public class DemoServerConnector : ServerConnector
 	// Use this for initialization
 	void Start ()
 	{
+		StartCoroutine(MoveToNextScenario( DemoScenario.PlayAStraight ));
 	}
 
 	// Update is called once per frame

@@ -1,6 +1,5 @@
 // The tutorial (build index 7, "Tutorial"): the DemoServerConnector with its two message lines and plates,
-// the score menu button, and the user's hand and buttons from the table scene. Nothing in the game calls
-// nextGame on the tutorial, so the scene starts the first lesson as a scene event would. The menu's
+// the score menu button, and the user's hand and buttons from the table scene. The menu's
 // TutorialButton loads it. The menu's MenuLocal hook also adds the Bluetooth client.
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -34,8 +33,6 @@ static class ScenesTutorial
 		demo._messagePlate2 = Build.Obj("MessagePlate2");
 		demo._scoreMenuButton = Build.Obj("ScoreMenuButton");
 		demo._scoreMenuButton.SetActive(false);
-		// Last, so that the hand's view has started before the first deal.
-		demo.gameObject.AddComponent<TutorialStart>();
 	}
 }
 
@@ -45,17 +42,6 @@ static partial class Menu
 	{
 		ScenesBluetooth.MultiClient();
 		global::Build.Add<TutorialButton>("TutorialButton");
-	}
-}
-
-/// <summary>Host helper: the scene event that starts the first lesson.</summary>
-class TutorialStart : MonoBehaviour
-{
-	void Start()
-	{
-		DemoServerConnector demo = GetComponent<DemoServerConnector>();
-		demo.scenario = DemoServerConnector.DemoScenario.PlayAStraight;
-		demo.nextGame(null);
 	}
 }
 

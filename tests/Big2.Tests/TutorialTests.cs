@@ -16,7 +16,7 @@ namespace Big2.Tests
 		{
 			HostRun.NewPrefs();
 			string output = HostRun.Run(
-				"click TutorialButton", "show Hand",
+				"click TutorialButton", "wait 1.1", "show Hand",
 				"click D4", "click H4", "click PlayButton", "show InGameAlert", "show MessageL2", "show Hand",
 				"click D3", "click D4", "click D5", "click CA", "click S2", "click PlayButton", "show MessageL2",
 				"wait 0.3", "show Hand", "wait 0.9", "show MessageL2", "show Hand");
@@ -31,7 +31,7 @@ namespace Big2.Tests
 		{
 			HostRun.NewPrefs();
 			string output = HostRun.Run(
-				"click TutorialButton",
+				"click TutorialButton", "wait 1.1",
 				"click D3", "click D4", "click D5", "click CA", "click S2", "click PlayButton", "wait 1.2",
 				"click C4", "click C5", "click CJ", "click CQ", "click CA", "click PlayButton", "wait 1.2",
 				"click S3", "click S6", "click SJ", "click SA", "click S2", "click PlayButton", "show InGameAlert", "show MessageL2");
