@@ -1,6 +1,6 @@
 // The menu's online objects: the login overlay (shown with `call 0Alert showLoginOverlay`) with its login, cancel and
-// skip buttons, the connect button, the anonymous and logout panels (OnlinePanels shows the one for the client's
-// state), the server countdown and the admin panel TestGui.
+// skip buttons, the connect button, the anonymous and logout panels (the menu's OnlinePanels shows the one for the
+// client's state), the server countdown and the admin panel TestGui.
 // Settings: BIG2_SERVER (operations, default 127.0.0.1:5055) and BIG2_WEB (web pages, default 127.0.0.1:8080).
 using System;
 using UnityEngine;
@@ -55,25 +55,5 @@ static partial class Menu
 	{
 		go.SetActive(false);
 		return go;
-	}
-}
-
-/// <summary>Stand-in for the menu's wiring of the account area: the connect button while offline, else the
-/// anonymous or the logout panel for the client's state.</summary>
-class OnlinePanels : MonoBehaviour
-{
-	public GameObject connect, anonymous, logout;
-
-	void Update()
-	{
-		Big2PhotonClient.ClientState s = Big2PhotonClient.Instance().state;
-		Toggle(connect, s == Big2PhotonClient.ClientState.Disconnected || s == Big2PhotonClient.ClientState.Connected);
-		Toggle(anonymous, s == Big2PhotonClient.ClientState.LoggedInAnonymously);
-		Toggle(logout, s == Big2PhotonClient.ClientState.LoggedInWithAccount);
-	}
-
-	static void Toggle(GameObject go, bool on)
-	{
-		if (go.activeSelf != on) go.SetActive(on);
 	}
 }
