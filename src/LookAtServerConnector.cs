@@ -27,6 +27,7 @@ public class LookAtServerConnector : ServerConnector {
         scoreList.Add(new int[]{0,0,0,0});
 
         Big2PhotonClient c = Big2PhotonClient.Instance();
+        tableName = c._table;
 
         c._stateChangeHandler += ClientStateChange;
         c._eventHandler += GameplayEventHandler;

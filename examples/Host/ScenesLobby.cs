@@ -62,7 +62,6 @@ static class ScenesLobby
 	{
 		Common();
 		LookAtServerConnector lookAt = Build.Add<LookAtServerConnector>("LookAtServerConnector");
-		lookAt.tableName = Big2PhotonClient.Instance()._table;
 		lookAt.players = new GamePlayer[4];
 		for (int i = 0; i < 4; i++) lookAt.players[i] = Build.Add<GamePlayer>("Player" + i, lookAt.gameObject);
 		ScoreCardScript scoreCard = lookAt.scoreCard = Build.Add<ScoreCardScript>("ScoreCard");
