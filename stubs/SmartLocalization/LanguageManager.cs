@@ -8,15 +8,13 @@ namespace SmartLocalization
 {
 	public delegate void ChangeLanguageEventHandler(LanguageManager thisLanguageManager);
 
-	/// <summary>Lives on a kept object, so it is made anew (with the saved language) after the engine is reset.</summary>
+	/// <summary>Lives on a kept object, so it is made anew (in English) after the engine is reset.</summary>
 	public class LanguageManager : MonoBehaviour
 	{
 		static LanguageManager instance;
 		Dictionary<string, string> texts = new Dictionary<string, string>();
 
 		public event ChangeLanguageEventHandler OnChangeLanguage;
-
-		public string CurrentLanguage { get; private set; }
 
 		public static LanguageManager Instance
 		{
@@ -27,7 +25,7 @@ namespace SmartLocalization
 					GameObject go = new GameObject("LanguageManager");
 					DontDestroyOnLoad(go);
 					instance = go.AddComponent<LanguageManager>();
-					instance.Load(PlayerPrefs.GetString("LanguageKey", "en"));
+					instance.Load("en");
 				}
 				return instance;
 			}
@@ -64,7 +62,6 @@ namespace SmartLocalization
 			}
 			else Debug.LogError("No language file " + path);
 			texts = loaded;
-			CurrentLanguage = code;
 			Debug.Log("Language: " + code);
 		}
 	}

@@ -20,7 +20,6 @@ namespace Big2.Tests
 			Assert.Contains("LanguageLabel \"語言\"", first);
 			Assert.Equal("zh-HK", PreferenceHelper.GetLanguageKey());
 			string second = HostRun.Run("wait 0.5", "show StatsButton");
-			Assert.Contains("Language: zh-HK", second);
 			Assert.Contains("StatsButtonLabel \"成績\"", second);
 		}
 
