@@ -604,13 +604,15 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     // A user without a picture gets a blank one at once.
     System.Collections.IEnumerator LoadSeatImage(int seat, string uid, string image)
     {
+        Texture2D texture = new Texture2D(128, 128);
         if (!string.IsNullOrEmpty(image))
         {
             WWW w = new WWW("http://" + ServerIP + "/" + image);
             yield return w;
+            texture = w.texture;
         }
         if (userinfos[seat].uid != uid) yield break;
-        userinfos[seat].sprite = Sprite.Create(new Texture2D(128, 128), new Rect(0, 0, 128, 128), new Vector2(0.5f, 0.5f));
+        userinfos[seat].sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         if (_userInfoImageHandler != null) _userInfoImageHandler(seat);
     }
     /// <summary>Buys with points; the answer carries the new points and what was added.</summary>
@@ -758,7 +760,7 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     {
         WWW w = new WWW(url);
         yield return w;
-        if (string.IsNullOrEmpty(w.error)) SetImageSprite(new Texture2D(128, 128));
+        if (string.IsNullOrEmpty(w.error)) SetImageSprite(w.texture);
     }
 
     public void OnEvent(EventData photonEvent)

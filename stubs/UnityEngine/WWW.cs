@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW / WWWForm: real HTTP on a background task; a coroutine yielding it resumes when done.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -34,7 +35,8 @@ namespace UnityEngine
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		volatile bool done;
-		string body = "", failure;
+		byte[] body = new byte[0];
+		string failure;
 
 		public WWW(string url) : this(url, null) { }
 
@@ -45,7 +47,7 @@ namespace UnityEngine
 				try
 				{
 					HttpResponseMessage r = form == null ? await http.GetAsync(url) : await http.PostAsync(url, form.Content());
-					body = await r.Content.ReadAsStringAsync();
+					body = await r.Content.ReadAsByteArrayAsync();
 					if (!r.IsSuccessStatusCode) failure = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
 				catch (Exception e) { failure = e.Message; }
@@ -55,6 +57,8 @@ namespace UnityEngine
 
 		internal bool isDone { get { return done; } }
 		public string error { get { return done ? failure : null; } }
-		public string text { get { return done ? body : ""; } }
+		public string text { get { return done ? System.Text.Encoding.UTF8.GetString(body) : ""; } }
+		/// A texture of the downloaded PNG's width and height, read from its header; the stand-in keeps no pixels.
+		public Texture2D texture { get { return new Texture2D(BinaryPrimitives.ReadInt32BigEndian(body.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(body.AsSpan(20))); } }
 	}
 }

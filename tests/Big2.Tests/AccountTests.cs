@@ -64,6 +64,7 @@ namespace Big2.Tests
 				Assert.Contains("AlertTitle \"Your password has been changed\"", output);
 				Assert.Equal(Big2PhotonClient.ClientState.LoggedInWithAccount, Big2PhotonClient.Instance().state);
 				Assert.Equal(a.Uid, Big2PhotonClient.Instance()._uid);
+				Assert.Equal(640, Big2PhotonClient.Instance()._imageSprite.texture.width);
 			}
 		}
 

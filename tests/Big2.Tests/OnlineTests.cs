@@ -41,7 +41,7 @@ namespace Big2.Tests
 			form.Add(new StringContent(email.ToLower()), "username");
 			form.Add(new StringContent(Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(password))).ToLower()), "password");
 			form.Add(new StringContent(alias), "alias");
-			form.Add(new ByteArrayContent(new byte[] { 137, 80, 78, 71 }), "file", "headshot.png");
+			form.Add(new ByteArrayContent(new UnityEngine.Texture2D(64, 64).EncodeToPNG()), "file", "headshot.png");
 			using (HttpClient http = new HttpClient())
 				return http.PostAsync("http://127.0.0.1:" + WebPort + "/Upload.php", form).Result.Content.ReadAsStringAsync().Result;
 		}
