@@ -536,8 +536,10 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
         peer.OpLogout();
     }
 
+    /// <summary>When not logged in, logs in anonymously first; the scene then joins on the login.</summary>
     public void JoinRoom()
     {
+        if (!IsLoggedIn()) { Connect(true); return; }
         SetState(ClientState.EnteringRoom);
         peer.OpJoinRoom();
     }
@@ -549,7 +551,7 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
     }
 
     public void JoinTable(string tableName) { EnterTable(() => peer.OpJoinTable(tableName)); }
-    public void RejoinTable(string tableName) { EnterTable(() => peer.OpRejoinTable(tableName)); }
+    public void RejoinTable(string tableName) { if (!IsLoggedIn()) Connect(true); else EnterTable(() => peer.OpRejoinTable(tableName)); }
     public void CreateRandomTable() { EnterTable(peer.OpCreateRandomTable); }
     public void CreatePrivateTable(string tableName) { EnterTable(() => peer.OpCreatePrivateTable(tableName)); }
     /// <summary>Watches a table (no scene calls it; the host does, as a UI event would).</summary>
@@ -650,10 +652,15 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
         if (statusCode == StatusCode.Connect)
         {
             OfflineReason = string.Empty;
-            SetState(ClientState.Connected);
             Func<bool> login = _afterConnect;
             _afterConnect = null;
-            if (login != null) SendLogin(login);
+            // With a login to send, Connected is only a step on the way: the scenes hear of the login.
+            if (login == null) SetState(ClientState.Connected);
+            else
+            {
+                state = ClientState.Connected;
+                SendLogin(login);
+            }
         }
         else
         {

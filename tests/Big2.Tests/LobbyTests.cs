@@ -13,9 +13,8 @@ namespace Big2.Tests
 {
 	public class LobbyTests
 	{
-		// Logged in anonymously, through the login overlay's Skip button, into the room.
-		static readonly object[] ToLobby = { "click ConnectButton", State(Big2PhotonClient.ClientState.LoggedInAnonymously),
-			"call 0Alert showLoginOverlay", "click SkipButton", State(Big2PhotonClient.ClientState.InRoom) };
+		// Never connected: the login overlay's Skip button logs in anonymously and enters the room.
+		static readonly object[] ToLobby = { "call 0Alert showLoginOverlay", "click SkipButton", State(Big2PhotonClient.ClientState.InRoom) };
 
 		[Fact]
 		public void TwoClientsMeetAtATableThroughTheLobby()
@@ -65,7 +64,7 @@ namespace Big2.Tests
 				for (int i = 0; i < 4; i++) players.Add(new TestPeer(server, "peer-" + i));
 				Assert.Equal(0, players[0].Op(114).ReturnCode);
 				for (int i = 1; i < 4; i++) Assert.Equal(0, players[i].Op(113, 107, "table1").ReturnCode);
-				string output = HostRun.Run(Steps(ToLobby, "show OpenTables",
+				string output = HostRun.Run(Steps(ToLobby, Active("0TableRow"), "show OpenTables",
 					"click 0TableRow", Alert(), "show AlertDisplay"));
 				Assert.Contains("Seats \"4 / 4\"", output);
 				Assert.Contains("AlertMessage \"The table table1 is full\"", output);
