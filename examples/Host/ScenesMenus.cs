@@ -1,6 +1,6 @@
 // The menu's own objects: the submenu with its menu buttons, side bars and right-hand panels, the home
 // button, the language buttons with localized texts, the music with its mute button, the sound player,
-// the shop button of the top bar, and the alert panel's notification prefab.
+// and the alert panel's notification prefab.
 using SmartLocalization;
 using UnityEngine;
 
@@ -8,7 +8,6 @@ static partial class Menu
 {
 	public static SubMenuControl SubMenu;
 	public static MusicControlScript Music;
-	public static MenuShopButton ShopButton;
 
 	static partial void MenuMenus()
 	{
@@ -77,9 +76,7 @@ static partial class Menu
 		global::Build.Text("HongKong", settings, "繁體中文 (香港)").gameObject.AddComponent<LanguageHkButton>();
 		global::Build.Text("Taiwan", settings, "繁體中文 (台灣)").gameObject.AddComponent<LanguageTwButton>();
 
-		ShopButton = global::Build.Add<MenuShopButton>("ShopButton");
 		TopBar._subMenu = SubMenu;
-		TopBar._menuShopButton = ShopButton;
 
 		NotificationItemScript note = global::Build.Add<NotificationItemScript>("Notification");
 		note.gameObject.AddComponent<SpriteRenderer>();

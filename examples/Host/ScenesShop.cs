@@ -1,4 +1,5 @@
-// The shop and items. On the menu: the shop panel "ShopPanel" (opened by the top bar's ShopButton) with its table
+// The shop and items. On the menu and the single-player table: the shop panel "ShopPanel" (opened by the top bar's
+// ShopButton, and on the table by a power-up the user lacks) with its table
 // "ShopTable" of rows (buy buttons Buy0..Buy11 for the items by ItemID, then Buy12.. for the point packs), my stuff
 // "MyStuffPanel" inside it (MyStuff0..MyStuff11 by ItemID, each with its Badge), and the buy confirmation
 // "BuyConfirmationPanel" (AddQty, MinusQty, ConfirmBuy, CancelBuy). On the table: the score card's power-ups panel
@@ -11,12 +12,20 @@ static partial class Menu
 {
 	static partial void MenuShop()
 	{
+		Shop(TopBar, Alert);
+	}
+
+	/// <summary>The top bar's ShopButton with the shop panel it opens and the buy confirmation; the menu and the
+	/// single-player table have them.</summary>
+	public static void Shop(TopBarScript topBar, AlertPanel alert)
+	{
 		ShopPanel shop = global::Build.Add<ShopPanel>("ShopPanel");
 		shop._photonClient = Big2PhotonClient.Instance();
 		ShopTableView table = global::Build.Add<ShopTableView>("ShopTable", shop.gameObject);
 		shop._shopTable = table.gameObject;
 		table._rowPrefab = ShopRow();
-		ShopButton._shopPanel = shop.gameObject;
+		topBar._menuShopButton = global::Build.Add<MenuShopButton>("ShopButton");
+		topBar._menuShopButton._shopPanel = shop.gameObject;
 
 		// My stuff: four rows of three items, all shown at once (the host does not scroll).
 		MyStuffPanel stuff = global::Build.Add<MyStuffPanel>("MyStuffPanel", shop.gameObject);
@@ -55,8 +64,8 @@ static partial class Menu
 		global::Build.Add<BuyAddQtyButton>("AddQty", buy.gameObject)._confirmationPanel = buy;
 		global::Build.Add<BuyMinusQtyButton>("MinusQty", buy.gameObject)._confirmationPanel = buy;
 		global::Build.Add<ConfirmBuyButton>("ConfirmBuy", buy.gameObject)._confirmationPanel = buy;
-		global::Build.Add<CancelBuyButton>("CancelBuy", buy.gameObject)._alertPanel = Alert;
-		Alert._buyConfirmationPanel = buy.gameObject;
+		global::Build.Add<CancelBuyButton>("CancelBuy", buy.gameObject)._alertPanel = alert;
+		alert._buyConfirmationPanel = buy.gameObject;
 		buy.gameObject.SetActive(false);
 	}
 
@@ -88,6 +97,7 @@ static partial class ScenesTable
 {
 	static partial void TablePowerUps()
 	{
+		Menu.Shop(TopBar, Alert);
 		PowerUpsPanelScript panel = ScoreCard._powerUps;
 		panel.gameObject.AddComponent<Animator>();
 		Build.Add<PowerUpsPullUpScript>("PowerUpsPullUp", ScoreCard.gameObject)._panel = panel;
