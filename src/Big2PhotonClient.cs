@@ -789,7 +789,7 @@ public class Big2PhotonClient : MonoBehaviour, IPhotonPeerListener
 
     void ShowAnnouncement(string content)
     {
-        if (!string.IsNullOrEmpty(content) && AlertPanel.Instance()) AlertPanel.Instance().addNotification("Announcement", content);
+        if (!string.IsNullOrEmpty(content) && AlertPanel.Instance()) AlertPanel.Instance().addNotification(SmartLocalization.LanguageManager.Instance.GetTextValue("Alert.Announcement"), content);
     }
 
     // The countdown object of the current scene, if it has one; 0 ticks cancels.

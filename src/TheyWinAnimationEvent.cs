@@ -1,4 +1,5 @@
 using UnityEngine;
+using SmartLocalization;
 
 /// <summary>
 /// The win and loss overlay at the end of a hand, shown over the score card.
@@ -14,14 +15,14 @@ public class TheyWinAnimationEvent : MonoBehaviour
 	public void ShowIWin(GamePlayer gamePlayer, int[] cards, int score, int points, int[] achievementIds, float scoreMultiplier, int pointMultiplier)
 	{
 		_pointMultiplier = pointMultiplier;
-		Show("You win", score);
+		Show(LanguageManager.Instance.GetTextValue("GamePlay.YouWin"), score);
 	}
 
 	public void ShowTheyWin(GamePlayer gamePlayer, int[] cards, int score, int pointLoss, float scoreMultiplier, float scoreInsurance, bool didNotDingDai, GamePlayer didNotDingDaiPlayer)
 	{
-		string title = gamePlayer.alias + " wins";
+		string title = gamePlayer.alias + " " + LanguageManager.Instance.GetTextValue("GamePlay.Wins");
 		if (didNotDingDai)
-			title += ", " + didNotDingDaiPlayer.alias + " did not play the highest single";
+			title += ", " + didNotDingDaiPlayer.alias + " " + LanguageManager.Instance.GetTextValue("GamePlay.DidNotPlayHighestSingle");
 		Show(title, score);
 	}
 

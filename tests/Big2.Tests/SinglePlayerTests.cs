@@ -16,14 +16,16 @@ namespace Big2.Tests
 	public class SinglePlayerTests
 	{
 		[Fact]
-		public void AWholeHandIsPlayedAndScored()
+		public void AWholeHandIsPlayedAndScoredUnderATitleInTheSavedLanguage()
 		{
 			HostRun.NewPrefs();
+			PreferenceHelper.SaveLanguageKey("zh-HK");
 			int[] lastRow = null;
 			string output = RunSteps(WholeHand(row => lastRow = row));
 			Assert.NotNull(lastRow);
 			Assert.Equal(0, lastRow[0] + lastRow[1] + lastRow[2] + lastRow[3]);
 			Assert.Contains("\"eventType\":110", output);
+			Assert.Matches("WinTitle \"[^\"]*贏咗\"", output);
 			Assert.Equal(1, PreferenceHelper.GetLocalPlayed());
 			Assert.Equal(lastRow[0], PreferenceHelper.GetLocalScore());
 			Assert.Equal(lastRow[0] > 0 ? 1 : 0, PreferenceHelper.GetLocalWin());
