@@ -1,4 +1,4 @@
-// Stand-in for the in-app billing plugin: lists the asked products at fixed prices, and every purchase fails ("unpaid").
+// Stand-in for the in-app billing plugin: lists the asked products at fixed prices, and every purchase ends unpaid.
 using System;
 using System.Collections.Generic;
 
@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 public class GooglePurchase
 {
-	public string productId { get; set; }
-	public string developerPayload { get; set; }
 }
 
 public class GoogleSkuInfo
@@ -20,31 +18,15 @@ public class GoogleSkuInfo
 public static class GoogleIABManager
 {
 	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
-	public static event Action<string, int> purchaseFailedEvent;
-	public static event Action<GooglePurchase> purchaseSucceededEvent;
 
 	internal static void RaiseInventory(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 	{
 		if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(purchases, skus);
 	}
-
-	internal static void RaisePurchaseFailed(string message, int response)
-	{
-		if (purchaseFailedEvent != null) purchaseFailedEvent(message, response);
-	}
-
-	internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
-	{
-		if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase);
-	}
 }
 
 public static class GoogleIAB
 {
-	/// <summary>Test hook only: internal, so only this library and the tests (Big2.Tests) can set it; while false
-	/// (always, in the game) every purchase fails.</summary>
-	internal static bool TestPurchaseSucceeds;
-
 	static readonly string[] prices = { "$0.99", "$4.99", "$9.99" };
 
 	public static void init(string publicKey)
@@ -61,12 +43,6 @@ public static class GoogleIAB
 
 	public static void purchaseProduct(string sku, string developerPayload)
 	{
-		if (TestPurchaseSucceeds)
-			GoogleIABManager.RaisePurchaseSucceeded(new GooglePurchase { productId = sku, developerPayload = developerPayload });
-		else
-		{
-			UnityEngine.Debug.Log("Purchase of " + sku + " failed: unpaid");
-			GoogleIABManager.RaisePurchaseFailed("unpaid", 1);
-		}
+		UnityEngine.Debug.Log("Purchase of " + sku + " failed: unpaid");
 	}
 }

@@ -34,7 +34,7 @@ public static partial class Server
 
 	public static Account NewAccount(string alias)
 	{
-		Account a = new Account { Uid = (1001 + Accounts.Count).ToString(), Alias = alias, Points = StartPoints };
+		Account a = new Account { Uid = (1001 + Accounts.Count).ToString(), Alias = alias };
 		Accounts.Add(a);
 		return a;
 	}

@@ -1,14 +1,11 @@
 // Stand-in for the game's server: the shop's BuyItemOperation (119). Items are paid with the account's points at the
-// costs ItemManager lists; new accounts start with BIG2_START_POINTS points (a setting of this program, default 0).
-using System;
+// costs ItemManager lists; new accounts start with 0 points.
 using System.Collections.Generic;
 
 public static partial class Server
 {
 	/// Points cost of each item, by its ItemID.
 	static readonly int[] ItemCosts = { 10, 30, 100, 10, 30, 100, 10, 30, 100, 10, 30, 100 };
-
-	public static readonly int StartPoints = int.Parse(Environment.GetEnvironmentVariable("BIG2_START_POINTS") ?? "0");
 
 	static partial void RegisterShop()
 	{
