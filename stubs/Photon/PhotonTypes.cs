@@ -4,7 +4,7 @@ using System.Text;
 
 namespace ExitGames.Client.Photon
 {
-	public enum DebugLevel { OFF, ERROR, WARNING, INFO, ALL }
+	public enum DebugLevel { ERROR, ALL }
 
 	public enum StatusCode { Connect, Disconnect, ExceptionOnConnect, Exception }
 
@@ -49,11 +49,6 @@ namespace ExitGames.Client.Photon
 	{
 		public byte Code;
 		public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
-
-		public object this[byte key]
-		{
-			get { object v; Parameters.TryGetValue(key, out v); return v; }
-		}
 	}
 }
 

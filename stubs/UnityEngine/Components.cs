@@ -27,7 +27,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; }
 		public Color color { get; set; } = new Color(1, 1, 1, 1);
-		public int fontSize { get; set; }
 		public float characterSize { get; set; } = 1f;
 	}
 
@@ -39,15 +38,13 @@ namespace UnityEngine
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 		internal override void Cloned() { parameters = new Dictionary<string, object>(parameters); }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 
 	public class AudioClip : Object { }
@@ -83,9 +80,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public Texture mainTexture { get; set; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
+		public void SetFloat(string name, float value) { }
 	}
 
 	public class Sprite : Object

@@ -50,8 +50,6 @@ namespace UnityEngine
 			return go;
 		}
 
-		public static int FrameCount { get { return frameCount; } }
-
 		public static void RunFrames(int count) { for (int i = 0; i < count; i++) Frame(); }
 
 		public static void RunFor(float seconds)
@@ -132,8 +130,6 @@ namespace UnityEngine
 			mousePosition = new Vector3(p.x, p.y, 0);
 		}
 
-		public static void SetMousePosition(Vector3 screenPoint) { mousePosition = screenPoint; }
-
 		/// The next GUI.TextField/PasswordField drawn under this control name returns the text once; the control gets focus.
 		public static void Type(string control, string text) { typed[control] = text; focused = control; }
 
@@ -198,7 +194,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects) go.destroyed = true;
 			objects.Clear(); scenes.Clear(); routines.Clear(); repeaters.Clear(); destroyQueue.Clear(); inputQueue.Clear();
 			typed.Clear(); pressed.Clear(); focused = "";
-			pendingScene = -1; deferred = 0; activeScene = new Scene(-1, "");
+			pendingScene = -1; deferred = 0; activeScene = new Scene(-1);
 			time = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; lastFrame = clock.Elapsed.TotalSeconds;
 			mousePosition = Vector3.zero; pendingKey = frameKey = KeyCode.None;
 			PlayerPrefs.prefs = null;
@@ -224,7 +220,7 @@ namespace UnityEngine
 			KeyValuePair<string, Action> scene;
 			if (!scenes.TryGetValue(index, out scene)) { Debug.LogError("Scene " + index + " is not in the scene table"); return; }
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null && !go.keep) DestroyNow(go);
-			activeScene = new Scene(index, scene.Key);
+			activeScene = new Scene(index);
 			deferred++;
 			try { scene.Value(); }
 			catch (Exception e) { Debug.LogError(e); }

@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 namespace UnityEngine
 {
-	public enum NetworkPeerType { Disconnected, Server, Client, Connecting }
+	public enum NetworkPeerType { Disconnected }
 
 	public static class Network
 	{
@@ -20,7 +20,7 @@ namespace UnityEngine.Networking
 {
 	public enum QosType { Reliable }
 
-	public enum NetworkError { Ok, WrongHost, WrongConnection, Timeout }
+	public enum NetworkError { Ok, WrongConnection }
 
 	public enum NetworkEventType { DataEvent, ConnectEvent, DisconnectEvent, Nothing }
 
@@ -32,9 +32,7 @@ namespace UnityEngine.Networking
 
 	public class HostTopology
 	{
-		internal ConnectionConfig config;
-		internal int maxConnections;
-		public HostTopology(ConnectionConfig defaultConfig, int maxDefaultConnections) { config = defaultConfig; maxConnections = maxDefaultConnections; }
+		public HostTopology(ConnectionConfig defaultConfig, int maxDefaultConnections) { }
 	}
 
 	/// <summary>
@@ -43,7 +41,7 @@ namespace UnityEngine.Networking
 	/// </summary>
 	public static class NetworkTransport
 	{
-		class Connection { public int hostId; public TcpClient client; public NetworkStream stream; }
+		class Connection { public TcpClient client; public NetworkStream stream; }
 
 		struct Event { public NetworkEventType type; public int hostId, connectionId; public byte[] data; }
 
@@ -117,7 +115,7 @@ namespace UnityEngine.Networking
 
 		static void Open(int hostId, TcpClient client, int connectionId)
 		{
-			Connection c = new Connection { hostId = hostId, client = client, stream = client.GetStream() };
+			Connection c = new Connection { client = client, stream = client.GetStream() };
 			lock (gate)
 			{
 				if (connectionId < 0) connectionId = nextId++;

@@ -58,9 +58,7 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
 
 		public static void Save()
@@ -116,8 +114,7 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public int buildIndex { get; private set; }
-		public string name { get; private set; }
-		internal Scene(int buildIndex, string name) { this.buildIndex = buildIndex; this.name = name; }
+		internal Scene(int buildIndex) { this.buildIndex = buildIndex; }
 	}
 
 	public static class SceneManager

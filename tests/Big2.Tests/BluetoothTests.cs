@@ -72,9 +72,9 @@ namespace Big2.Tests
 					Send(link, "GotOperationResponse", "{\"responseType\":113,\"result\":true,\"seat\":1,\"serverId\":\"Local\",\"connected\":[true,true,false,false],\"names\":[\"User\",\"Player 1\",\"\",\"\"]}");
 				}, null);
 				output = HostRun.Run("call 11MultiClient becomeAClient",
-					(Func<bool>)(() => SceneManager.GetActiveScene().name == "04JoinMultiGamePlay4"), "wait 0.2",
+					(Func<bool>)(() => SceneManager.GetActiveScene().buildIndex == 42), "wait 0.2",
 					(Action)(() => { seat = GameObject.Find("11MultiClient").GetComponent<MultiPeerClient>()._tablePosition; link.Close(); }),
-					(Func<bool>)(() => SceneManager.GetActiveScene().name == "02Menu2_02"), "wait 0.2",
+					(Func<bool>)(() => SceneManager.GetActiveScene().buildIndex == 1), "wait 0.2",
 					"show 0Alert");
 			}
 			finally
@@ -83,7 +83,7 @@ namespace Big2.Tests
 				Environment.SetEnvironmentVariable("BIG2_BT_PORT", null);
 			}
 			Assert.Equal(1, seat);
-			Assert.Equal("02Menu2_02", SceneManager.GetActiveScene().name);
+			Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 			Assert.Contains("AlertTitle \"A player disconnected\"", output);
 		}
 
@@ -99,7 +99,7 @@ namespace Big2.Tests
 			try
 			{
 				output = HostRun.Run("call 11MultiClient becomeAServer",
-					(Func<bool>)(() => SceneManager.GetActiveScene().name == "04HostMultiGamePlay4"), "wait 0.2",
+					(Func<bool>)(() => SceneManager.GetActiveScene().buildIndex == 41), "wait 0.2",
 					(Action)(() => first = Peer.Connect(port)),
 					(Func<bool>)(() => first.Got(113, 1)),
 					(Action)(() => { second = Peer.Connect(port); client = GameObject.Find("11MultiClient").GetComponent<MultiPeerClient>(); }),
