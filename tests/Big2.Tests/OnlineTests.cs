@@ -16,11 +16,15 @@ namespace Big2.Tests
 	/// <summary>The server stand-in in this process on free ports; the host's settings point at it.</summary>
 	public sealed class OnlineServer : IDisposable
 	{
-		public readonly int Port = FreePort(), WebPort = FreePort();
+		public readonly int WebPort;
+		public int Port => Server.Port;
 
 		public OnlineServer()
 		{
-			Server.Start(Port, WebPort);
+			// Another socket on the machine can take the free web port before the server binds it.
+			for (int attempt = 1; ; attempt++)
+				try { WebPort = FreePort(); Server.Start(0, WebPort); break; }
+				catch (HttpListenerException) when (attempt < 5) { Server.Stop(); }
 			Environment.SetEnvironmentVariable("BIG2_SERVER", "127.0.0.1:" + Port);
 			Environment.SetEnvironmentVariable("BIG2_WEB", "127.0.0.1:" + WebPort);
 		}
