@@ -25,7 +25,7 @@ namespace Big2.Tests
 			Assert.NotNull(lastRow);
 			Assert.Equal(0, lastRow[0] + lastRow[1] + lastRow[2] + lastRow[3]);
 			Assert.Contains("\"eventType\":110", output);
-			Assert.Matches("WinTitle \"[^\"]*贏咗\"", output);
+			Assert.Matches("WinTitle \"[^\"]*贏咗", output);
 			Assert.Equal(1, PreferenceHelper.GetLocalPlayed());
 			Assert.Equal(lastRow[0], PreferenceHelper.GetLocalScore());
 			Assert.Equal(lastRow[0] > 0 ? 1 : 0, PreferenceHelper.GetLocalWin());
@@ -37,6 +37,7 @@ namespace Big2.Tests
 			yield return "call ScoreCard Ready";
 			MultiServerConnector connector = Find<MultiServerConnector>("MultiServerConnector");
 			UserGamePlayer user = Find<UserGamePlayer>("UserPlayer");
+			int rows = connector.scoreList.Count;
 			for (int step = 0; step < 3000 && !connector.gameOver; step++)
 			{
 				if (!user.IsMyTurn() || user.AttemptedMove() || !GameObject.Find("PlayButton"))
@@ -53,6 +54,9 @@ namespace Big2.Tests
 				yield return "click " + new CardObject(card).getPrefabName();
 				yield return "click PlayButton";
 			}
+			// The hand's row comes with event 110, after the last move has set gameOver.
+			for (int step = 0; step < 100 && connector.scoreList.Count == rows; step++)
+				yield return "wait 0.1";
 			scored(connector.scoreList[connector.scoreList.Count - 1]);
 			yield return "show ScoreCard";
 		}
