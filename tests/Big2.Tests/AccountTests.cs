@@ -56,7 +56,8 @@ namespace Big2.Tests
 					"click ChangePasswordLink", "type player_oldpassword secret", "type player_password newer", "type player_password2 newer",
 					"click ChangePasswordButton", Alerting(true), "show 0Alert", Ok, Alerting(false),
 					"call Big2PhotonClient Logout", State(Big2PhotonClient.ClientState.Connected), "call 0Alert showLoginOverlay",
-					"type player_email ann@example.com", "type player_password newer", "click LoginButton", State(Big2PhotonClient.ClientState.LoggedInWithAccount));
+					"type player_email ann@example.com", "type player_password newer", "click LoginButton", State(Big2PhotonClient.ClientState.LoggedInWithAccount),
+					(Func<bool>)(() => Big2PhotonClient.Instance()._imageSprite != null));
 				Assert.Contains("AlertMessage \"Please take a photo\"", output);
 				Assert.Contains("your activation code is " + a.ActivationCode, output);
 				Assert.Contains("AlertMessage \"Wrong activation code\"", output);
