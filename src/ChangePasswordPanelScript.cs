@@ -175,7 +175,12 @@ public class ChangePasswordPanelScript : MonoBehaviour {
 		}
 		
 		if(_player_oldpassword.Length <= 0) {
-			_alertPanel.addAlert("Alert.PasswordMissing", "Alter.PleaseEnterCurrentPassword", new string[] {"Alert.OK"});
+			_alertPanel.addAlert("Alert.PasswordMissing", "Alert.PleaseEnterCurrentPassword", new string[] {"Alert.OK"});
+			return;
+		}
+		
+		if(_player_password.Length <= 0) {
+			_alertPanel.addAlert("Alert.PasswordMissing", "Alert.PleaseEnterPassword", new string[] {"Alert.OK"});
 			return;
 		}
 		

@@ -35,6 +35,12 @@ public class LeadersPanel : RightPanel
 		RefreshLeaders ();
 	}
 	
+	void OnDisable ()
+	{
+		// Disabling stops a pending fetch; the next OnEnable starts it again.
+		_refreshing = false;
+	}
+	
 	public void RefreshLeaders ()
 	{
 		if (_refreshing)	// let a pending refresh complete itself.
@@ -93,6 +99,7 @@ public class LeadersPanel : RightPanel
 	{
 		if (show)
 		{
+			StopCoroutine("DelayDisable");
 			gameObject.SetActive(true);
 			RefreshLeaders ();
 		}

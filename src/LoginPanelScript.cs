@@ -188,6 +188,7 @@ public class LoginPanelScript : MonoBehaviour {
 			} else {
 				string message = (string) operationResponse[(byte) 101];
 				Debug.Log("Login error " + message);
+				_alertPanel.addAlert("Alert.LoginError",message,new string [] {"Alert.OK"});
 			}
 		} else {
 			// show received message

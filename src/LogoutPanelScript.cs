@@ -52,5 +52,7 @@ public class LogoutPanelScript : MonoBehaviour {
 	public void RefreshScore() {
 		scoreTextMesh.text = _big2Client._score.ToString();
 		playedTextMesh.text = _big2Client._played.ToString();
+		if (_big2Client._played == 0) averageTextMesh.text = "0";
+		else averageTextMesh.text = (_big2Client._score/(float)_big2Client._played).ToString();
 	}
 }

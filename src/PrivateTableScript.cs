@@ -23,7 +23,10 @@ public class PrivateTableScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		_alertPanel = GameObject.Find("0Alert").GetComponent<AlertPanel>();
+		GameObject alert = GameObject.Find("0Alert");
+		if(alert){
+			_alertPanel = alert.GetComponent<AlertPanel>();
+		}
 		
 		GameObject a = GameObject.Find("1TopBar");
 		if(a){
@@ -53,7 +56,7 @@ public class PrivateTableScript : MonoBehaviour {
 	void OnGUI(){
 		// The field is not drawn while an alert or the top bar menu is showing. With no alert
 		// panel it is always drawn.
-		if((_alertPanel && !_alertPanel.isAlertShowing() && !_topBarScript.IsMenuShowing()) || _alertPanel == null){
+		if((_alertPanel && !_alertPanel.isAlertShowing() && (_topBarScript == null || !_topBarScript.IsMenuShowing())) || _alertPanel == null){
 			GUI.skin.settings.cursorColor = Color.black;
 			GUI.SetNextControlName("table_name");
 			// GUI rects count y from the top and WorldToScreenPoint counts from the bottom, hence

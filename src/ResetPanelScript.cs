@@ -59,7 +59,7 @@ public class ResetPanelScript : MonoBehaviour {
 		
 		sprite = (SpriteRenderer)_passwordField.GetComponent<Renderer>();
 		Bounds bound = sprite.bounds;
-		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(bound.min.x, bound.max.y));
+		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(bound.min.x + _textPadding, bound.max.y));
 		actualPos = Camera.main.WorldToScreenPoint(new Vector3(bound.max.x, bound.min.y));
 		passwordSize = new Vector2(actualPos.x - passwordPos.x, passwordPos.y - actualPos.y);
 		
@@ -78,7 +78,7 @@ public class ResetPanelScript : MonoBehaviour {
 
 	void OnGUI(){
 
-		if (!Big2PhotonClient.Instance ()._anonymous ) {
+		if (!Big2PhotonClient.Instance ()._anonymous && !Big2PhotonClient.Instance ()._facebook) {
 
 		if(!_alertPanel.isAlertShowing()){
 			GUI.skin.settings.cursorColor = Color.black;

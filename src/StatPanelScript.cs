@@ -58,6 +58,7 @@ public class StatPanelScript : RightPanel {
 
 	public override void SetShow(bool show){
 		if (show) {
+			StopCoroutine("DelayDisable");
 			this.gameObject.SetActive (true);
 
 			RefreshScore();

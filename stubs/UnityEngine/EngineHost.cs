@@ -318,13 +318,18 @@ namespace UnityEngine
 
 		// ---- coroutines and invokes ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method = null)
 		{
 			if (routine == null) return null;
 			if (mb.go == null || !mb.go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!"); return null; }
-			Coroutine co = new Coroutine { owner = mb, routine = routine };
+			Coroutine co = new Coroutine { owner = mb, routine = routine, method = method };
 			if (Step(co)) routines.Add(co);
 			return co;
+		}
+
+		internal static void StopCoroutine(MonoBehaviour mb, string method)
+		{
+			routines.RemoveAll(r => r.owner == (object)mb && r.method == method);
 		}
 
 		static bool Step(Coroutine co)

@@ -131,6 +131,7 @@ namespace UnityEngine
 		internal float resumeAt;
 		internal WWW www;
 		internal int yieldFrame;
+		internal string method;
 	}
 
 	public sealed class WaitForSeconds
@@ -144,7 +145,8 @@ namespace UnityEngine
 		internal bool awoken, isOn, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return EngineHost.StartCoroutine(this, (IEnumerator)EngineHost.Invoke(this, methodName, null)); }
+		public Coroutine StartCoroutine(string methodName) { return EngineHost.StartCoroutine(this, (IEnumerator)EngineHost.Invoke(this, methodName, null), methodName); }
+		public void StopCoroutine(string methodName) { EngineHost.StopCoroutine(this, methodName); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.InvokeRepeating(this, methodName, time, repeatRate); }
 		public static void print(object message) { Debug.Log(message); }
 	}

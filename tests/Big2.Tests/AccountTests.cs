@@ -95,9 +95,11 @@ namespace Big2.Tests
 				Account a = Server.Accounts[0];
 				string password = a.Password;
 				string output = HostRun.Run(Steps(LogIn("ann@example.com", "secret"),
-					"click ChangePasswordLink", "type player_oldpassword wrong", "type player_password newer", "type player_password2 newer",
+					"click ChangePasswordLink", "type player_oldpassword secret", "click ChangePasswordButton", Alerting(true), "show 0Alert", Ok, Alerting(false),
+					"type player_oldpassword wrong", "type player_password newer", "type player_password2 newer",
 					"click ChangePasswordButton", Alerting(true), "show 0Alert", Ok, Alerting(false), "click CancelChangePasswordButton",
 					"click EditAccountLink", "type player_alias Annie", "type player_oldpassword wrong", "click EditAccountButton", Alerting(true), "show 0Alert"));
+				Assert.Contains("AlertTitle \"Password missing\"", output);
 				Assert.Contains("AlertTitle \"Password change error\"", output);
 				Assert.Contains("AlertTitle \"Account update error\"", output);
 				Assert.Equal(password, a.Password);
@@ -141,7 +143,9 @@ namespace Big2.Tests
 					Server.Accounts[i].Score = scores[i];
 					Server.Accounts[i].Played = 10;
 				}
-				string output = HostRun.Run("click LeadersButton",
+				// Hidden and disabled while its first fetch is pending, the panel fetches again when shown.
+				string output = HostRun.Run((Action)(() => { LeadersPanel p = HostRun.Find<LeadersPanel>("LeadersPanel"); p.SetShow(true); p.gameObject.SetActive(false); }),
+					"click LeadersButton",
 					(Func<bool>)(() => GameObject.Find("TotalName1") != null && GameObject.Find("TotalName1").GetComponent<TextMesh>().text == "Bob"),
 					"show TotalList", "show AverageList");
 				int bob = output.IndexOf("TotalName1 \"Bob\""), cy = output.IndexOf("TotalName2 \"Cy\""), ann = output.IndexOf("TotalName3 \"Ann\"");

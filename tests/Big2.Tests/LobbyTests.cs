@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using ExitGames.Client.Photon;
 using UnityEngine;
@@ -45,7 +46,9 @@ namespace Big2.Tests
 			using (TestPeer other = new TestPeer(server, "device-other"))
 			{
 				Assert.Equal(0, other.Op(116, 107, "friends").ReturnCode);
-				string output = HostRun.Run(Steps(ToLobby,
+				// A lobby with no top bar, where Start leaves the top bar script null: the field is drawn all the same.
+				string output = HostRun.Run(Steps(ToLobby, (Action)(() => typeof(PrivateTableScript).GetField("_topBarScript", BindingFlags.NonPublic | BindingFlags.Instance)
+						.SetValue(HostRun.Find<PrivateTableScript>("PrivateTable"), null)),
 					"type table_name friends", "call PrivateTable CreatePrivateTable", Alert(), "show AlertDisplay"));
 				Assert.Contains("AlertMessage \"The table name friends is taken\"", output);
 				Assert.Equal(Big2PhotonClient.ClientState.InRoom, Big2PhotonClient.Instance().state);

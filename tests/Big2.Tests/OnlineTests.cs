@@ -99,6 +99,7 @@ namespace Big2.Tests
 					"type player_email ann@example.com", "type player_password wrong", "click LoginButton",
 					State(Big2PhotonClient.ClientState.LoggedInAnonymously),
 					(Action)(() => afterWrong = Big2PhotonClient.Instance().state),
+					(Func<bool>)(() => AlertPanel.Instance().isAlertShowing()), "show 0Alert", "click 0AlertButton(Clone)",
 					"show LoginOverlay",
 					"type player_email Ann@Example.com", "type player_password secret", "click LoginButton",
 					State(Big2PhotonClient.ClientState.LoggedInWithAccount), (Func<bool>)(() => Big2PhotonClient.Instance()._imageSprite != null),
@@ -109,7 +110,8 @@ namespace Big2.Tests
 					"show LoginOverlay", "call StatPanel SetShow true", "show StatPanel",
 					"call Big2PhotonClient Logout", State(Big2PhotonClient.ClientState.Connected));
 				Assert.Equal(Big2PhotonClient.ClientState.LoggedInAnonymously, afterWrong);
-				Assert.Contains("Login error Wrong e-mail or password", output);
+				Assert.Contains("AlertTitle \"Login error\"", output);
+				Assert.Contains("AlertMessage \"Wrong e-mail or password\"", output);
 				Assert.Contains("> show LoginOverlay\nLoginOverlay", output);
 				Assert.Equal(Big2PhotonClient.ClientState.LoggedInWithAccount, afterLogin);
 				Assert.Contains("error: no active object LoginOverlay", output);
