@@ -145,7 +145,7 @@ public class AchievementManager
 			
 			for(int j = i; j < _numberOfAchievements; j++){
 				// Bit j of the stored int marks achievement j.
-				_earned[j] = (value & (1 << j)) > 0;
+				_earned[j] = (value & (1 << j)) != 0;
 			}
 		}
 	}
@@ -157,7 +157,7 @@ public class AchievementManager
 	public void LoadByAchievementInt(int achievementint){
 		_earned = new bool[_numberOfAchievements];
 		for(int i = 0; i < _numberOfAchievements; i ++){
-			_earned[i] = (achievementint & (1 << i)) > 0;
+			_earned[i] = (achievementint & (1 << i)) != 0;
 		}
 		saveAchievements();
 	}

@@ -294,7 +294,9 @@ public class AlertPanel : MonoBehaviour {
 	/// </summary>
 	public void CloseAchievement(){
 		_achievements.RemoveAt(0);
-		StartCoroutine(WaitAndShow());
+		if(_achievements.Count > 0){
+			StartCoroutine(WaitAndShow());
+		}
 		
 	}
 

@@ -82,6 +82,10 @@ public class AlrilioRevMobBanner : MonoBehaviour, IRevMobListener
 			// Releases the native banner view, which is not freed together with this component.
 			admobBannerView.Destroy();
 		}
+		if (admobInterstitial != null)
+		{
+			admobInterstitial.Destroy();
+		}
 		isBannerHiding = true;
 	}
 
@@ -111,7 +115,7 @@ public class AlrilioRevMobBanner : MonoBehaviour, IRevMobListener
 	{
 		if( revmob != null )
 		{
-			revmob.ShowFullscreen(); 
+			fs = revmob.ShowFullscreen(); 
 		}
 	}
 
@@ -411,11 +415,14 @@ public class AlrilioRevMobBanner : MonoBehaviour, IRevMobListener
 	{
 		Debug.Log("Ad closed.");
 
-		// fs must be non-null here. The closed fullscreen ad is released and the field cleared so
-		// it is never shown again.
-		fs.Hide();
-		fs.Release();
-		fs = null;
+		// A closed fullscreen ad is released and the field cleared so it is never shown again. Other
+		// ads, such as a popup, leave fs null.
+		if (fs != null)
+		{
+			fs.Hide();
+			fs.Release();
+			fs = null;
+		}
 	}
 
 	public void InstallDidReceive(string message)

@@ -768,7 +768,7 @@ public class BotGamePlayer : GamePlayer
         // Full houses are taken out of both lists, and only those collected in leftover are put
         // back, at the end of the lists. For a score that has a full house whose pair rank matches
         // a pair flagged _rubbishPairForFullHouse, just that first full house is kept. Otherwise
-        // every full house is added back.
+        // every full house of that score is added back.
         List<Move> fullhouses = new List<Move>();
         List<int> fhscores = new List<int>();
         foreach (Move move5 in my5Avail)
@@ -812,7 +812,10 @@ public class BotGamePlayer : GamePlayer
                 //add back
                 foreach (Move move5 in fullhouses)
                 {
-                    leftover.Add(move5);
+                    if (fhscores[i] == move5._score)
+                    {
+                        leftover.Add(move5);
+                    }
                 }
             }
 
@@ -1319,6 +1322,7 @@ public class BotGamePlayer : GamePlayer
     public void AbortSendingMove()
     {
         Debug.Log("We got interrupted?? why??");
+        StopCoroutine("SendMove");
         CurrentState = BotState.Idle;
     }
 

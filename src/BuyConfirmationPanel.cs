@@ -56,12 +56,12 @@ public class BuyConfirmationPanel : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Floors at 0 with no points check, because lowering the quantity never raises the total.
+	/// Floors at 1 with no points check, because lowering the quantity never raises the total.
 	/// </summary>
 	public void decreaseQty( int howmuch ){
 		quantity -= howmuch;
-		if (quantity < 0) {
-			quantity = 0;
+		if (quantity < 1) {
+			quantity = 1;
 		}
 		_qtyMesh.text = quantity.ToString ();
 		_totalMesh.text = (quantity * _itemObj.pointsCost) + "";

@@ -60,6 +60,7 @@ public class Cam_FX : MonoBehaviour {
 	void targetHit()
 	{
 		// After 0.25 s, CamShake sets reset, and ResetCAM then pulls the camera back every frame.
+		reset = false;
 		StartCoroutine("CamShake");
 		iTween.PunchPosition(C1, iTween.Hash("y",pShake,"easeType", "easeInOutQuad", "loopType", "none", "delay",0f, "time",POSTime));
 		iTween.PunchRotation(C1, iTween.Hash("z",rShake,"easeType", "easeInOutQuad", "loopType", "none", "delay",0f, "time",ROTTime));

@@ -18,7 +18,7 @@ public class DeckOfCards
 	{
 		for (int i = 0; i < 52; i++) 
 		{
-			int randomIndexToSwap = Random.Range(0,52);
+			int randomIndexToSwap = Random.Range(i,52);
 			int temp = deck[i];
 			deck[i] = deck[randomIndexToSwap];
 			deck[randomIndexToSwap] = temp;

@@ -82,7 +82,7 @@ public class MultiPeerClient : MultiPeerClientInterface
 		// BLUETOOTHHHHH
 
 		// The library will check if all prerequisites are passed and show a message to user if something is wrong.
-		AndroidBluetoothMultiplayer.Initialize("8ce255c0-200a-11e0-ac64-0800200smapp");
+		AndroidBluetoothMultiplayer.Initialize("8ce255c0-200a-11e0-ac64-0800200c9a66");
 
 		// This is a good place to subsribe for library events
 		AndroidBluetoothMultiplayer.SetVerboseLog(true);

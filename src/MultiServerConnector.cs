@@ -125,8 +125,7 @@ public class MultiServerConnector : ServerConnector {
 				next = -1;
 				lastWinner = -1;
 				moveToBeat = null;
-				scoreList.Add(new int[4]);
-				scoreCard.Refresh();
+				ResetScoreCard();
 				return;
 			}
 			

@@ -47,10 +47,10 @@ public class PlayerInfoScript : MonoBehaviour {
 			// WaitingSceneScript calls this again when the image update comes in.
 			if(userInfo.sprite == null){
 				_spriteRenderer.sprite = _emptySprite;
-				_joinButton.SetActive(true);
+				if (_joinButton) _joinButton.SetActive(true);
 			}else{
 	            _spriteRenderer.sprite = userInfo.sprite;
-	            _joinButton.SetActive(false);
+	            if (_joinButton) _joinButton.SetActive(false);
 			}
             _nameMesh.text = userInfo.alias;
             _scoreMesh.text = userInfo.score.ToString();

@@ -5,6 +5,8 @@ public class TestWebcam : MonoBehaviour
 	void Start()
 	{
 		WebCamDevice[] devices = WebCamTexture.devices;
+		if( devices.Length == 0 )
+			return;
 		string deviceName = devices[0].name;
 		
 		for( int i = 0; i < devices.Length; ++i )

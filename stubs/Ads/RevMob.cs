@@ -28,7 +28,7 @@ public interface IRevMobListener
 
 public class RevMob
 {
-	public void ShowFullscreen() { }
+	public RevMobFullscreen ShowFullscreen() { return new RevMobFullscreen(); }
 	public RevMobLink CreateLink() { return new RevMobLink(); }
 	public void ShowPopup() { }
 	public void PrintEnvironmentInformation() { }

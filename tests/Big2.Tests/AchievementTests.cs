@@ -26,11 +26,13 @@ namespace Big2.Tests
 			Assert.Equal(new string[] { "Achievement.TheThree" }, popups.ToArray());
 			Assert.Equal("1", points);
 
-			// A restart: the flag comes back from the prefs file and lights its place on the menu.
+			// A restart: the flags (the last one in the int's top bit too) come back from the prefs file and light their places on the menu.
+			AchievementManager.Instance().earnedAchievements(new int[] { 31 });
 			AchievementManager._instance = null;
 			EngineHost.Reset();
 			Assert.Equal(1, PlayerPrefs.GetInt("Achievement0", 0) & 1);
 			Assert.True(AchievementManager.Instance().hasEarned(0));
+			Assert.True(AchievementManager.Instance().hasEarned(31));
 			Assert.Contains("Achievement0", HostRun.Run("show AchievementPanel"));
 		}
 

@@ -51,5 +51,18 @@ namespace Big2.Tests
 			Assert.Equal(Big2Rules.Big2ErrorCode.Valid, Big2Rules.canPlay(straightFlush, four));
 			Assert.Equal(Big2Rules.Big2ErrorCode.CannotBeatMove, Big2Rules.canPlay(four, straightFlush));
 		}
+
+		[Fact]
+		public void ADealLeavesNoCardBesideItsNeighbourMoreOftenThanChance()
+		{
+			// Card i + 1 lands at deck position i once in 52 deals by chance; 10000 deals give about 9800 such pairs.
+			int pairs = 0;
+			for (int deal = 0; deal < 10000; deal++)
+			{
+				int[,] deck = new DeckOfCards().getHands(1, 52);
+				for (int i = 0; i < 51; i++) if (deck[0, i] == i + 1) pairs++;
+			}
+			Assert.InRange(pairs, 8800, 10800);
+		}
 	}
 }

@@ -25,6 +25,7 @@ namespace Big2.Tests
 			{
 				string second = null;
 				string output = HostRun.Run(Steps(ToLobby, "show LobbyScene", "call LobbyScene JoinAnyTable", Active("WaitingRoom"),
+					(Action)(() => HostRun.Find<PlayerInfoScript>("Seat1")._joinButton = null), // a seat with no join button
 					(Action)(() => second = OnlineServer.RunHostProcess("device-second", "click ConnectButton", "wait 1", "call 0Alert showLoginOverlay",
 						"click SkipButton", "wait 1", "show OpenTables", "click 0TableRow", "wait 1", "show WaitingRoom", "quit")),
 					(Func<bool>)(() => Big2PhotonClient.Instance().userinfos[1].uid != null), "show Seat1"));

@@ -90,7 +90,7 @@ namespace Big2.Tests
 			{
 				Assert.Contains("\"result\":1", server.Register("Ann@Example.com", "secret", "Ann"));
 				Account a = Server.Accounts[0];
-				a.Score = 120; a.Played = 10; a.GamesWon = 4; a.PlayedSince30 = 8; a.LongestStreak = 3; a.CurrentStreak = 2; a.Points = 50;
+				a.Score = 120; a.Played = 10; a.GamesWon = 4; a.PlayedSince30 = 8; a.LongestStreak = 3; a.CurrentStreak = 2; a.Points = 50; a.Achievements = int.MinValue;
 				Big2PhotonClient c = null;
 				Big2PhotonClient.ClientState afterWrong = 0, afterLogin = 0;
 				string output = HostRun.Run(
@@ -106,7 +106,8 @@ namespace Big2.Tests
 					(Action)(() => { c = Big2PhotonClient.Instance(); afterLogin = c.state;
 						Assert.Equal("1001", c._uid); Assert.Equal("Ann", c._alias); Assert.Equal(120, c._score); Assert.Equal(10, c._played);
 						Assert.Equal(4, c._gamesWon); Assert.Equal(8, c._playedSince30); Assert.Equal(3, c._longestStreak); Assert.Equal(2, c._currentStreak);
-						Assert.Equal(50, c.Points); Assert.False(c._activated); Assert.False(c._anonymous); Assert.False(c._facebook); Assert.Null(c._table); Assert.NotNull(c._imageSprite); }),
+						Assert.Equal(50, c.Points); Assert.False(c._activated); Assert.False(c._anonymous); Assert.False(c._facebook); Assert.Null(c._table); Assert.NotNull(c._imageSprite);
+						Assert.True(AchievementManager.Instance().hasEarned(31)); }),
 					"show LoginOverlay", "call StatPanel SetShow true", "show StatPanel",
 					"call Big2PhotonClient Logout", State(Big2PhotonClient.ClientState.Connected));
 				Assert.Equal(Big2PhotonClient.ClientState.LoggedInAnonymously, afterWrong);
