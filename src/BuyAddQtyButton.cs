@@ -6,6 +6,7 @@ public class BuyAddQtyButton : MonoBehaviour {
 
 	float heldTime = 0;
 	bool mouseDown = false;
+	bool held = false;
 	float threshold = 0.5f;
 
 	// Use this for initialization
@@ -20,6 +21,7 @@ public class BuyAddQtyButton : MonoBehaviour {
 			// After 0.5 s of holding, this adds one every frame until release. A plain tap adds
 			// one on release.
 			if (heldTime >= threshold) {
+				held = true;
 				_confirmationPanel.increaseQty(1);
 			}
 		}
@@ -27,6 +29,7 @@ public class BuyAddQtyButton : MonoBehaviour {
 
 	void OnMouseDown(){
 		mouseDown = true;
+		held = false;
 		heldTime = 0;
 	}
 
@@ -36,6 +39,7 @@ public class BuyAddQtyButton : MonoBehaviour {
 	}
 
 	void OnMouseUpAsButton(){
-		_confirmationPanel.increaseQty (1);
+		if (!held)
+			_confirmationPanel.increaseQty (1);
 	}
 }

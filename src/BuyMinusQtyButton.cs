@@ -6,6 +6,7 @@ public class BuyMinusQtyButton : MonoBehaviour {
 	
 	float heldTime = 0;
 	bool mouseDown = false;
+	bool held = false;
 	float threshold = 0.5f;
 	
 	// Use this for initialization
@@ -20,6 +21,7 @@ public class BuyMinusQtyButton : MonoBehaviour {
 			// After 0.5 s of holding, this subtracts one every frame until release. A plain tap
 			// subtracts one on release.
 			if (heldTime >= threshold) {
+				held = true;
 				_confirmationPanel.decreaseQty(1);
 			}
 		}
@@ -27,6 +29,7 @@ public class BuyMinusQtyButton : MonoBehaviour {
 	
 	void OnMouseDown(){
 		mouseDown = true;
+		held = false;
 		heldTime = 0;
 	}
 	
@@ -36,6 +39,7 @@ public class BuyMinusQtyButton : MonoBehaviour {
 	}
 	
 	void OnMouseUpAsButton(){
-		_confirmationPanel.decreaseQty (1);
+		if (!held)
+			_confirmationPanel.decreaseQty (1);
 	}
 }
