@@ -33,10 +33,7 @@ public class LogoutPanelScript : MonoBehaviour {
 		_big2Client._aliasHandler += AliasChanged;
 		imageRenderer.sprite = _big2Client._imageSprite;
 		usernameTextMesh.text = _big2Client._alias;
-		scoreTextMesh.text = _big2Client._score.ToString();
-		playedTextMesh.text = _big2Client._played.ToString();
-		if (_big2Client._played == 0) averageTextMesh.text = "0";
-		else averageTextMesh.text = (_big2Client._score/(float)_big2Client._played).ToString();
+		RefreshScore();
 		
 		_activateBtn.gameObject.SetActive(!_big2Client._activated);
 	}
