@@ -387,7 +387,7 @@ public class MultiPeerClient : MultiPeerClientInterface
 		case 113:
 			JoinTableResult (response);
 			break;
-		case 107:
+		case (byte)ServerConnector.ResponseType.Move:
 			break;
 		default:
 			break;
@@ -407,10 +407,10 @@ public class MultiPeerClient : MultiPeerClientInterface
 		IDictionary multiEvent = (IDictionary) MiniJSON.Json.Deserialize(param);
 		byte eventType = Convert.ToByte(multiEvent["eventType"]);
 		switch (eventType) {
-		case 103:
+		case (byte)ServerConnector.EventType.JoinTable:
 			JoinTableEvent (multiEvent);
 			break;
-		case 104:
+		case (byte)ServerConnector.EventType.LeaveTable:
 			LeaveTableEvent (multiEvent);
 			break;
 		// A ping from the server refreshes the clock that RepeatingFunction checks.
@@ -457,7 +457,7 @@ public class MultiPeerClient : MultiPeerClientInterface
 		Debug.Log("Sending Next Game!");
 		Hashtable operation = new Hashtable();
 		// 107 asks the server for the next game. pregameItems is not sent.
-		operation.Add("eventType", (byte)107);
+		operation.Add("eventType", (byte)ServerConnector.EventType.NextGame);
 		operation.Add("seat", _tablePosition);
 		SendMessageToServer(operation);
 	}
@@ -465,7 +465,7 @@ public class MultiPeerClient : MultiPeerClientInterface
 	public override void SendMove(int[] cards, int position)
 	{
 		Hashtable operation = new Hashtable();
-		operation.Add("eventType", (byte)109);
+		operation.Add("eventType", (byte)ServerConnector.EventType.Move);
 		operation.Add("seat", position);
 		operation.Add("cards", cards);
 		SendMessageToServer(operation);
