@@ -255,9 +255,9 @@ public class MultiPeerClient : MultiPeerClientInterface
 
 		NetworkTransport.Init();
 		ConnectionConfig config = new ConnectionConfig();
-		int _channelReliable = config.AddChannel(QosType.Reliable);
+		config.AddChannel(QosType.Reliable);
 		HostTopology topology = new HostTopology(config, 4);
-		int _hostId = NetworkTransport.AddHost(topology, kPort);
+		NetworkTransport.AddHost(topology, kPort);
 	}
 
 	/// <summary>
