@@ -26,27 +26,27 @@ public class UserPregameItems : MonoBehaviour
 	{
 		switch(itemObject.id)
 		{
-		case 0:
-		case 1:
-		case 2:
+		case (int)ItemManager.ItemID.Time3:
+		case (int)ItemManager.ItemID.Time5:
+		case (int)ItemManager.ItemID.Time10:
 			_timerRenderer.sprite = itemObject.sprite;
 			_timerRenderer.gameObject.SetActive( true );
 			break;
-		case 3:
-		case 4:
-		case 5:
+		case (int)ItemManager.ItemID.Pointx2:
+		case (int)ItemManager.ItemID.Pointx4:
+		case (int)ItemManager.ItemID.Pointx8:
 			_pointMultiplierRenderer.sprite = itemObject.sprite;
 			_pointMultiplierRenderer.gameObject.SetActive( true );
 			break;
-		case 6:
-		case 7:
-		case 8:
+		case (int)ItemManager.ItemID.Score10:
+		case (int)ItemManager.ItemID.Score30:
+		case (int)ItemManager.ItemID.Score50:
 			_scoreMultiplierRenderer.sprite = itemObject.sprite;
 			_scoreMultiplierRenderer.gameObject.SetActive( true );
 			break;
-		case 9:
-		case 10:
-		case 11:
+		case (int)ItemManager.ItemID.Insurance10:
+		case (int)ItemManager.ItemID.Insurance30:
+		case (int)ItemManager.ItemID.Insurance50:
 			_scoreInsuranceRenderer.sprite = itemObject.sprite;
 			_scoreInsuranceRenderer.gameObject.SetActive( true );
 			break;
@@ -62,24 +62,24 @@ public class UserPregameItems : MonoBehaviour
 	{
 		switch(itemObject.id)
 		{
-		case 0:
-		case 1:
-		case 2:
+		case (int)ItemManager.ItemID.Time3:
+		case (int)ItemManager.ItemID.Time5:
+		case (int)ItemManager.ItemID.Time10:
 			_timerRenderer.gameObject.SetActive( false );
 			break;
-		case 3:
-		case 4:
-		case 5:
+		case (int)ItemManager.ItemID.Pointx2:
+		case (int)ItemManager.ItemID.Pointx4:
+		case (int)ItemManager.ItemID.Pointx8:
 			_pointMultiplierRenderer.gameObject.SetActive( false );
 			break;
-		case 6:
-		case 7:
-		case 8:
+		case (int)ItemManager.ItemID.Score10:
+		case (int)ItemManager.ItemID.Score30:
+		case (int)ItemManager.ItemID.Score50:
 			_scoreMultiplierRenderer.gameObject.SetActive( false );
 			break;
-		case 9:
-		case 10:
-		case 11:
+		case (int)ItemManager.ItemID.Insurance10:
+		case (int)ItemManager.ItemID.Insurance30:
+		case (int)ItemManager.ItemID.Insurance50:
 			_scoreInsuranceRenderer.gameObject.SetActive( false );
 			break;
 		}
