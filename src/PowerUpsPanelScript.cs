@@ -59,13 +59,13 @@ public class PowerUpsPanelScript : MonoBehaviour {
 	/// can be empty.
 	/// </summary>
 	public int[] GetSelectedItems(){
-		List<int> _selectedItems = new List<int> ();
+		List<int> selectedItems = new List<int> ();
 		foreach (PregameItemsGroup group in _groups) {
 			PregameItemOption selected = group.GetSelectedItem();
 			if ( selected != null )
-				_selectedItems.Add (selected._itemID);
+				selectedItems.Add (selected._itemID);
 		}
-		return _selectedItems.ToArray ();
+		return selectedItems.ToArray ();
 	}
 
 	public void ConsumeSelectedItems(){

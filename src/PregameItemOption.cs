@@ -18,9 +18,9 @@ public class PregameItemOption : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		GameObject toptopbar = GameObject.Find ("1TopBar");
-		if (toptopbar) {
-			_topBarScript = toptopbar.GetComponent<TopBarScript>();
+		GameObject topBar = GameObject.Find ("1TopBar");
+		if (topBar) {
+			_topBarScript = topBar.GetComponent<TopBarScript>();
 		}
 
 		_imageRenderer = (SpriteRenderer) gameObject.GetComponent<Renderer> ();
