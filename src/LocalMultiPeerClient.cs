@@ -157,7 +157,7 @@ public class LocalMultiPeerClient : MultiPeerClientInterface
 		hash.Add ("eventType", (byte)ServerConnector.EventType.NextGame);
 		// Only the seat goes to the server. The pregame items are not sent.
 		hash.Add ("seat", _tablePosition);
-		SendMessageToServer((Hashtable)hash);
+		SendMessageToServer(hash);
 	}
 
 
@@ -167,7 +167,7 @@ public class LocalMultiPeerClient : MultiPeerClientInterface
 		hash.Add ("eventType", (byte)ServerConnector.EventType.Move);
 		hash.Add ("seat", position);
 		hash.Add ("cards", cards);
-		SendMessageToServer((Hashtable)hash);
+		SendMessageToServer(hash);
 	}
 	private void SendMessageToServer(Hashtable message)
 	{
