@@ -203,7 +203,6 @@ public class ItemManager {
 	/// </summary>
 	string RemoveNonNumeric( string input ){
 		var regex = new System.Text.RegularExpressions.Regex( "[^0-9.]" );
-		string result = regex.Replace (input, string.Empty);
-		return result;
+		return regex.Replace (input, string.Empty);
 	}
 }
