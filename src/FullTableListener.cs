@@ -28,21 +28,21 @@ public class FullTableListener : MonoBehaviour {
  	public void UpdateEventHandler(ExitGames.Client.Photon.EventData photonEvent){
 		switch (photonEvent.Code) {
 			// Only this code acts; the others are ignored.
-			case 103:
+			case (byte)Big2Enum.Big2ServerEventCodes.JoinEvent:
 				if(Big2PhotonClient.Instance().IsTableFull())
 					UnityEngine.SceneManagement.SceneManager.LoadScene ("05OnlineGamePlay3");
 				break;
-			case 104:
+			case (byte)Big2Enum.Big2ServerEventCodes.LeaveEvent:
 				break;
-			case 107:
+			case (byte)Big2Enum.Big2ServerEventCodes.NextGameEvent:
 				break;
-			case 109:
+			case (byte)Big2Enum.Big2ServerEventCodes.MoveEvent:
 				break;
-			case 110:
+			case (byte)Big2Enum.Big2ServerEventCodes.ScoreEvent:
 				break;
-			case 118:
+			case (byte)Big2Enum.Big2ServerEventCodes.TableListEvent:
 				break;
-			case 117:
+			case (byte)Big2Enum.Big2ServerEventCodes.TableListUpdateEvent:
 				break;
 			default:
 				break;

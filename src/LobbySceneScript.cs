@@ -137,19 +137,19 @@ public class LobbySceneScript : MonoBehaviour {
 	
 	public void UpdateEventHandler(EventData photonEvent){
 		switch (photonEvent.Code){
-			case (byte) 103: //JoinRoom rejected
+			case (byte)Big2Enum.Big2ServerEventCodes.JoinEvent:
 				break;
-			case (byte) 104: //JoinTable rejected
+			case (byte)Big2Enum.Big2ServerEventCodes.LeaveEvent:
 				break;
-			case (byte) 107: //CreateTable rejected
+			case (byte)Big2Enum.Big2ServerEventCodes.NextGameEvent:
 				break;
-			case (byte) 109: //RejoinTable rejected
+			case (byte)Big2Enum.Big2ServerEventCodes.MoveEvent:
 				break;
-			case (byte) 110: //LeaveTable rejected
+			case (byte)Big2Enum.Big2ServerEventCodes.ScoreEvent:
 				break;
-			case (byte) 118: //ReceiveTables is received from server
+			case (byte)Big2Enum.Big2ServerEventCodes.TableListEvent: //ReceiveTables is received from server
 				//show list of tables
-				System.Collections.Hashtable tableResult = (System.Collections.Hashtable) photonEvent.Parameters[(byte) 111];
+				System.Collections.Hashtable tableResult = (System.Collections.Hashtable) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.Data];
 				
 				// A full listing replaces the old list rather than merging into it.
 				_tableInfos.Clear();
@@ -161,10 +161,10 @@ public class LobbySceneScript : MonoBehaviour {
 				_openTables.RefreshTable();
 
 				break;
-			case (byte) 117: //ReceiveTablePlayers is received
+			case (byte)Big2Enum.Big2ServerEventCodes.TableListUpdateEvent: //ReceiveTablePlayers is received
 				// Partial update. Listed tables get new counts and are dropped at zero players.
 				// Unknown names are added only if they have players.
-				System.Collections.Hashtable tableResult2 = (System.Collections.Hashtable) photonEvent.Parameters[(byte) 111];
+				System.Collections.Hashtable tableResult2 = (System.Collections.Hashtable) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.Data];
 				
 				List<TableInfo> toRemove = new List<TableInfo>();
 				
