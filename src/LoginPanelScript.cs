@@ -167,8 +167,8 @@ public class LoginPanelScript : MonoBehaviour {
 	
 	public void OperationHandler(ExitGames.Client.Photon.OperationResponse response) {
 		switch (response.OperationCode) {
-			case 102:
-			case 110:
+			case (byte)Big2Enum.Big2OpCode.LoginOp:
+			case (byte)Big2Enum.Big2OpCode.FBLoginOp:
 			Debug.Log("LoginPanelScript operation handler " + response);
 			HandleLoginResponse(response);
 			break;
@@ -181,12 +181,12 @@ public class LoginPanelScript : MonoBehaviour {
 		_alertPanel.hideSpinner();
 
 		if (operationResponse.ReturnCode == 0) {
-			bool success = (bool) operationResponse[(byte) 100];
+			bool success = (bool) operationResponse[(byte)Big2Enum.Big2ResponseParams.OpResult];
 			if (success) {
 				if (_loginCallback) _loginCallback.LoginSuccessful();
 				DismissLoginView();
 			} else {
-				string message = (string) operationResponse[(byte) 101];
+				string message = (string) operationResponse[(byte)Big2Enum.Big2ResponseParams.OpError];
 				Debug.Log("Login error " + message);
 				_alertPanel.addAlert("Alert.LoginError",message,new string [] {"Alert.OK"});
 			}

@@ -244,7 +244,7 @@ public class RegistrationPanelScript : MonoBehaviour {
 	public void OperationHandler(ExitGames.Client.Photon.OperationResponse response){
 
 		switch (response.OperationCode) {
-		case 102 : 
+		case (byte)Big2Enum.Big2OpCode.LoginOp: 
 			
 			Debug.Log ("LoginPanelScript operation handler " + response);
 			break;
