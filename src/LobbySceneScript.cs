@@ -27,9 +27,9 @@ public class LobbySceneScript : MonoBehaviour {
 		client._stateChangeHandler += ClientStateChange;
 		client._eventHandler += UpdateEventHandler;
 		
-		GameObject a = GameObject.Find("1TopBar");
-		if(a){
-			_topBarScript = a.GetComponent<TopBarScript>();
+		GameObject topBar = GameObject.Find("1TopBar");
+		if(topBar){
+			_topBarScript = topBar.GetComponent<TopBarScript>();
 		}
 		
 		if(_topBarScript){
@@ -188,8 +188,8 @@ public class LobbySceneScript : MonoBehaviour {
 					_tableInfos.Remove(t);
 				
 				foreach(System.Collections.DictionaryEntry entry in tableResult2){
-					int noPlayers = Int32.Parse((string)entry.Value);
-					if(noPlayers > 0){
+					int numPlayers = Int32.Parse((string)entry.Value);
+					if(numPlayers > 0){
 						_tableInfos.Add(new TableInfo((string) entry.Key, Int32.Parse((string)entry.Value)));
 						AlrilioLog.LogDebug("Adding table " + (string) entry.Key);
 					}	
@@ -206,9 +206,9 @@ public class LobbySceneScript : MonoBehaviour {
 		if(Big2PhotonClient.Instance().state == Big2PhotonClient.ClientState.InRoom){
 			if(_tableInfos.Count > 0){
 				// The integer Random.Range excludes its max, so the index stays within 0..Count-1.
-				string i = _tableInfos[UnityEngine.Random.Range(0, _tableInfos.Count)].tablename;
-				AlrilioLog.LogDebug("Joining table " + i);
-				Big2PhotonClient.Instance().JoinTable(i);
+				string tableName = _tableInfos[UnityEngine.Random.Range(0, _tableInfos.Count)].tablename;
+				AlrilioLog.LogDebug("Joining table " + tableName);
+				Big2PhotonClient.Instance().JoinTable(tableName);
 			}else{
 				AlrilioLog.LogDebug("Create Random Table");
 				Big2PhotonClient.Instance().CreateRandomTable();

@@ -54,9 +54,9 @@ public class MenuScene : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GameObject menuSceneObj = GameObject.Find ("1TopBar");
-		if (menuSceneObj) {
-			_topBarScript = menuSceneObj.GetComponent<TopBarScript> ();
+		GameObject topBarObj = GameObject.Find ("1TopBar");
+		if (topBarObj) {
+			_topBarScript = topBarObj.GetComponent<TopBarScript> ();
 		}
 	
 		// The top bar is found by the object name "1TopBar". If it is missing, no scores are

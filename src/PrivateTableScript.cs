@@ -28,9 +28,9 @@ public class PrivateTableScript : MonoBehaviour {
 			_alertPanel = alert.GetComponent<AlertPanel>();
 		}
 		
-		GameObject a = GameObject.Find("1TopBar");
-		if(a){
-			_topBarScript = a.GetComponent<TopBarScript>();
+		GameObject topBar = GameObject.Find("1TopBar");
+		if(topBar){
+			_topBarScript = topBar.GetComponent<TopBarScript>();
 		}
 		
 		_tableWaterMark.SetActive(true);

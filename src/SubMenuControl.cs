@@ -20,9 +20,9 @@ public class SubMenuControl : MonoBehaviour {
 		myAnim   = GetComponent<Animator>();
 		_SFX = GetComponent<CoinScript>();
 
-		GameObject adO = GameObject.Find ("0Revmob");
-		if (adO) {
-			_adControl = adO.GetComponent<AlrilioRevMobBanner> ();
+		GameObject revmobObj = GameObject.Find ("0Revmob");
+		if (revmobObj) {
+			_adControl = revmobObj.GetComponent<AlrilioRevMobBanner> ();
 		} else {
 			Debug.Log("Revmob module missing!!");
 		}
