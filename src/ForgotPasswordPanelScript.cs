@@ -42,16 +42,16 @@ public class ForgotPasswordPanelScript : MonoBehaviour {
 		SpriteRenderer emailSprite = (SpriteRenderer)_emailField.GetComponent<Renderer>();
 		Bounds emailBounds = emailSprite.bounds;
 		emailPos = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.min.x, emailBounds.max.y));
-		Vector3 emailPos1 = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
-		emailSize = new Vector2(emailPos1.x - emailPos.x, emailPos.y - emailPos1.y);
+		Vector3 emailBottomRight = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
+		emailSize = new Vector2(emailBottomRight.x - emailPos.x, emailPos.y - emailBottomRight.y);
 	}
 	
 	void Update () {
 		SpriteRenderer emailSprite = (SpriteRenderer)_emailField.GetComponent<Renderer>();
 		Bounds emailBounds = emailSprite.bounds;
 		emailPos = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.min.x + _emailPadding, emailBounds.max.y));
-		Vector3 emailPos1 = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
-		emailSize = new Vector2(emailPos1.x - emailPos.x, emailPos.y - emailPos1.y);
+		Vector3 emailBottomRight = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
+		emailSize = new Vector2(emailBottomRight.x - emailPos.x, emailPos.y - emailBottomRight.y);
 	}
 
 	void OnGUI () {

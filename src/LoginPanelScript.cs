@@ -39,14 +39,14 @@ public class LoginPanelScript : MonoBehaviour {
 		SpriteRenderer emailSprite = (SpriteRenderer)_emailField.GetComponent<Renderer>();
 		Bounds emailBounds = emailSprite.bounds;
 		emailPos = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.min.x, emailBounds.max.y));
-		Vector3 emailPos1 = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
-		emailSize = new Vector2(emailPos1.x - emailPos.x, emailPos.y - emailPos1.y);
+		Vector3 emailBottomRight = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
+		emailSize = new Vector2(emailBottomRight.x - emailPos.x, emailPos.y - emailBottomRight.y);
 		
 		SpriteRenderer passwordSprite = (SpriteRenderer)_passwordField.GetComponent<Renderer>();
 		Bounds passwordBounds = passwordSprite.bounds;
 		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(passwordBounds.min.x, passwordBounds.max.y));
-		Vector3 passwordPos1 = Camera.main.WorldToScreenPoint(new Vector3(passwordBounds.max.x, passwordBounds.min.y));
-		passwordSize = new Vector2(passwordPos1.x - passwordPos.x, passwordPos.y - passwordPos1.y);
+		Vector3 passwordBottomRight = Camera.main.WorldToScreenPoint(new Vector3(passwordBounds.max.x, passwordBounds.min.y));
+		passwordSize = new Vector2(passwordBottomRight.x - passwordPos.x, passwordPos.y - passwordBottomRight.y);
 		
 		_player_email = PreferenceHelper.GetUsername();
 		_player_password = PreferenceHelper.GetPassword();
@@ -67,14 +67,14 @@ public class LoginPanelScript : MonoBehaviour {
 		SpriteRenderer emailSprite = (SpriteRenderer)_emailField.GetComponent<Renderer>();
 		Bounds emailBounds = emailSprite.bounds;
 		emailPos = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.min.x + _textPadding, emailBounds.max.y));
-		Vector3 emailPos1 = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
-		emailSize = new Vector2(emailPos1.x - emailPos.x, emailPos.y - emailPos1.y);
+		Vector3 emailBottomRight = Camera.main.WorldToScreenPoint(new Vector3(emailBounds.max.x, emailBounds.min.y));
+		emailSize = new Vector2(emailBottomRight.x - emailPos.x, emailPos.y - emailBottomRight.y);
 
 		SpriteRenderer passwordSprite = (SpriteRenderer)_passwordField.GetComponent<Renderer>();
 		Bounds passwordBounds = passwordSprite.bounds;
 		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(passwordBounds.min.x + _textPadding, passwordBounds.max.y));
-		Vector3 passwordPos1 = Camera.main.WorldToScreenPoint(new Vector3(passwordBounds.max.x, passwordBounds.min.y));
-		passwordSize = new Vector2(passwordPos1.x - passwordPos.x, passwordPos.y - passwordPos1.y);
+		Vector3 passwordBottomRight = Camera.main.WorldToScreenPoint(new Vector3(passwordBounds.max.x, passwordBounds.min.y));
+		passwordSize = new Vector2(passwordBottomRight.x - passwordPos.x, passwordPos.y - passwordBottomRight.y);
 	}
 	
 	void OnGUI () {

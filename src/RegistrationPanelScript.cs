@@ -51,61 +51,61 @@ public class RegistrationPanelScript : MonoBehaviour {
 		screenShotURL = "http://" + _photonClient.ServerIP + "/Upload.php";
 
 		SpriteRenderer sprite;
-		Vector3 actualPos;
+		Vector3 bottomRight;
 
 		sprite = (SpriteRenderer)_emailField.GetComponent<Renderer>();
 		Bounds emailBound = sprite.bounds;
 		emailPos = Camera.main.WorldToScreenPoint(new Vector3(emailBound.min.x, emailBound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(emailBound.max.x, emailBound.min.y));
-		emailSize = new Vector2(actualPos.x - emailPos.x, emailPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(emailBound.max.x, emailBound.min.y));
+		emailSize = new Vector2(bottomRight.x - emailPos.x, emailPos.y - bottomRight.y);
 
 		sprite = (SpriteRenderer)_passwordField.GetComponent<Renderer>();
 		Bounds passwordBound = sprite.bounds;
 		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(passwordBound.min.x, passwordBound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(passwordBound.max.x, passwordBound.min.y));
-		passwordSize = new Vector2(actualPos.x - passwordPos.x, passwordPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(passwordBound.max.x, passwordBound.min.y));
+		passwordSize = new Vector2(bottomRight.x - passwordPos.x, passwordPos.y - bottomRight.y);
 
 		sprite = (SpriteRenderer)_password2Field.GetComponent<Renderer>();
 		Bounds password2Bound = sprite.bounds;
 		password2Pos = Camera.main.WorldToScreenPoint(new Vector3(password2Bound.min.x, password2Bound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(password2Bound.max.x, password2Bound.min.y));
-		password2Size = new Vector2(actualPos.x - password2Pos.x, password2Pos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(password2Bound.max.x, password2Bound.min.y));
+		password2Size = new Vector2(bottomRight.x - password2Pos.x, password2Pos.y - bottomRight.y);
 
 		sprite = (SpriteRenderer)_aliasField.GetComponent<Renderer>();
 		Bounds aliasBound = sprite.bounds;
 		aliasPos = Camera.main.WorldToScreenPoint(new Vector3(aliasBound.min.x, aliasBound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(aliasBound.max.x, aliasBound.min.y));
-		aliasSize = new Vector2(actualPos.x - aliasPos.x, aliasPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(aliasBound.max.x, aliasBound.min.y));
+		aliasSize = new Vector2(bottomRight.x - aliasPos.x, aliasPos.y - bottomRight.y);
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		SpriteRenderer sprite;
-		Vector3 actualPos;
+		Vector3 bottomRight;
 
 		sprite = (SpriteRenderer)_emailField.GetComponent<Renderer>();
 		Bounds emailBound = sprite.bounds;
 		emailPos = Camera.main.WorldToScreenPoint(new Vector3(emailBound.min.x + _textPadding, emailBound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(emailBound.max.x, emailBound.min.y));
-		emailSize = new Vector2(actualPos.x - emailPos.x, emailPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(emailBound.max.x, emailBound.min.y));
+		emailSize = new Vector2(bottomRight.x - emailPos.x, emailPos.y - bottomRight.y);
 
 		sprite = (SpriteRenderer)_passwordField.GetComponent<Renderer>();
 		Bounds passwordBound = sprite.bounds;
 		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(passwordBound.min.x + _textPadding, passwordBound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(passwordBound.max.x, passwordBound.min.y));
-		passwordSize = new Vector2(actualPos.x - passwordPos.x, passwordPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(passwordBound.max.x, passwordBound.min.y));
+		passwordSize = new Vector2(bottomRight.x - passwordPos.x, passwordPos.y - bottomRight.y);
 
 		sprite = (SpriteRenderer)_password2Field.GetComponent<Renderer>();
 		Bounds password2Bound = sprite.bounds;
 		password2Pos = Camera.main.WorldToScreenPoint(new Vector3(password2Bound.min.x + _textPadding, password2Bound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(password2Bound.max.x, password2Bound.min.y));
-		password2Size = new Vector2(actualPos.x - password2Pos.x, password2Pos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(password2Bound.max.x, password2Bound.min.y));
+		password2Size = new Vector2(bottomRight.x - password2Pos.x, password2Pos.y - bottomRight.y);
 
 		sprite = (SpriteRenderer)_aliasField.GetComponent<Renderer>();
 		Bounds aliasBound = sprite.bounds;
 		aliasPos = Camera.main.WorldToScreenPoint(new Vector3(aliasBound.min.x + _textPadding, aliasBound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(aliasBound.max.x, aliasBound.min.y));
-		aliasSize = new Vector2(actualPos.x - aliasPos.x, aliasPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(aliasBound.max.x, aliasBound.min.y));
+		aliasSize = new Vector2(bottomRight.x - aliasPos.x, aliasPos.y - bottomRight.y);
 	}
 
 	void OnEnable(){

@@ -41,13 +41,13 @@ public class ResetPanelScript : MonoBehaviour {
 		facebookResetURL = "http://" + _photonClient.ServerIP + "/FacebookResetScore.php";
 
 		SpriteRenderer sprite;
-		Vector3 actualPos;
+		Vector3 bottomRight;
 
 		sprite = (SpriteRenderer)_passwordField.GetComponent<Renderer>();
 		Bounds bound = sprite.bounds;
 		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(bound.min.x + _textPadding, bound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(bound.max.x, bound.min.y));
-		passwordSize = new Vector2(actualPos.x - passwordPos.x, passwordPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(bound.max.x, bound.min.y));
+		passwordSize = new Vector2(bottomRight.x - passwordPos.x, passwordPos.y - bottomRight.y);
 
 	}
 
@@ -55,13 +55,13 @@ public class ResetPanelScript : MonoBehaviour {
 	void Update () {
 		
 		SpriteRenderer sprite;
-		Vector3 actualPos;
+		Vector3 bottomRight;
 		
 		sprite = (SpriteRenderer)_passwordField.GetComponent<Renderer>();
 		Bounds bound = sprite.bounds;
 		passwordPos = Camera.main.WorldToScreenPoint(new Vector3(bound.min.x + _textPadding, bound.max.y));
-		actualPos = Camera.main.WorldToScreenPoint(new Vector3(bound.max.x, bound.min.y));
-		passwordSize = new Vector2(actualPos.x - passwordPos.x, passwordPos.y - actualPos.y);
+		bottomRight = Camera.main.WorldToScreenPoint(new Vector3(bound.max.x, bound.min.y));
+		passwordSize = new Vector2(bottomRight.x - passwordPos.x, passwordPos.y - bottomRight.y);
 		
 
 	}
