@@ -9,10 +9,10 @@ using ExitGames.Client.Photon;
 
 public class EditAccountPanelScript : MonoBehaviour {
 	
-	private const string REGISTRATION_RESULT_KEY = "result";
-	private const string REGISTRATION_ERRORCODE_KEY = "errorcode";
-	private const string REGISTRATION_SQLCODE_KEY = "sqlcode";
-	private const string REGISTRATION_ERRORMESSAGE_KEY = "errormessage";
+	private const string UPDATE_RESULT_KEY = "result";
+	private const string UPDATE_ERRORCODE_KEY = "errorcode";
+	private const string UPDATE_SQLCODE_KEY = "sqlcode";
+	private const string UPDATE_ERRORMESSAGE_KEY = "errormessage";
 	
 	public AlertPanel _alertPanel;
 	
@@ -316,7 +316,7 @@ public class EditAccountPanelScript : MonoBehaviour {
 			print ("Finished Uploading Screenshot " + response);
 			
 			var search = Json.Deserialize(response) as IDictionary;
-			int result = Convert.ToInt32(search[REGISTRATION_RESULT_KEY]);
+			int result = Convert.ToInt32(search[UPDATE_RESULT_KEY]);
 			if(result == 1) {
 				_photonClient.SetAlias(_player_alias);
 				if(_headshotImageScript._isHeadshotSet) {
@@ -328,12 +328,12 @@ public class EditAccountPanelScript : MonoBehaviour {
 				gameObject.SetActive(false);
 			}
 			else {
-				int errorcode = Convert.ToInt32(search[REGISTRATION_ERRORCODE_KEY]);
-				string errormessage = (string)search[REGISTRATION_ERRORMESSAGE_KEY];
+				int errorcode = Convert.ToInt32(search[UPDATE_ERRORCODE_KEY]);
+				string errormessage = (string)search[UPDATE_ERRORMESSAGE_KEY];
 				Debug.Log("errorcode = " + errorcode);
 				Debug.Log("errormessage = " + errormessage);
 				if(errorcode == 5) {
-					string sqlcode = (string)search[REGISTRATION_SQLCODE_KEY];
+					string sqlcode = (string)search[UPDATE_SQLCODE_KEY];
 					Debug.Log("sqlcode = " + sqlcode);
 					string[] parts = errormessage.Split(' ');
 					string lastWord = parts[parts.Length-1];
