@@ -11,8 +11,8 @@ public class AlertItemScript : MonoBehaviour {
 	public TextMesh _message;
 	GameObject _wct;
 	GameObject _wctLive;
-	bool _mem=false;
-	bool _memLive=false;
+	bool _hidWct=false;
+	bool _hidWctLive=false;
 
 	public GameObject _buttonPrefab;
 	AlertItemCallback _callback;
@@ -27,11 +27,11 @@ public class AlertItemScript : MonoBehaviour {
 		
 		if (_wct){
 			_wct.SetActive(false);
-			_mem = true;
+			_hidWct = true;
 		}
 		if (_wctLive){
 			_wctLive.SetActive(false);
-			_memLive = true;
+			_hidWctLive = true;
 
 		}
 	}
@@ -120,10 +120,10 @@ public class AlertItemScript : MonoBehaviour {
 	/// </summary>
 	public void Dismiss(int index){
 		_panel.dismissAlert();
-		if(_mem == true){
+		if(_hidWct == true){
 			_wct.SetActive(true);
 		}
-		if(_memLive == true){
+		if(_hidWctLive == true){
 			_wctLive.SetActive(true);
 		}
 		if(_callback){
