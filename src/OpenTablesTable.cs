@@ -43,7 +43,7 @@ public class OpenTablesTable : MonoBehaviour {
 					// 1. Past the end of the list none is made.
 					int pos = currentTop + numberOfVisibleRows - 1;
 					if(pos < _lobbyScene._tableInfos.Count){
-						LobbyTableRow script2 = CreateRow(pos, false);
+						CreateRow(pos, false);
 					}
 				}
 			}
@@ -65,7 +65,7 @@ public class OpenTablesTable : MonoBehaviour {
 				disposedRows.Add(row);
 				currentTop--;  
 				
-				LobbyTableRow script2 = CreateRow(currentTop, true);	
+				CreateRow(currentTop, true);	
 			}
 			// Snap to the integer scroll position reached.
 			currentTop = topfinal;
@@ -87,8 +87,8 @@ public class OpenTablesTable : MonoBehaviour {
 		
 		//set it up
 		for(int i = 0; i < _lobbyScene._tableInfos.Count; i++){
-			if(i < 6){
-				LobbyTableRow script = CreateRow(i, false);				
+			if(i < numberOfVisibleRows){
+				CreateRow(i, false);				
 			}
 		}
 		
