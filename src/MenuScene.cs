@@ -75,7 +75,7 @@ public class MenuScene : MonoBehaviour
 		if( revmobObj )
 		{
 			// The ad banner is hidden while the menu is up.
-			AlrilioRevMobBanner adBanner = revmobObj.GetComponent<AlrilioRevMobBanner>() as AlrilioRevMobBanner ;
+			AlrilioRevMobBanner adBanner = revmobObj.GetComponent<AlrilioRevMobBanner>();
 			adBanner.HideBanner();
 		}
 		else

@@ -18,7 +18,7 @@ public class RememberMeCheckBox : MonoBehaviour {
 	private bool _rememberMe;
 	void Start () {
 		_Glow.SetActive(false);
-		_spriteRenderer = (SpriteRenderer)GetComponent<SpriteRenderer>();
+		_spriteRenderer = GetComponent<SpriteRenderer>();
 		SetChecked(_rememberMe);
 	}
 	

@@ -25,13 +25,13 @@ public class StatPanelScript : RightPanel {
 		if (_big2Client._played == 0) {
 			CareerAverage.text = "0";
 		} else {
-			CareerAverage.text = (((float)_big2Client._score) / ((float)_big2Client._played)).ToString();
+			CareerAverage.text = (((float)_big2Client._score) / _big2Client._played).ToString();
 		}
 
 		if (_big2Client._playedSince30 == 0) {
 			CareerWinPercentage.text = "0%";
 		} else {
-			CareerWinPercentage.text = (_big2Client._gamesWon * 100f / (float)_big2Client._playedSince30).ToString() + "%";
+			CareerWinPercentage.text = (_big2Client._gamesWon * 100f / _big2Client._playedSince30).ToString() + "%";
 		}
 
 		CareerStreak.text = _big2Client._longestStreak.ToString();
@@ -48,8 +48,8 @@ public class StatPanelScript : RightPanel {
 			LocalAverageText.text = "0";
 			LocalWinPercentageText.text = "0%";
 		} else {
-			LocalAverageText.text = (((float)localScore) / ((float)localPlayed)).ToString();
-			LocalWinPercentageText.text = (((float)localWin) * 100 / ((float)localPlayed)) + "%";
+			LocalAverageText.text = (((float)localScore) / localPlayed).ToString();
+			LocalWinPercentageText.text = (((float)localWin) * 100 / localPlayed) + "%";
 		}
 		LocalStreakText.text = localStreak.ToString();
 
