@@ -40,7 +40,7 @@ public class Big2Rules {
 
 		//Other situation
 		int moveToBeatScore = -1;
-		int toBeatScore = -1;
+		int moveScore = -1;
 		// Lengths 4 or above 5 match no case, leave both scores at -1 and give CannotBeatMove.
 		switch (move.Length) {
 		case 0: //Passing
@@ -49,23 +49,23 @@ public class Big2Rules {
 			// Singles compare raw values, so suit breaks rank ties: 50 (heart 2) loses to 51
 			// (spade 2).
 			moveToBeatScore = moveToBeat [0];
-			toBeatScore = move [0];
+			moveScore = move [0];
 			break;
 		case 2:
 			// isPair returns the higher card value, so pairs of equal rank are decided by the
 			// higher suit.
 			moveToBeatScore = isPair(moveToBeat);
-			toBeatScore = isPair(move);
+			moveScore = isPair(move);
 			break;
 		case 3:
 			moveToBeatScore = isThreeOfAKind(moveToBeat);
-			toBeatScore = isThreeOfAKind(move);
+			moveScore = isThreeOfAKind(move);
 			break;
 		case 5:
 			moveToBeatScore = scoreForFiveCards(moveToBeat);
-			toBeatScore = scoreForFiveCards(move);
+			moveScore = scoreForFiveCards(move);
 			//If both are flush check the individual card values
-			if(moveToBeatScore == toBeatScore && toBeatScore > 200 && toBeatScore < 301)
+			if(moveToBeatScore == moveScore && moveScore > 200 && moveScore < 301)
 			{
 				// Equal flush scores mean the same top rank. Both arrays are sorted in place, then
 				// ranks are compared from highest down; if all match, the suit decides.
@@ -73,17 +73,17 @@ public class Big2Rules {
 				Array.Sort (move);
 				for(int i = 4; i > -1; i--){
 					int moveToBeatValue = getRank(moveToBeat[i]);
-					int toBeatValue = getRank(move[i]);
+					int moveValue = getRank(move[i]);
 					
-					if(toBeatValue > moveToBeatValue)
+					if(moveValue > moveToBeatValue)
 						return Big2ErrorCode.Valid;
-					else if(toBeatValue < moveToBeatValue)
+					else if(moveValue < moveToBeatValue)
 						return Big2ErrorCode.CannotBeatMove;
 				}
 				
 				int moveToBeatSuit = getSuit(moveToBeat[0]);
-				int toBeatSuit = getSuit(move[0]);
-				if(toBeatSuit > moveToBeatSuit)
+				int moveSuit = getSuit(move[0]);
+				if(moveSuit > moveToBeatSuit)
 					return Big2ErrorCode.Valid;
 				else
 					return Big2ErrorCode.CannotBeatMove;
@@ -91,7 +91,7 @@ public class Big2Rules {
 			break;
 		}
 		
-		if (toBeatScore > moveToBeatScore)
+		if (moveScore > moveToBeatScore)
 			return Big2ErrorCode.Valid;
 		else
 			return Big2ErrorCode.CannotBeatMove;
