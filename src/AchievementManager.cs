@@ -231,19 +231,19 @@ public class AchievementManager
 	/// </summary>
 	public int checkForScoreAchievement(int[] scores, int winner){
 		bool low = true;
-		bool msh = true;
-		bool burnt = true;
+		bool allBurnt = true;
+		bool perfect = true;
 		for(int i = 0 ; i < scores.Length; i++){
 			if(i != winner){
 				if(scores[i] != -1) low = false;
-				if(scores[i] > -16) msh = false;
-				if(scores[i] != -52) burnt = false;
+				if(scores[i] > -16) allBurnt = false;
+				if(scores[i] != -52) perfect = false;
 			}
 		}
 		
 		if(low) return (int) AchievementID.PointsWon3;
-		if(burnt) return (int) AchievementID.PerfectGameWon;
-		if(msh) return (int) AchievementID.AllBurntWon;
+		if(perfect) return (int) AchievementID.PerfectGameWon;
+		if(allBurnt) return (int) AchievementID.AllBurntWon;
 		
 		
 		return -1;
