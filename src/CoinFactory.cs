@@ -76,12 +76,12 @@ public class CoinFactory : MonoBehaviour
 	
 	void GenerateCoin(int value)
 	{
-		CoinScript size = ((GameObject)GameObject.Instantiate(coinPrefab)).GetComponent<CoinScript>();
-		size.transform.parent = transform;
-		size.transform.localScale = new Vector3(2f,2f,2f);
-		size._points = value;
+		CoinScript coin = ((GameObject)GameObject.Instantiate(coinPrefab)).GetComponent<CoinScript>();
+		coin.transform.parent = transform;
+		coin.transform.localScale = new Vector3(2f,2f,2f);
+		coin._points = value;
 		// z is forced to 0. x and y are random within the offsets.
-		size.transform.position = new Vector3( Random.Range(_XOffsetLeft, _XOffsetRight), Random.Range(_YOffsetUp,_YOffsetDown), 0);
+		coin.transform.position = new Vector3( Random.Range(_XOffsetLeft, _XOffsetRight), Random.Range(_YOffsetUp,_YOffsetDown), 0);
 	}
 	
 	public void CreateCoin(int howmany)
