@@ -228,8 +228,8 @@ public class DemoServerConnector : ServerConnector
 			{
 				// Only a flush whose second card is 18 passes. This depends on the order the
 				// played cards arrive in.
-				int highestCard = cards[1];
-				if( highestCard == 18 )
+				int secondCard = cards[1];
+				if( secondCard == 18 )
 				{
 					_messageTextL1.gameObject.SetActive(false);
 					_messageTextL1.text = string.Empty;

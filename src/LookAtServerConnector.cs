@@ -301,7 +301,7 @@ public class LookAtServerConnector : ServerConnector {
         // Nothing
     }
 
-    public override void sendMove(int useless, int[] cards)
+    public override void sendMove(int position, int[] cards)
     {
     }
 
@@ -395,10 +395,10 @@ public class LookAtServerConnector : ServerConnector {
         int[] newScores = new int[4];
         for (int i = 0; i < 4; i++)
         {
-            Big2PhotonClient.UserInfo c = Big2PhotonClient.Instance().userinfos[i];
-            if (c.uid != null)
+            Big2PhotonClient.UserInfo info = Big2PhotonClient.Instance().userinfos[i];
+            if (info.uid != null)
             {
-                newScores[i] = c.score;
+                newScores[i] = info.score;
             }
             else
             {

@@ -615,9 +615,9 @@ public class MultiServerConnector : ServerConnector {
 			newTable[(turn-consecutivePass+4)%4] = new List<int>();
 		}
 		//Set first move state
-		int remainingPlayers = cardsLeft[0] + cardsLeft[1] + cardsLeft[2] + cardsLeft[3];
+		int remainingCards = cardsLeft[0] + cardsLeft[1] + cardsLeft[2] + cardsLeft[3];
 		// 52 cards still held means nobody has played yet, so the opening-card rule still applies.
-		if(remainingPlayers == 52){
+		if(remainingCards == 52){
 			firstMove = true;
 		} else {
 			firstMove = false;
