@@ -1053,7 +1053,7 @@ public class BotGamePlayer : GamePlayer
             minis.Add(mgp);
         }
 
-        bool shouldClear = true;
+        bool inPlay = true;
 
         // Simulation starts at seat 1 because seat 0 has just made testmove or passed.
         int pos = 1;
@@ -1100,7 +1100,7 @@ public class BotGamePlayer : GamePlayer
 
         // A deal ends only when a seat that has just played has no cards left. A testmove that
         // empties the hand never gets here, because SendMove picks such a move without simulating.
-        while (shouldClear)
+        while (inPlay)
         {
             // Each seat is told whether the seat after it holds a single card.
             bool lastCard = ((minis[(pos + 1) % 4].getCardsLeft()) == 1);
@@ -1118,7 +1118,7 @@ public class BotGamePlayer : GamePlayer
             {
                 if (minis[pos].getCardsLeft() == 0)
                 {
-                    shouldClear = false;
+                    inPlay = false;
                 }
                 movetobeat.Clear();
                 foreach (int card in move)
