@@ -90,17 +90,17 @@ public class DemoServerConnector : ServerConnector
 	{
 		_messageTextL1.text = title;
 		_messageTextL2.text = message;
-		TextSize size = new TextSize( _messageTextL1 );
-		float width = size.GetTextWidth( title );
-		TextSize sizeed = new TextSize( _messageTextL2 );
-		float widthed = sizeed.GetTextWidth( message );
+		TextSize titleSize = new TextSize( _messageTextL1 );
+		float titleWidth = titleSize.GetTextWidth( title );
+		TextSize messageSize = new TextSize( _messageTextL2 );
+		float messageWidth = messageSize.GetTextWidth( message );
 
 
 
 		// Plates scale with the measured text width. The second one divides by 3.25, so a width of
 		// 6.5 gives an x scale of 2.
-		_messagePlate1.transform.localScale = new Vector3( width, 1.2f, 1f);
-		_messagePlate2.transform.localScale = new Vector3( widthed/ 3.25f, 1f, 1f);
+		_messagePlate1.transform.localScale = new Vector3( titleWidth, 1.2f, 1f);
+		_messagePlate2.transform.localScale = new Vector3( messageWidth/ 3.25f, 1f, 1f);
 	}
 	
 	

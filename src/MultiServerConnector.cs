@@ -62,26 +62,26 @@ public class MultiServerConnector : ServerConnector {
 		// to add to.
 		scoreList.Add(new int[4]);
 		
-		GameObject c1 = GameObject.Find("11MultiClient");
-		GameObject c2 = GameObject.Find("13LocalMultiClient");
+		GameObject multiClient = GameObject.Find("11MultiClient");
+		GameObject localClient = GameObject.Find("13LocalMultiClient");
 		// Practice always uses the local peer. Otherwise an online client object in the scene
 		// means multiplayer, and its absence means a single-player game against bots.
 		if(_gameType == GameType.Practice) {
-			c2.SetActive(true);
-			_multiPeer = c2.GetComponent<LocalMultiPeerClient>();
+			localClient.SetActive(true);
+			_multiPeer = localClient.GetComponent<LocalMultiPeerClient>();
 			((LocalMultiPeerClient)_multiPeer).becomeAServer();
 			((LocalMultiPeerClient)_multiPeer).FillTableWithBots();
-		} else if(c1) {
+		} else if(multiClient) {
 			_gameType = GameType.MultiPlayer;
-			_multiPeer = c1.GetComponent<MultiPeerClientInterface>();
-			if(c2) {
-				c2.SetActive(false);
-				Destroy(c2);
+			_multiPeer = multiClient.GetComponent<MultiPeerClientInterface>();
+			if(localClient) {
+				localClient.SetActive(false);
+				Destroy(localClient);
 			}
 		} else {
 			_gameType = GameType.SinglePlayer;
-			c2.SetActive(true);
-			_multiPeer = c2.GetComponent<LocalMultiPeerClient>();
+			localClient.SetActive(true);
+			_multiPeer = localClient.GetComponent<LocalMultiPeerClient>();
 			((LocalMultiPeerClient)_multiPeer).becomeAServer();
 			((LocalMultiPeerClient)_multiPeer).FillTableWithBots();
 		}
@@ -288,24 +288,24 @@ public class MultiServerConnector : ServerConnector {
 		}
 		case 109: // move
 		{
-			object theI;
+			object seat;
 			if(message["seat"].GetType() == typeof(string)){
-				theI = int.Parse((string)message["seat"]);
+				seat = int.Parse((string)message["seat"]);
 			} else {
-				theI = Convert.ToInt32(message["seat"]);
+				seat = Convert.ToInt32(message["seat"]);
 			}
-			List<object> cda = (List<object>)message["cards"];
-			int[] cda2 = new int[cda.Count];
-			for(int i=0;i<cda.Count;i++){
-				cda2[i] = Convert.ToInt32((Int64)cda[i]);
+			List<object> cardsObj = (List<object>)message["cards"];
+			int[] cards = new int[cardsObj.Count];
+			for(int i=0;i<cardsObj.Count;i++){
+				cards[i] = Convert.ToInt32((Int64)cardsObj[i]);
 			}
-			int r;
+			int remaining;
 			if(message["remaining"].GetType() == typeof(string)){
-				r = int.Parse((string)message["remaining"]);
+				remaining = int.Parse((string)message["remaining"]);
 			} else {
-				r = Convert.ToInt32(message["remaining"]);
+				remaining = Convert.ToInt32(message["remaining"]);
 			}
-			GotMove((int)theI, cda2, r, new int[0], 1);
+			GotMove((int)seat, cards, remaining, new int[0], 1);
 			break;
 		}
 		case 110: // score
