@@ -85,10 +85,10 @@ public class BotGamePlayer : GamePlayer
             playerInfoUI.SetPlayerInfo(this);
         }
 
-        GameObject optGameObject = GameObject.Find("1TopBar");
-        if (optGameObject)
+        GameObject topBar = GameObject.Find("1TopBar");
+        if (topBar)
         {
-            _allSettingsScript = optGameObject.GetComponent<AllSettingsScript>();
+            _allSettingsScript = topBar.GetComponent<AllSettingsScript>();
             _allSettingsScript.BotLevelChanged += new BotLevelHandler(ChangeBotLevel);
         }
         ChangeBotLevel(PreferenceHelper.GetBotLevel());
@@ -119,19 +119,19 @@ public class BotGamePlayer : GamePlayer
         int[] newCards = new int[13];
         _allCardsLeft.Clear();
 
-        for (int quickI = 0; quickI < 4; quickI++)
+        for (int i = 0; i < 4; i++)
         {
-            cardsLeft[quickI] = 13;
+            cardsLeft[i] = 13;
         }
 
-        for (int quickI = 0; quickI < 52; quickI++)
+        for (int i = 0; i < 52; i++)
         {
-            _allCardsLeft.Add(quickI);
+            _allCardsLeft.Add(i);
         }
-        for (int quickI = 0; quickI < cards.Length; quickI++)
+        for (int i = 0; i < cards.Length; i++)
         {
-            newCards[quickI] = cards[quickI];
-            _allCardsLeft.Remove(cards[quickI]);
+            newCards[i] = cards[i];
+            _allCardsLeft.Remove(cards[i]);
         }
 
         justPlayed = new CardObject[0];
@@ -933,8 +933,8 @@ public class BotGamePlayer : GamePlayer
 
             bool foundWinning = false;
             // Also stops as soon as the state leaves Running, which AbortSendingMove causes.
-            for (int i1 = 0; i1 < _botRound && (System.DateTime.Now - start).TotalSeconds< 4 && 
-                CurrentState==BotState.Running; i1++)
+            for (int round = 0; round < _botRound && (System.DateTime.Now - start).TotalSeconds< 4 && 
+                CurrentState==BotState.Running; round++)
             {
                 for (int i = 0; i < available.Count; i++)
                 {
@@ -1007,25 +1007,25 @@ public class BotGamePlayer : GamePlayer
 
         allCards.Add(tempCards);
 
-        List<int> arr = new List<int>();
+        List<int> unseenCards = new List<int>();
         foreach (int card in _allCardsLeft)
         {
-            arr.Add(card);
+            unseenCards.Add(card);
 
         }
 
         System.Random r = new System.Random();
 
 
-        // Fisher–Yates shuffle: r.Next(n) + i picks an index from i to arr.Count - 1, so every
+        // Fisher–Yates shuffle: r.Next(n) + i picks an index from i to unseenCards.Count - 1, so every
         // order of the unseen cards is equally likely.
-        for (int i = 0; i < arr.Count; i++)
+        for (int i = 0; i < unseenCards.Count; i++)
         {
-            int n = arr.Count - i;
+            int n = unseenCards.Count - i;
             int rn = r.Next(n) + i;
-            int k = arr[i];
-            arr[i] = arr[rn];
-            arr[rn] = k;
+            int k = unseenCards[i];
+            unseenCards[i] = unseenCards[rn];
+            unseenCards[rn] = k;
         }
 
 
@@ -1038,8 +1038,8 @@ public class BotGamePlayer : GamePlayer
 
             for (int i = 0; i < cardsLeft[(position + j) % 4]; i++)
             {
-                tempCards.Add(arr[arr.Count - 1]);
-                arr.RemoveAt(arr.Count - 1);
+                tempCards.Add(unseenCards[unseenCards.Count - 1]);
+                unseenCards.RemoveAt(unseenCards.Count - 1);
             }
             allCards.Add(tempCards);
         }
