@@ -253,10 +253,10 @@ public class AchievementManager
 	/// Sums the points of the given ids, each of which must be 0-31.
 	/// </summary>
 	public int totalPointsForAchievements(int[] achievementIds){
-		int r = 0;
+		int total = 0;
 		foreach(int id in achievementIds){
-			r += _achievements[id].points;
+			total += _achievements[id].points;
 		}
-		return r;
+		return total;
 	}
 }
