@@ -84,7 +84,7 @@ public class AchievementItemScript : MonoBehaviour {
 	{
 		_achievement = achievement;
 
-        ((Component)_titleMesh).GetComponent<SmartLocalization.AlrilioLocalizeTextMesh>().UpdateLocalizedKey(achievement.nameKey);
+        _titleMesh.GetComponent<SmartLocalization.AlrilioLocalizeTextMesh>().UpdateLocalizedKey(achievement.nameKey);
 		_scoreMesh.text = achievement.points.ToString();
 
 		_pointMultiplier = pointMultiplier;

@@ -339,11 +339,11 @@ public class Big2Rules {
 
 	public static int getRank(int card)
 	{
-		return (int)(card/4);
+		return card/4;
 	}
 	public static int getSuit(int card)
 	{
-		return (int)(card%4);
+		return card%4;
 	}
 	/// <summary>
 	/// Expects cards sorted as isFullHouse leaves them: if the first three share a rank the pair is

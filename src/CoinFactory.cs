@@ -76,7 +76,7 @@ public class CoinFactory : MonoBehaviour
 	
 	void GenerateCoin(int value)
 	{
-		CoinScript coin = ((GameObject)GameObject.Instantiate(coinPrefab)).GetComponent<CoinScript>();
+		CoinScript coin = GameObject.Instantiate(coinPrefab).GetComponent<CoinScript>();
 		coin.transform.parent = transform;
 		coin.transform.localScale = new Vector3(2f,2f,2f);
 		coin._points = value;

@@ -98,7 +98,7 @@ public class TestGui : MonoBehaviour
 
                 // Return also submits. It is checked on the raw key event, so each press fires it
                 // once.
-                if (login || Event.current.type == EventType.KeyDown && Event.current.keyCode == (KeyCode)KeyCode.Return)
+                if (login || Event.current.type == EventType.KeyDown && Event.current.keyCode == KeyCode.Return)
                 {
                     _big2PhotonClient.Login(UserNameInput, PasswordInput);
                 }
