@@ -136,7 +136,7 @@ public class LookAtServerConnector : ServerConnector {
         switch (photonEvent.Code)
         {
             case ((byte)Big2Enum.Big2ServerEventCodes.JoinEvent) :
-                int joined = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
+                int joined = (int) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 Big2PhotonClient.UserInfo newInfo = Big2PhotonClient.Instance().userinfos[joined];
                 players[joined].SetGamePlayerInfo(newInfo);
                 players[joined].position = joined;
@@ -145,7 +145,7 @@ public class LookAtServerConnector : ServerConnector {
                 break;
             case ((byte)Big2Enum.Big2ServerEventCodes.LeaveEvent) :
                 Debug.Log("TODO : Leave Event in remoteserverconnector");
-                int left = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
+                int left = (int)photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
 
                 if (gameOver)
                 {
@@ -173,7 +173,7 @@ public class LookAtServerConnector : ServerConnector {
             case ((byte)Big2Enum.Big2ServerEventCodes.KickOutEvent) :
                 break;
             case ((byte)Big2Enum.Big2ServerEventCodes.NextGameEvent) :
-                int ready = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
+                int ready = (int) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 AlrilioLog.LogDebug("Next game BY " + ready);
                 // Marks the seat as ready for the next game. The label is cleared when a player
                 // leaves at game over.
@@ -184,25 +184,25 @@ public class LookAtServerConnector : ServerConnector {
                 break;
             case ((byte)Big2Enum.Big2ServerEventCodes.MoveEvent) :
                 Debug.Log("I got a move event");
-                int pos = (int) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
-                int[] move = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Cards];
-                int remaining = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Remaining];
-                int[] achievementIds = (int[])((Dictionary<byte, object>) (photonEvent.Parameters)) [(byte)Big2Enum.Big2EventParameterCodes.AchievementIds];
+                int pos = (int) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
+                int[] move = (int[]) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.Cards];
+                int remaining = (int)photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.Remaining];
+                int[] achievementIds = (int[])photonEvent.Parameters [(byte)Big2Enum.Big2EventParameterCodes.AchievementIds];
                 GotMove(pos, move, remaining, achievementIds);
                 break;
             case ((byte)Big2Enum.Big2ServerEventCodes.ScoreEvent) :
                 Debug.Log("I got a score event");
-                int[] scores = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Scores];
-                int[] winningMove = (int[]) ((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.Cards];
-                achievementIds = (int[])((Dictionary<byte, object>)(photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.AchievementIds];
+                int[] scores = (int[]) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.Scores];
+                int[] winningMove = (int[]) photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.Cards];
+                achievementIds = (int[])photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.AchievementIds];
                 GotScore(scores, winningMove, achievementIds);
                 break;
             case ((byte)Big2Enum.Big2ServerEventCodes.DisconnectedType) :
-                int disconnected = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
+                int disconnected = (int)photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 players[disconnected].SetDisconnected();
                 break;
             case ((byte)Big2Enum.Big2ServerEventCodes.RejoinEvent) :
-                int reconnected = (int)((Dictionary<byte, object>) (photonEvent.Parameters))[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
+                int reconnected = (int)photonEvent.Parameters[(byte)Big2Enum.Big2EventParameterCodes.ActorNr];
                 Debug.Log("@@@@@@@Rejoin = " + reconnected);
                 players[reconnected].SetReconnected();
                 break;

@@ -69,8 +69,8 @@ public class MultiServerConnector : ServerConnector {
 		if(_gameType == GameType.Practice) {
 			localClient.SetActive(true);
 			_multiPeer = localClient.GetComponent<LocalMultiPeerClient>();
-			((LocalMultiPeerClient)_multiPeer).becomeAServer();
-			((LocalMultiPeerClient)_multiPeer).FillTableWithBots();
+			_multiPeer.becomeAServer();
+			_multiPeer.FillTableWithBots();
 		} else if(multiClient) {
 			_gameType = GameType.MultiPlayer;
 			_multiPeer = multiClient.GetComponent<MultiPeerClientInterface>();
@@ -82,8 +82,8 @@ public class MultiServerConnector : ServerConnector {
 			_gameType = GameType.SinglePlayer;
 			localClient.SetActive(true);
 			_multiPeer = localClient.GetComponent<LocalMultiPeerClient>();
-			((LocalMultiPeerClient)_multiPeer).becomeAServer();
-			((LocalMultiPeerClient)_multiPeer).FillTableWithBots();
+			_multiPeer.becomeAServer();
+			_multiPeer.FillTableWithBots();
 		}
 		_multiPeer._eventHandler += new MultiPeerEventHandler(GameplayEventHandler);
 		_multiPeer._operationHandler += OperationHandler;
@@ -150,7 +150,7 @@ public class MultiServerConnector : ServerConnector {
 			}
 			LoadGame("Multipeer Table", _multiPeer._tablePosition, state.scores, state.round, state.inGame, state.lastWinner, state.hands[0].ToArray(),
 				state.turn, cardsLeft, consecutivePass, moveToBeat);
-			((MultiPeerClientInterface)_multiPeer).savedGameLoaded(state);
+			_multiPeer.savedGameLoaded(state);
 			
 		}
 	}
@@ -251,7 +251,7 @@ public class MultiServerConnector : ServerConnector {
 				AlertPanel.Instance().addAlert("Alert.ConnectionError", "Alert.SomeoneGotDisconnectedFromTable", "Alert.OK");
 				leaveTable();
 				if(_multiPeer){
-					Destroy (((MonoBehaviour)_multiPeer).gameObject);
+					Destroy (_multiPeer.gameObject);
 				}
 			}
 			break;
@@ -288,7 +288,7 @@ public class MultiServerConnector : ServerConnector {
 		}
 		case 109: // move
 		{
-			object seat;
+			int seat;
 			if(message["seat"].GetType() == typeof(string)){
 				seat = int.Parse((string)message["seat"]);
 			} else {
@@ -305,7 +305,7 @@ public class MultiServerConnector : ServerConnector {
 			} else {
 				remaining = Convert.ToInt32(message["remaining"]);
 			}
-			GotMove((int)seat, cards, remaining, new int[0], 1);
+			GotMove(seat, cards, remaining, new int[0], 1);
 			break;
 		}
 		case 110: // score
@@ -538,7 +538,7 @@ public class MultiServerConnector : ServerConnector {
 	}
 	
 	public override void leaveTable(){
-		Destroy(((MonoBehaviour)_multiPeer).gameObject);
+		Destroy(_multiPeer.gameObject);
 		if(_gameType == GameType.Practice) {
 			scoreCard.TurnScoreCardOff("05OnlineGamePlay3");
 		} else {
