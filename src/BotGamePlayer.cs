@@ -730,10 +730,10 @@ public class BotGamePlayer : GamePlayer
                     scoreToBeat = Big2Rules.scoreForFiveCards(moveToBeat);
                     foreach (Move move5 in _my5Moves)
                     {
-                        // Equal scores are allowed only when Big2Rules.canPlay returns 0 for the
+                        // Equal scores are allowed only when Big2Rules.canPlay returns Valid for the
                         // two hands.
                         if (move5._score > scoreToBeat ||
-                            (move5._score == scoreToBeat && Big2Rules.canPlay(move5._cards, moveToBeat) == 0)
+                            (move5._score == scoreToBeat && Big2Rules.canPlay(move5._cards, moveToBeat) == Big2Rules.Big2ErrorCode.Valid)
                             )
                         {
                             if (myCards.Count == 5)

@@ -175,7 +175,7 @@ public class MultiServerConnector : ServerConnector {
 		{
 			case 113:
 				break;
-			case 107:
+			case (byte)ServerConnector.ResponseType.Move:
 			{
 				Debug.Log("Sendmove response");
 				HandleMoveResponse(message);
@@ -201,7 +201,7 @@ public class MultiServerConnector : ServerConnector {
 		byte responseCode = Convert.ToByte(message["eventType"]);
 		
 		switch(responseCode) {
-		case 103: // player joined
+		case (byte)ServerConnector.EventType.JoinTable: // player joined
 		{
 			//Note: Seat is Absolute on Client Side
 			int absolutePosition = Convert.ToInt32(message["seat"]);
@@ -218,7 +218,7 @@ public class MultiServerConnector : ServerConnector {
 			ResetScoreCard();
 			break;
 		}
-		case 104: // player left
+		case (byte)ServerConnector.EventType.LeaveTable: // player left
 		{
 			Debug.Log("TODO : Leave Event in multiServerConnector "+message);
 			// absolute seat
@@ -260,7 +260,7 @@ public class MultiServerConnector : ServerConnector {
 		{
 			break;
 		}
-		case 107: // next game
+		case (byte)ServerConnector.EventType.NextGame: // next game
 		{
 			Debug.Log("Next game event = "+message["seat"].GetType());
 			int seat;
@@ -286,7 +286,7 @@ public class MultiServerConnector : ServerConnector {
 			GotHand(handInts);
 			break;
 		}
-		case 109: // move
+		case (byte)ServerConnector.EventType.Move: // move
 		{
 			int seat;
 			if(message["seat"].GetType() == typeof(string)){
@@ -426,9 +426,9 @@ public class MultiServerConnector : ServerConnector {
 				}
 			}
 			
-			// canPlay returns 0 for a legal play. Any other value rejects the move, whatever the
+			// canPlay returns Valid for a legal play. Any other value rejects the move, whatever the
 			// turn checks found.
-			if((int)Big2Rules.canPlay(cards, moveToBeat) != 0){
+			if(Big2Rules.canPlay(cards, moveToBeat) != Big2Rules.Big2ErrorCode.Valid){
 				int moveToBeatLength = moveToBeat != null ? moveToBeat.Length : 0;
 				validMove = false;
 				reason = "Big 2 Rules violation "+cards.Length+" moveTobeat = "+moveToBeatLength+" "+Big2Rules.canPlay(cards, moveToBeat);
