@@ -127,7 +127,7 @@ public class LookAtServerConnector : ServerConnector {
 
     /// <summary>
     /// Each case casts its parameters directly. A missing key throws KeyNotFoundException and a
-    /// wrong type throws InvalidCastException. TablePosition is used as a seat index, so it must be
+    /// wrong type throws InvalidCastException. ActorNr is used as a seat index, so it must be
     /// 0 to 3.
     /// </summary>
     public void GameplayEventHandler(EventData photonEvent)
@@ -343,7 +343,7 @@ public class LookAtServerConnector : ServerConnector {
             players[i].GotMove(position, remaining, cards, achievementIds, 1);
         }
 
-        // Once a player has no cards left, the game is over, so a later PlayerLeave updates that
+        // Once a player has no cards left, the game is over, so a later LeaveEvent updates that
         // seat and shows the score card.
         if (remaining == 0)
             gameOver = true;
